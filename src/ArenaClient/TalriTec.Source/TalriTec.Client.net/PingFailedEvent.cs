@@ -1,0 +1,13 @@
+namespace TalriTec.Net
+{
+	using EventModel;
+
+	public class PingFailedEventArgs
+	{
+		public string error;
+	}
+
+	public class PingFailedEvent : CompositeEvent<PingFailedEventArgs>
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using TalriTec.EventModel;
+
+namespace Zallanex.ViewModels
+{
+    public class ControllerMatchStateNextEvent : CompositeEvent { }
+}

@@ -1,0 +1,6 @@
+using Holoville.HOTween.Core;
+
+public class BlankValueObject
+{
+	public float value;
+}

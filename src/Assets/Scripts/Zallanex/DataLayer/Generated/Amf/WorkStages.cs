@@ -1,0 +1,69 @@
+using Interlace.Amf;
+using Game;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using TalriTec.Collections;
+using TalriTec.Collections.Persistence;
+using TalriTec.Collections.WeakRef;
+using TalriTec.Extensions;
+using TalriTec.Ioc;
+using TalriTec.StateMachine.Unity;
+using TalriTec.Utils;
+using TalriTec.Utils.String;
+
+namespace Zallanex.DataLayer.GeneratedAmf
+{
+    public class WorkStages
+    {
+        public int id;
+        public string title;
+        public string label;
+        public int sectors;
+
+        // Navigation Properties
+        public HashSet<Works> WorksWorkStages = new HashSet<Works>();
+                
+        public WorkStages (Interlace.Amf.AmfArray amf)
+        {
+            Deserialize(amf);
+        }
+
+        public string DisplayName 
+        { get { return string.Format("[{0}] {1}", id, title); } }
+
+        private void Deserialize(AmfArray amf)
+        {
+            object val;
+            object dVal;
+
+            if(amf.AssociativeElements.TryGetValue("id", out val))
+            {
+                dVal = Convert.ToInt32(val);
+                id = (int)dVal;
+            }
+
+            if (amf.AssociativeElements.TryGetValue("title", out val))
+            {
+                dVal = Convert.ToString(val);
+                title = (string)dVal;
+            }
+            else
+                title = String.Empty;
+
+            if (amf.AssociativeElements.TryGetValue("label", out val))
+            {
+                dVal = Convert.ToString(val);
+                label = (string)dVal;
+            }
+            else
+                label = String.Empty;
+
+            if(amf.AssociativeElements.TryGetValue("sectors", out val))
+            {
+                dVal = Convert.ToInt32(val);
+                sectors = (int)dVal;
+            }
+        }  
+    }
+}

@@ -1,0 +1,7 @@
+using TalriTec.EventModel;
+
+namespace Zallanex.Events
+{
+
+	public class ForegroundFocusEvent : CompositeEvent<bool> { }
+}

@@ -1,0 +1,6 @@
+using TalriTec.EventModel;
+
+namespace Zallanex.Events
+{
+	public class GUIForegroundTogglerEvent : CompositeEvent<bool> { }
+}

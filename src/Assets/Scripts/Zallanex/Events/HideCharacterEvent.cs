@@ -1,0 +1,8 @@
+using TalriTec.EventModel;
+
+namespace Zallanex.Events
+{
+
+    public class HideCharacterEvent : CompositeEvent<object>
+    { }
+}

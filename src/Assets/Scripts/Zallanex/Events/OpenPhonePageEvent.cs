@@ -1,0 +1,15 @@
+using TalriTec.EventModel;
+using Zallanex.Views;
+
+public class OpenPhonePageEventArgs
+{
+	public string m_strPageCode;
+    public OpenPhonePageEventArgs(string strPageCode)
+    {
+		m_strPageCode = strPageCode;
+    }
+}
+
+public class OpenPhonePageEvent : CompositeEvent<OpenPhonePageEventArgs>
+{
+}

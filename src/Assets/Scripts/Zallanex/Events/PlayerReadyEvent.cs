@@ -1,0 +1,8 @@
+using UnityEngine;
+using TalriTec.EventModel;
+
+
+namespace Zallanex.Events
+{
+    public class PlayerReadyEvent : CompositeEvent { }
+}

@@ -1,0 +1,6 @@
+using Zallanex.DataLayer.GeneratedAmf;
+
+public class BankTabViewModel : BasicShopTabViewModel
+{
+
+}

@@ -1,0 +1,476 @@
+using UnityEngine;
+using UnityEngine.UI;
+using TalriTec.Utils;
+using Zallanex.Infrastructure;
+
+namespace Services.GUIGenClass.Prefabs
+{
+    public class GenClassBank: GenClassTextPrefab
+    {
+        public GenClassBank()
+        {
+        }
+
+        public override void BuildInitial()
+        {
+            gameobject = new GameObject("bank");
+        }
+
+        public override void BuildHierarchy()
+		{
+
+			var bankView = gameobject.GetOrSet<BankViewModel>();
+			var rectTransform3 = gameobject.GetOrSet<RectTransform>();
+			
+			var content = new GameObject("content");
+			content.layer = 5;
+			content.transform.parent = gameobject.transform;
+			var rectTransform = content.GetOrSet<RectTransform>();
+			
+			var backgrounds = new GameObject("backgrounds");
+			backgrounds.layer = 5;
+			backgrounds.transform.parent = content.transform;
+			var rectTransform2 = backgrounds.GetOrSet<RectTransform>();
+			
+			var br = new GameObject("br");
+			br.layer = 0;
+			br.transform.parent = backgrounds.transform;
+			var rawImageCreator = br.GetOrSet<CanvasRenderer>();
+			var rawImage = br.GetOrSet<RawImage>();
+			var rectTransform5 = br.GetOrSet<RectTransform>();
+			
+			var bl = new GameObject("bl");
+			bl.layer = 0;
+			bl.transform.parent = backgrounds.transform;
+			var rawImageCreator2 = bl.GetOrSet<CanvasRenderer>();
+			var rawImage2 = bl.GetOrSet<RawImage>();
+			var rectTransform6 = bl.GetOrSet<RectTransform>();
+			
+			var tl = new GameObject("tl");
+			tl.layer = 0;
+			tl.transform.parent = backgrounds.transform;
+			var rawImageCreator3 = tl.GetOrSet<CanvasRenderer>();
+			var rawImage3 = tl.GetOrSet<RawImage>();
+			var rectTransform7 = tl.GetOrSet<RectTransform>();
+			
+			var tr = new GameObject("tr");
+			tr.layer = 0;
+			tr.transform.parent = backgrounds.transform;
+			var rawImageCreator4 = tr.GetOrSet<CanvasRenderer>();
+			var rawImage4 = tr.GetOrSet<RawImage>();
+			var rectTransform8 = tr.GetOrSet<RectTransform>();
+			
+			var header = new GameObject("header");
+			header.layer = 5;
+			header.transform.parent = content.transform;
+			var imageCreator = header.GetOrSet<CanvasRenderer>();
+			var text3 = header.GetOrSet<Text>();
+			var rectTransform9 = header.GetOrSet<RectTransform>();
+			
+			
+			var backButton = new GameObject("backButton");
+			backButton.layer = 5;
+			backButton.transform.parent = content.transform;
+			var imageCreator3 = backButton.GetOrSet<CanvasRenderer>();
+			var image = backButton.GetOrSet<Image>();
+			var button = backButton.GetOrSet<Button>();
+			var rectTransform3Back = backButton.GetOrSet<RectTransform>();
+			
+			var text = new GameObject("Text");
+			text.layer = 5;
+			text.transform.parent = backButton.transform;
+			var imageCreator2 = text.GetOrSet<CanvasRenderer>();
+			var text2 = text.GetOrSet<Text>();
+			var rectTransform4 = text.GetOrSet<RectTransform>();
+			
+			var frame = new GameObject("frame");
+			frame.layer = 5;
+			frame.transform.parent =  content.transform;
+			var imageCreator5 = frame.GetOrSet<CanvasRenderer>();
+			var image3 = frame.GetOrSet<Image>();
+			var rectTransform10 = frame.GetOrSet<RectTransform>();
+			
+			var tabs = new GameObject("tabs");
+			tabs.layer = 5;
+			tabs.transform.parent = frame.transform;
+			var gridLayoutGroup3 = tabs.GetOrSet<GridLayoutGroup>();
+			var rectTransform11 = tabs.GetOrSet<RectTransform>();
+			
+			var frame2 = new GameObject("frame");
+			frame2.layer = 5;
+			frame2.transform.parent = frame.transform;
+			var imageCreator6 = frame2.GetOrSet<CanvasRenderer>();
+			var image4 = frame2.GetOrSet<Image>();
+			var rectTransform12 = frame2.GetOrSet<RectTransform>();
+			
+			var scrollRect = new GameObject("scrollRect");
+			scrollRect.layer = 0;
+			scrollRect.transform.parent = frame.transform;
+			var scrollRect2 = scrollRect.GetOrSet<ScrollRect>();
+			var imageCreator4 = scrollRect.GetOrSet<CanvasRenderer>();
+			var image2 = scrollRect.GetOrSet<Image>();
+			var mask = scrollRect.GetOrSet<Mask>();
+			var rectTransform13 = scrollRect.GetOrSet<RectTransform>();
+			
+			var itemsList = new GameObject("itemsList");
+			itemsList.layer = 0;
+			itemsList.transform.parent = scrollRect.transform;
+			var gridLayoutGroup = itemsList.GetOrSet<GridLayoutGroup>();
+			var contentSizeFitter = itemsList.GetOrSet<ContentSizeFitter>();
+			var rectTransform14 = itemsList.GetOrSet<RectTransform>();
+			
+			var upperFrame = new GameObject("upperFrame");
+			upperFrame.layer = 5;
+			upperFrame.transform.parent = scrollRect.transform;
+			var imageCreator7 = upperFrame.GetOrSet<CanvasRenderer>();
+			var image5 = upperFrame.GetOrSet<Image>();
+			var rectTransform15 = upperFrame.GetOrSet<RectTransform>();
+			
+			var bottomFrame = new GameObject("bottomFrame");
+			bottomFrame.layer = 5;
+			bottomFrame.transform.parent = scrollRect.transform;
+			var imageCreator8 = bottomFrame.GetOrSet<CanvasRenderer>();
+			var image6 = bottomFrame.GetOrSet<Image>();
+			var rectTransform16 = bottomFrame.GetOrSet<RectTransform>();
+			
+			bankView.closeButton = button;
+			bankView.container = itemsList.GetComponent<RectTransform>();
+			bankView.scroll = scrollRect.GetComponent<ScrollRect>();
+			button.targetGraphic = image;
+			button.image = image;
+			scrollRect.GetComponent<ScrollRect>().content = itemsList.GetComponent<RectTransform>();
+			bankView.tabsGroup = tabs;
+			bankView.content = content;
+			bankView.isModal = false;
+			bankView.dontShowSmartphoneWhenClosed = false;
+			
+			rectTransform3.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform3.anchorMax = new Vector2(1f, 1f);
+			rectTransform3.anchorMin = new Vector2(0f, 0f);
+			rectTransform3.offsetMax = new Vector2(2f, 2f);
+			rectTransform3.offsetMin = new Vector2(-2f, 2f);
+			rectTransform3.sizeDelta = new Vector2(4f, 0f);
+			rectTransform3.anchoredPosition = new Vector2(1.788139E-07f, 2f);
+			rectTransform3.anchoredPosition3D = new Vector3(1.788139E-07f, 2f, 0f);
+			rectTransform3.localScale = new Vector3(1f, 1f, 1f);
+			content.SetActive(false);
+			rectTransform.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform.anchorMax = new Vector2(1f, 1f);
+			rectTransform.anchorMin = new Vector2(0f, 0f);
+			rectTransform.offsetMax = new Vector2(0f, 0f);
+			rectTransform.offsetMin = new Vector2(0f, 0f);
+			rectTransform.sizeDelta = new Vector2(0f, 0f);
+			rectTransform.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform.localScale = new Vector3(1f, 1f, 1f);
+			rectTransform2.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform2.anchorMax = new Vector2(1f, 1f);
+			rectTransform2.anchorMin = new Vector2(0f, 0f);
+			rectTransform2.offsetMax = new Vector2(0f, 0f);
+			rectTransform2.offsetMin = new Vector2(0f, 0f);
+			rectTransform2.sizeDelta = new Vector2(0f, 0f);
+			rectTransform2.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform2.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform2.localScale = new Vector3(1f, 1f, 1f);
+			rawImageCreator.isMask = false;
+			rawImage.texture = LoadAsset<Texture2D>("gui/_backs/bluebg_rays_quarter");
+			rawImage.uvRect = new Rect(0f, 0f, 1f, 1f);
+			rawImage.maskable = true;
+			rawImage.useGUILayout = true;
+			rectTransform5.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform5.anchorMax = new Vector2(1f, 0.5f);
+			rectTransform5.anchorMin = new Vector2(0.5f, 0f);
+			rectTransform5.offsetMax = new Vector2(0f, 0f);
+			rectTransform5.offsetMin = new Vector2(6.103516E-05f, 0f);
+			rectTransform5.sizeDelta = new Vector2(-6.103516E-05f, 0f);
+			rectTransform5.anchoredPosition = new Vector2(3.051758E-05f, 0f);
+			rectTransform5.anchoredPosition3D = new Vector3(3.051758E-05f, 0f, 0f);
+			rectTransform5.localScale = new Vector3(-1f, 1f, 1f);
+			rawImageCreator2.isMask = false;
+			rawImage2.texture = LoadAsset<Texture2D>("gui/_backs/bluebg_rays_quarter");
+			rawImage2.uvRect = new Rect(0f, 0f, 1f, 1f);
+			rawImage2.maskable = true;
+			rawImage2.useGUILayout = true;
+			rectTransform6.pivot = new Vector2(1f, 1f);
+			rectTransform6.anchorMax = new Vector2(0.5f, 0.5f);
+			rectTransform6.anchorMin = new Vector2(0f, 0f);
+			rectTransform6.offsetMax = new Vector2(0f, 0f);
+			rectTransform6.offsetMin = new Vector2(0f, 0f);
+			rectTransform6.sizeDelta = new Vector2(0f, 0f);
+			rectTransform6.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform6.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform6.localScale = new Vector3(1f, 1f, 1f);
+			rawImageCreator3.isMask = false;
+			rawImage3.texture = LoadAsset<Texture2D>("gui/_backs/bluebg_rays_quarter");
+			rawImage3.uvRect = new Rect(0f, 0f, 1f, 1f);
+			rawImage3.maskable = true;
+			rawImage3.useGUILayout = true;
+			rectTransform7.pivot = new Vector2(0f, 1f);
+			rectTransform7.anchorMax = new Vector2(0.5f, 0.5f);
+			rectTransform7.anchorMin = new Vector2(0f, 0f);
+			rectTransform7.offsetMax = new Vector2(0f, 0f);
+			rectTransform7.offsetMin = new Vector2(0f, 0f);
+			rectTransform7.sizeDelta = new Vector2(0f, 0f);
+			rectTransform7.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform7.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform7.localScale = new Vector3(1f, -1f, 1f);
+			rawImageCreator4.isMask = false;
+			rawImage4.texture = LoadAsset<Texture2D>("gui/_backs/bluebg_rays_quarter");
+			rawImage4.uvRect = new Rect(0f, 0f, 1f, 1f);
+			rawImage4.maskable = true;
+			rawImage4.useGUILayout = true;
+			rectTransform8.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform8.anchorMax = new Vector2(1f, 1f);
+			rectTransform8.anchorMin = new Vector2(0.5f, 0.5f);
+			rectTransform8.offsetMax = new Vector2(0f, 0f);
+			rectTransform8.offsetMin = new Vector2(0f, 0f);
+			rectTransform8.sizeDelta = new Vector2(0f, 0f);
+			rectTransform8.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform8.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform8.localScale = new Vector3(-1f, -1f, 1f);
+			imageCreator.isMask = false;
+			text3.font = LoadAsset<Font>("fonts/Ubuntu-B");
+			text3.text = "Банк";
+			text3.supportRichText = false;
+			text3.resizeTextForBestFit = false;
+			text3.resizeTextMinSize = 10;
+			text3.resizeTextMaxSize = 40;
+			text3.alignment = TextAnchor.MiddleCenter;
+			text3.fontSize = 80;
+			text3.horizontalOverflow = HorizontalWrapMode.Wrap;
+			text3.verticalOverflow = VerticalWrapMode.Truncate;
+			text3.lineSpacing = 1f;
+			text3.fontStyle = FontStyle.Normal;
+			text3.maskable = true;
+			text3.useGUILayout = true;
+			rectTransform9.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform9.anchorMax = new Vector2(0.5f, 1f);
+			rectTransform9.anchorMin = new Vector2(0.5f, 1f);
+			rectTransform9.offsetMax = new Vector2(200f, -153f);
+			rectTransform9.offsetMin = new Vector2(-200f, -303f);
+			rectTransform9.sizeDelta = new Vector2(400f, 150f);
+			rectTransform9.anchoredPosition = new Vector2(0f, -228f);
+			rectTransform9.anchoredPosition3D = new Vector3(0f, -228f, 0f);
+			rectTransform9.localScale = new Vector3(1f, 1f, 1f);
+			imageCreator3.isMask = false;
+			image.sprite = GetSprite(MainGuiHdAtlas.ArrowBack2Hd);
+			image.type = Image.Type.Simple;
+			image.preserveAspect = false;
+			image.fillCenter = true;
+			image.fillMethod = Image.FillMethod.Vertical;
+			image.fillAmount = 1f;
+			image.fillClockwise = true;
+			image.fillOrigin = 1;
+			image.eventAlphaThreshold = 1f;
+			image.maskable = true;
+			image.useGUILayout = true;
+			button.transition = Selectable.Transition.ColorTint;
+			button.colors = new ColorBlock
+			{
+				disabledColor = new Color(0.2509804f, 0.2509804f, 0.2509804f, 0.5019608f),
+				highlightedColor = new Color(0.5019608f, 0.5019608f, 0.5019608f, 0.6980392f),
+				normalColor = new Color(0.5019608f, 0.5019608f, 0.5019608f, 0.5019608f),
+				pressedColor = new Color(0.345098f, 0.345098f, 0.345098f, 0.6980392f),
+				colorMultiplier = 2f
+			};
+			button.interactable = true;
+			button.useGUILayout = true;
+			rectTransform3Back.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform3Back.anchorMax = new Vector2(0f, 0f);
+			rectTransform3Back.anchorMin = new Vector2(0f, 0f);
+			rectTransform3Back.offsetMax = new Vector2(297.3984f, 295f);
+			rectTransform3Back.offsetMin = new Vector2(64.39844f, 65f);
+			rectTransform3Back.sizeDelta = new Vector2(233f, 230f);
+			rectTransform3Back.anchoredPosition = new Vector2(180.8984f, 180f);
+			rectTransform3Back.anchoredPosition3D = new Vector3(180.8984f, 180f, 0f);
+			rectTransform3Back.localScale = new Vector3(1f, 1f, 1f);
+			text.SetActive(false);
+			imageCreator2.isMask = false;
+			text2.font = LoadAsset<Font>("fonts/Ubuntu-B");
+			text2.text = "Назад";
+			text2.supportRichText = false;
+			text2.resizeTextForBestFit = false;
+			text2.resizeTextMinSize = 10;
+			text2.resizeTextMaxSize = 40;
+			text2.alignment = TextAnchor.MiddleCenter;
+			text2.fontSize = 50;
+			text2.horizontalOverflow = HorizontalWrapMode.Wrap;
+			text2.verticalOverflow = VerticalWrapMode.Truncate;
+			text2.lineSpacing = 1f;
+			text2.fontStyle = FontStyle.Normal;
+			text2.maskable = true;
+			text2.color = new Color(1f, 0.9926471f, 0.9926471f, 1f);
+			text2.useGUILayout = true;
+			rectTransform4.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform4.anchorMax = new Vector2(1f, 1f);
+			rectTransform4.anchorMin = new Vector2(0f, 0f);
+			rectTransform4.offsetMax = new Vector2(-11.268f, -140f);
+			rectTransform4.offsetMin = new Vector2(0f, -138.89f);
+			rectTransform4.sizeDelta = new Vector2(-11.268f, -1.110001f);
+			rectTransform4.anchoredPosition = new Vector2(-5.634f, -139.445f);
+			rectTransform4.anchoredPosition3D = new Vector3(-5.634f, -139.445f, 0f);
+			rectTransform4.localScale = new Vector3(1f, 1f, 1f);
+			imageCreator5.isMask = false;
+			image3.sprite = GetSprite(MainGuiHdAtlas.ShopWindowBack9SliceHd);
+			image3.type = Image.Type.Sliced;
+			image3.preserveAspect = false;
+			image3.fillCenter = true;
+			image3.fillMethod = Image.FillMethod.Radial360;
+			image3.fillAmount = 1f;
+			image3.fillClockwise = true;
+			image3.fillOrigin = 0;
+			image3.eventAlphaThreshold = 1f;
+			image3.maskable = true;
+			image3.useGUILayout = true;
+			rectTransform10.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform10.anchorMax = new Vector2(0.5f, 0.5f);
+			rectTransform10.anchorMin = new Vector2(0.5f, 0.5f);
+			rectTransform10.offsetMax = new Vector2(700f, 380.8f);
+			rectTransform10.offsetMin = new Vector2(-700f, -639.2f);
+			rectTransform10.sizeDelta = new Vector2(1400f, 1020f);
+			rectTransform10.anchoredPosition = new Vector2(0f, -129.2f);
+			rectTransform10.anchoredPosition3D = new Vector3(0f, -129.2f, 0f);
+			rectTransform10.localScale = new Vector3(1f, 1f, 1f);
+			gridLayoutGroup3.startCorner = GridLayoutGroup.Corner.UpperLeft;
+			gridLayoutGroup3.startAxis = GridLayoutGroup.Axis.Horizontal;
+			gridLayoutGroup3.cellSize = new Vector2(194f, 144f);
+			gridLayoutGroup3.spacing = new Vector2(0f, 0f);
+			gridLayoutGroup3.constraint = GridLayoutGroup.Constraint.Flexible;
+			gridLayoutGroup3.constraintCount = 2;
+			gridLayoutGroup3.padding = new RectOffset(0, 0, 0, 0);
+			gridLayoutGroup3.childAlignment = TextAnchor.UpperLeft;
+			gridLayoutGroup3.useGUILayout = true;
+			rectTransform11.pivot = new Vector2(1f, 0.5f);
+			rectTransform11.anchorMax = new Vector2(0f, 1f);
+			rectTransform11.anchorMin = new Vector2(0f, 1f);
+			rectTransform11.offsetMax = new Vector2(10f, -22f);
+			rectTransform11.offsetMin = new Vector2(-185f, -406.8f);
+			rectTransform11.sizeDelta = new Vector2(195f, 384.8f);
+			rectTransform11.anchoredPosition = new Vector2(10f, -214.4f);
+			rectTransform11.anchoredPosition3D = new Vector3(10f, -214.4f, 0f);
+			rectTransform11.localScale = new Vector3(1f, 1f, 1f);
+			imageCreator6.isMask = false;
+			image4.sprite = GetSprite(MainGuiHdAtlas.ShopClothFrame9SliceHd);
+			image4.type = Image.Type.Sliced;
+			image4.preserveAspect = false;
+			image4.fillCenter = true;
+			image4.fillMethod = Image.FillMethod.Radial360;
+			image4.fillAmount = 1f;
+			image4.fillClockwise = true;
+			image4.fillOrigin = 0;
+			image4.eventAlphaThreshold = 1f;
+			image4.maskable = true;
+			image4.useGUILayout = true;
+			rectTransform12.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform12.anchorMax = new Vector2(1f, 1f);
+			rectTransform12.anchorMin = new Vector2(0f, 0f);
+			rectTransform12.offsetMax = new Vector2(0f, 0f);
+			rectTransform12.offsetMin = new Vector2(0f, 0f);
+			rectTransform12.sizeDelta = new Vector2(0f, 0f);
+			rectTransform12.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform12.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform12.localScale = new Vector3(1f, 1f, 1f);
+			scrollRect2.horizontal = false;
+			scrollRect2.vertical = true;
+			scrollRect2.movementType = ScrollRect.MovementType.Clamped;
+			scrollRect2.elasticity = 0.1f;
+			scrollRect2.inertia = false;
+			scrollRect2.decelerationRate = 0.135f;
+			scrollRect2.scrollSensitivity = 1f;
+			scrollRect2.velocity = new Vector2(0f, 0f);
+			scrollRect2.normalizedPosition = new Vector2(0f, 1f);
+			scrollRect2.horizontalNormalizedPosition = 0f;
+			scrollRect2.verticalNormalizedPosition = 1f;
+			scrollRect2.useGUILayout = true;
+			imageCreator4.isMask = false;
+			image2.type = Image.Type.Simple;
+			image2.preserveAspect = false;
+			image2.fillCenter = true;
+			image2.fillMethod = Image.FillMethod.Radial360;
+			image2.fillAmount = 1f;
+			image2.fillClockwise = true;
+			image2.fillOrigin = 0;
+			image2.eventAlphaThreshold = 1f;
+			image2.maskable = true;
+			image2.useGUILayout = true;
+			mask.showMaskGraphic = false;
+			mask.useGUILayout = true;
+			rectTransform13.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform13.anchorMax = new Vector2(1f, 1f);
+			rectTransform13.anchorMin = new Vector2(0f, 0f);
+			rectTransform13.offsetMax = new Vector2(-20f, -20f);
+			rectTransform13.offsetMin = new Vector2(20f, 20f);
+			rectTransform13.sizeDelta = new Vector2(-40f, -40f);
+			rectTransform13.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform13.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform13.localScale = new Vector3(1f, 1f, 1f);
+			gridLayoutGroup.startCorner = GridLayoutGroup.Corner.UpperLeft;
+			gridLayoutGroup.startAxis = GridLayoutGroup.Axis.Horizontal;
+			gridLayoutGroup.cellSize = new Vector2(440f, 474f);
+			gridLayoutGroup.spacing = new Vector2(5f, 5f);
+			gridLayoutGroup.constraint = GridLayoutGroup.Constraint.Flexible;
+			gridLayoutGroup.constraintCount = 2;
+			gridLayoutGroup.padding = new RectOffset(0, 0, 0, 0);
+			gridLayoutGroup.childAlignment = TextAnchor.MiddleCenter;
+			gridLayoutGroup.useGUILayout = true;
+			contentSizeFitter.horizontalFit = ContentSizeFitter.FitMode.Unconstrained;
+			contentSizeFitter.verticalFit = ContentSizeFitter.FitMode.PreferredSize;
+			contentSizeFitter.useGUILayout = true;
+			rectTransform14.pivot = new Vector2(0.5f, 0.5f);
+			rectTransform14.anchorMax = new Vector2(1f, 0.5f);
+			rectTransform14.anchorMin = new Vector2(0f, 0.5f);
+			rectTransform14.offsetMax = new Vector2(0f, 0f);
+			rectTransform14.offsetMin = new Vector2(0f, 0f);
+			rectTransform14.sizeDelta = new Vector2(0f, 0f);
+			rectTransform14.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform14.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform14.localScale = new Vector3(1f, 1f, 1f);
+			upperFrame.SetActive(false);
+			imageCreator7.isMask = false;
+			image5.sprite = GetSprite(MainGuiHdAtlas.ShopWindowBodyGradient3SliceHd);
+			image5.type = Image.Type.Simple;
+			image5.preserveAspect = false;
+			image5.fillCenter = true;
+			image5.fillMethod = Image.FillMethod.Radial360;
+			image5.fillAmount = 1f;
+			image5.fillClockwise = true;
+			image5.fillOrigin = 0;
+			image5.eventAlphaThreshold = 1f;
+			image5.maskable = true;
+			image5.useGUILayout = true;
+			rectTransform15.pivot = new Vector2(0.5f, 0f);
+			rectTransform15.anchorMax = new Vector2(1f, 1f);
+			rectTransform15.anchorMin = new Vector2(0f, 1f);
+			rectTransform15.offsetMax = new Vector2(-0.0001454622f, 27f);
+			rectTransform15.offsetMin = new Vector2(-0.0001912387f, 0f);
+			rectTransform15.sizeDelta = new Vector2(4.577651E-05f, 27f);
+			rectTransform15.anchoredPosition = new Vector2(-0.0001683504f, 0f);
+			rectTransform15.anchoredPosition3D = new Vector3(-0.0001683504f, 0f, 0f);
+			rectTransform15.localScale = new Vector3(1f, -1f, 1f);
+			bottomFrame.SetActive(false);
+			imageCreator8.isMask = false;
+			image6.sprite = GetSprite(MainGuiHdAtlas.ShopWindowBodyGradient3SliceHd);
+			image6.type = Image.Type.Simple;
+			image6.preserveAspect = false;
+			image6.fillCenter = true;
+			image6.fillMethod = Image.FillMethod.Radial360;
+			image6.fillAmount = 1f;
+			image6.fillClockwise = true;
+			image6.fillOrigin = 0;
+			image6.eventAlphaThreshold = 1f;
+			image6.maskable = true;
+			image6.useGUILayout = true;
+			rectTransform16.pivot = new Vector2(0.5f, 2.831221E-07f);
+			rectTransform16.anchorMax = new Vector2(1f, 0f);
+			rectTransform16.anchorMin = new Vector2(0f, 0f);
+			rectTransform16.offsetMax = new Vector2(0f, 26.99999f);
+			rectTransform16.offsetMin = new Vector2(0f, -7.644296E-06f);
+			rectTransform16.sizeDelta = new Vector2(0f, 27f);
+			rectTransform16.anchoredPosition = new Vector2(0f, 0f);
+			rectTransform16.anchoredPosition3D = new Vector3(0f, 0f, 0f);
+			rectTransform16.localScale = new Vector3(1f, 1f, 1f);
+			bankView.CallPostAwake();
+		}
+
+    }
+}

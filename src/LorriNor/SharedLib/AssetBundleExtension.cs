@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+
+public static class AssetBundleExtensions
+{
+    public static T InstantiateMainAsset<T>(this AssetBundle bundle) where T : UnityEngine.Object
+    {
+        return bundle.InstantiateMainAsset<T>(() => Log.Error("Unable to load asset bundle"));
+    }
+
+    public static T InstantiateMainAsset<T>(this AssetBundle bundle, Action onError) where T : UnityEngine.Object
+    {
+        var assets = bundle.LoadAll (typeof(T));
+        T asset = assets [0] as T;
+
+        if (asset == null && onError != null)
+        {
+            onError ();
+        }
+
+        T copy = UnityEngine.Object.Instantiate(asset) as T;
+        return copy;
+    }
+}

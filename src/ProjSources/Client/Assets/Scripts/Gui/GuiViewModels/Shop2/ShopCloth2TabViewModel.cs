@@ -1,0 +1,8 @@
+using Mhl.ClothingSystem;
+using UnityEngine;
+using Zallanex.DataLayer.GeneratedAmf;
+
+
+public class ShopCloth2TabViewModel : BasicShopTabViewModel
+{
+}

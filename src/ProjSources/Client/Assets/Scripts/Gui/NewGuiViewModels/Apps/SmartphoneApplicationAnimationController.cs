@@ -1,0 +1,24 @@
+using TalriTec.EventModel;
+using TalriTec.Mvvm;
+using Zallanex.DataLayer.GeneratedAmf;
+using Zallanex.Infrastructure;
+using UnityEngine;
+using UnityEngine.UI;
+using Zallanex.Events;
+using Zallanex.Events.SocialEvents;
+
+namespace Zallanex.ViewModels
+{
+    public class SmartphoneStartApplicationAnimationEvent : CompositeEvent
+    {
+        
+    }
+
+    public class SmartphoneAnimationController : ViewModelBase
+    {
+        public void AnimationEvent()
+        {
+            EventAggregator.GetEvent<SmartphoneStartApplicationAnimationEvent>().Publish();
+        }
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using Zallanex.ViewModels;
+using TalriTec.Data.GuiTemplates;
+using Services.Localization;
+using TalriTec.Utils;
+
+namespace Services.GUIGenClass.Prefabs { 
+public class GenClass_sizeDetector : GenClassTextPrefab {
+
+    public GenClass_sizeDetector () {}
+
+    public override void BuildInitial () {
+        gameobject = new GameObject("_sizeDetector");
+    }
+	
+	public override void BuildHierarchy () {
+		var viewModelComponent = GameObjectUtils.GetOrSet<MeKnowSizeGoodNiceFancy>(gameobject);
+		var gameobject_RectTransform = GameObjectUtils.GetOrSet<RectTransform>(gameobject);
+		viewModelComponent.useGUILayout = true;
+		gameobject_RectTransform.pivot = new Vector2(0.5f, 0.5f);
+		gameobject_RectTransform.anchorMax = new Vector2(1, 1);
+		gameobject_RectTransform.anchorMin = new Vector2(0, 0);
+		gameobject_RectTransform.offsetMax = new Vector2(0, 0);
+		gameobject_RectTransform.offsetMin = new Vector2(0, 0);
+		gameobject_RectTransform.sizeDelta = new Vector2(0, 0);
+		gameobject_RectTransform.anchoredPosition = new Vector2(0, 0);
+		gameobject_RectTransform.anchoredPosition3D = new Vector3(0, 0, 0);
+		gameobject_RectTransform.localScale = new Vector3(1, 1, 1);
+	}
+}
+}

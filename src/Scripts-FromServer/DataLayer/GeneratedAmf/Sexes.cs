@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using Interlace.Collections;
+using Interlace.Amf;
+using TalriTec;
+using TalriTec.FancyAmf;
+using TalriTec.FancyAmf.AmfDataLayer;
+
+namespace Zallanex.DataLayer.GeneratedAmf
+{
+	public class Sexes
+	{
+		public int id;
+		public System.String title;
+		public System.Int32 code;
+		public System.String label;
+		public System.String sound;
+		public Sounds Sound;
+		public HashSet< Actors > ActorsSex = new HashSet< Actors >();
+		
+		public Sexes( AmfArray amf )
+		{
+			Deserialize( amf );
+		}
+
+    public string DisplayName
+    {
+      get
+      {
+        return string.Format("[{0}] {1}", (object) this.code, (object) this.title);
+      }
+    }
+
+		private void Deserialize( AmfArray amf )
+		{
+			#pragma warning disable 168
+			System.Object value;
+			
+			if ( amf.AssociativeElements.TryGetValue( "id", out value ) )
+			{
+				this.id = System.Convert.ToInt32( value );
+			}
+			if ( amf.AssociativeElements.TryGetValue( "title", out value ) )
+			{
+				this.title = System.Convert.ToString( value );
+			}
+			else
+			{
+				this.title = string.Empty;
+			}
+			if ( amf.AssociativeElements.TryGetValue( "code", out value ) )
+			{
+				this.code = System.Convert.ToInt32( value );
+			}
+			if ( amf.AssociativeElements.TryGetValue( "label", out value ) )
+			{
+				this.label = System.Convert.ToString( value );
+			}
+			else
+			{
+				this.label = string.Empty;
+			}
+			if ( amf.AssociativeElements.TryGetValue( "sound", out value ) )
+			{
+				this.sound = System.Convert.ToString( value );
+			}
+			else
+			{
+				this.sound = string.Empty;
+			}
+		}
+	}
+}

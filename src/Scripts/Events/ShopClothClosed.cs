@@ -1,0 +1,6 @@
+namespace Zallanex.Events {
+    using TalriTec.EventModel;
+
+    public class ShopClothClosedEvent : CompositeEvent {
+    }
+}

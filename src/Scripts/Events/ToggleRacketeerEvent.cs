@@ -1,0 +1,4 @@
+using TalriTec.EventModel;
+
+public class ToggleRacketeerEvent : CompositeEvent
+{ }

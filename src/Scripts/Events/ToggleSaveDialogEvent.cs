@@ -1,0 +1,5 @@
+namespace Zallanex.Events {
+    using TalriTec.EventModel;
+
+    public class ToggleSaveDialogEvent : CompositeEvent { }
+}

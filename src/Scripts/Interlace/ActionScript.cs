@@ -1,0 +1,11 @@
+using System.Runtime.CompilerServices;
+
+namespace Interlace.Amf
+{
+    public enum AmfTraitsKind
+    {
+        Static,
+        Dynamic,
+        Externalizable,
+    }
+}

@@ -1,0 +1,6 @@
+namespace Zallanex.Events {
+    using TalriTec.EventModel;
+    using Zallanex.Models;
+
+    public class RemoveBuffEvent : CompositeEvent<BuffModel> { }
+}

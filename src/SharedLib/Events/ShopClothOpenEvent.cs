@@ -1,0 +1,15 @@
+namespace Zallanex.Events
+{
+    using TalriTec.EventModel;
+
+    public class ShopClothOpenEventArgs
+    {
+        public ShopClothOpenEventArgs()
+        {
+        }
+    }
+
+    public class ShopClothOpenEvent : CompositeEvent<ShopClothOpenEventArgs>
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using TalriTec.EventModel;
+
+public class ToggleBankEvent : CompositeEvent<ToggleBankEventArgs>
+{
+}

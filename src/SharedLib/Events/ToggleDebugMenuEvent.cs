@@ -1,0 +1,8 @@
+namespace Zallanex.Events
+{
+    using TalriTec.EventModel;
+
+    public class ToggleDebugMenuEvent : CompositeEvent
+    {
+    }
+}

@@ -1,0 +1,4 @@
+using TalriTec.EventModel;
+
+public class ToggleShopWindowEvent : CompositeEvent
+{ }

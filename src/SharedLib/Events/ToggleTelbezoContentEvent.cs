@@ -1,0 +1,7 @@
+namespace Zallanex.Events
+{
+    using TalriTec.EventModel;
+
+    public class ToggleTelbezoContentEvent : CompositeEvent
+    { }
+}

@@ -1,0 +1,55 @@
+namespace Zallanex.Infrastructure {
+    public static class Prefabs {
+        public static string Debugstuff = "_prefabs/debugStuff";
+        public static string FxFxWork = "_prefabs/fx/fx_work";
+        public static string FxFxWorkBarBurning = "_prefabs/fx/fx_work_bar_burning";
+        public static string GuiCheerleaderCheerleader = "_prefabs/gui/cheerleader/cheerleader";
+        public static string GuiCheerleaderCheerleaderarrow = "_prefabs/gui/cheerleader/cheerleaderArrow";
+        public static string GuiCheerleaderCheerleaderinformationtext = "_prefabs/gui/cheerleader/cheerleaderInformationText";
+        public static string GuiDebugCharacter = "_prefabs/gui/debug/character";
+        public static string GuiDebugCharactertoggler = "_prefabs/gui/debug/characterToggler";
+        public static string GuiDebugDebugview = "_prefabs/gui/debug/debugView";
+        public static string GuiDebugLog = "_prefabs/gui/debug/log";
+        public static string GuiDebugLogentry = "_prefabs/gui/debug/logEntry";
+        public static string GuiDebugMinigame = "_prefabs/gui/debug/minigame";
+        public static string GuiDebugQuest = "_prefabs/gui/debug/quest";
+        public static string GuiDebugStatisticinfo = "_prefabs/gui/debug/statisticInfo";
+        public static string GuiDebugStatistics = "_prefabs/gui/debug/statistics";
+        public static string GuiGoalkeeperGoalkeeper = "_prefabs/gui/goalkeeper/goalkeeper";
+        public static string GuiGoalkeeperGoalkeeperfinish = "_prefabs/gui/goalkeeper/goalkeeperFinish";
+        public static string GuiHockeyHockeydisplay = "_prefabs/gui/hockey/hockeyDisplay";
+        public static string GuiMatchminigameBrief = "_prefabs/gui/matchMiniGame/brief";
+        public static string GuiMatchminigameBusterbutton = "_prefabs/gui/matchMiniGame/busterButton";
+        public static string GuiMatchminigameDebrief = "_prefabs/gui/matchMiniGame/debrief";
+        public static string GuiMatchminigameLabeltrauma = "_prefabs/gui/matchMiniGame/labelTrauma";
+        public static string GuiMatchminigameMatch = "_prefabs/gui/matchMiniGame/match";
+        public static string GuiMatchminigameMatchcontroller = "_prefabs/gui/matchMiniGame/matchController";
+        public static string GuiMatchminigameNewMatchbreak = "_prefabs/gui/matchMiniGame/new/matchBreak";
+        public static string GuiMatchminigameNewMatchloose = "_prefabs/gui/matchMiniGame/new/matchLoose";
+        public static string GuiMatchminigameNewMatchwin = "_prefabs/gui/matchMiniGame/new/matchWin";
+        public static string GuiMatchminigameNewMatchwinanim = "_prefabs/gui/matchMiniGame/new/matchWinAnim";
+        public static string GuiMatchminigamePeriodbrief = "_prefabs/gui/matchMiniGame/periodBrief";
+        public static string GuiNpcNpcmenu = "_prefabs/gui/npc/npcMenu";
+        public static string GuiNpcNpcquest = "_prefabs/gui/npc/npcQuest";
+        public static string GuiTestscreenTestscreen = "_prefabs/gui/testScreen/testScreen";
+        public static string GuiTextnpc = "_prefabs/gui/textNpc";
+        public static string GuiWidgetsDebugDebuggui = "_prefabs/gui/widgets/debug/debugGUI";
+        public static string GuiWidgetsDebugDebugstuff = "_prefabs/gui/widgets/debug/debugStuff";
+        public static string GuiWidgetsDebugLogentry = "_prefabs/gui/widgets/debug/logEntry";
+        public static string GuiWidgetsGicenterbutton = "_prefabs/gui/widgets/giCenterButton";
+        public static string GuiWidgetsWindow = "_prefabs/gui/widgets/window";
+        public static string ManagersAudiomanager = "_prefabs/managers/_AudioManager";
+        public static string ManagersChartboost = "_prefabs/managers/Chartboost";
+        public static string ManagersFunzay = "_prefabs/managers/Funzay";
+        public static string ManagersGlobalsettings = "_prefabs/managers/GlobalSettings";
+        public static string ManagersLogger = "_prefabs/managers/Logger";
+        public static string ManagersMarketingsdk = "_prefabs/managers/MarketingSDK";
+        public static string ManagersMusicsource = "_prefabs/managers/MusicSource";
+        public static string ManagersNotifications = "_prefabs/managers/Notifications";
+        public static string ManagersSpritemanagerHd = "_prefabs/managers/SpriteManager_hd";
+        public static string ManagersSpritemanagerSd = "_prefabs/managers/SpriteManager_sd";
+        public static string Mobileapptracker = "_prefabs/MobileAppTracker";
+        public static string Stars = "_prefabs/Stars";
+        public static string Versioninfo = "_prefabs/VersionInfo";
+    }
+}

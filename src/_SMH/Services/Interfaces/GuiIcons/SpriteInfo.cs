@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Zallanex.Services
+{
+  public struct SpriteInfo
+  {
+    public Sprite sprite;
+    public float width;
+    public float height;
+  }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace Zallanex.Infrastructure
+{
+  public interface ITrackableLoading
+  {
+    event EventHandler<BeginLoadingEventArgs> BeginLoading;
+
+    event EventHandler Loaded;
+
+    event EventHandler<ProgressUpdatedEventArgs> LoadingProgress;
+  }
+}

@@ -1,0 +1,8 @@
+namespace Zallanex.ViewModels
+{
+  public enum BubbleDirection
+  {
+    Left = 0,
+    Right = 1
+  }
+}

@@ -1,0 +1,10 @@
+namespace Zallanex.ViewModels
+{
+  public enum Directions
+  {
+    Up = 0,
+    Left = 1,
+    Down = 2,
+    Right = 3
+  }
+}

@@ -1,0 +1,11 @@
+namespace Zallanex.ViewModels
+{
+  public enum MatchMinigmaStates
+  {
+    Cheerleder = 0,
+    BreakTime = 1,
+    Finish = 2,
+    Match = 3,
+    None = 4
+  }
+}

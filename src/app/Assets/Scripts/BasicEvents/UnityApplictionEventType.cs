@@ -1,0 +1,8 @@
+namespace TalriTec.BasicEvents
+{
+  public enum UnityApplictionEventType
+  {
+    ApplicationQuit,
+    ApplicationFocus
+  }
+}

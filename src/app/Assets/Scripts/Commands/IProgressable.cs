@@ -1,0 +1,9 @@
+using System;
+
+namespace TalriTec.Commands
+{
+  public interface IProgressable
+  {
+    EventDispatcher<Single> CommandProgressed {get;set;}
+  }
+}

@@ -1,0 +1,8 @@
+public enum RoomEditorMode
+{
+  Visual,
+  Mask,
+  NPC,
+  CameraBorder,
+  Job
+}

@@ -1,0 +1,6 @@
+public enum GoogleGender
+{
+  Unknown,
+  Male,
+  Female,
+}

@@ -1,0 +1,6 @@
+public enum GooglePurchaseState
+{
+  PURCHASED,
+  CANCELED,
+  REFUNDED,
+}

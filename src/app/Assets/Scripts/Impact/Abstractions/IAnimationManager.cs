@@ -1,0 +1,7 @@
+using TalriTec.Infrastructure;
+using UnityEngine;
+
+public interface IAnimationManager
+{
+  IAssetHandle<RuntimeAnimatorController> Get(string path);
+}

@@ -1,0 +1,12 @@
+public enum ScreenPosition
+{
+  UpperLeft,
+  UpperMiddle,
+  UpperRight,
+  Left,
+  Middle,
+  Right,
+  LowerLeft,
+  LowerMiddle,
+  LowerRight
+}

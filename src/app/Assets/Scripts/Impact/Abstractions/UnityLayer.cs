@@ -1,0 +1,4 @@
+public enum UnityLayer
+{
+  Logic = 13
+}

@@ -1,0 +1,4 @@
+public enum UserVOEventType
+{
+  LEVEL_CHANGED
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace TalriTec.Infrastructure
+{
+  public interface ILoadable
+  {
+    void Load();
+  }
+}

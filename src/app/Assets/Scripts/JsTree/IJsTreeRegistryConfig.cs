@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace TalriTec.JsTree
+{
+  public interface IJsTreeRegistryConfig
+  {
+    IEnumerable<Assembly> Assemblies { get; }
+  }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyInReleaseMode : MonoBehaviour
+{
+	// Use this for initialization
+	public void Awake () {
+		if( !MhlUtils.ShowRuntimeDebuggingTools ){
+			Destroy(gameObject);
+		}
+	}
+}

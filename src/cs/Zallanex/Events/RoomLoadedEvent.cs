@@ -1,0 +1,19 @@
+using System;
+using TalriTec.EventModel;
+
+using Mhl.Components;
+using Mhl.Customer;
+using Zallanex.DataLayer;
+using Zallanex.DataLayer.GeneratedAmf;
+
+namespace Zallanex.Events
+{
+    class RoomLoadedEventArgs : EventArgs
+    {      
+    	public RoomLoadedEventArgs() {}
+    
+        public Rooms Room { get; set;}    
+    }
+    
+    class RoomLoadedEvent : CompositeEvent<RoomLoadedEventArgs> {}     
+}
