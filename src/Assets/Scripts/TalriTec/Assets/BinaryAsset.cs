@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace TalriTec.Assets
+{
+    /// <summary>
+    /// An asset holding raw bytes and the path they came from.
+    /// </summary>
+    public class BinaryAsset : ScriptableObject
+    {
+        public string filePath;
+
+        [SerializeField]
+        private byte[] bytes_;
+
+        public byte[] Bytes
+        {
+            get { return bytes_; }
+            set { bytes_ = value; }
+        }
+    }
+}

@@ -1,0 +1,69 @@
+// Stand-in for the Android Native plugin's local notifications (AndroidNotificationManager, AndroidNotificationBuilder):
+// keeps the scheduled list, posts nothing (see README).
+using System.Collections.Generic;
+
+public class AndroidNotificationBuilder
+{
+    public AndroidNotificationBuilder(int id, string title, string message, int time)
+    {
+        Id = id;
+        Title = title;
+        Message = message;
+        Time = time;
+    }
+
+    public int Id { get; internal set; }
+    public string Title { get; private set; }
+    public string Message { get; private set; }
+    public int Time { get; private set; }
+    public string Icon { get; private set; }
+    public string Sound { get; private set; }
+
+    public void SetIconName(string icon)
+    {
+        Icon = icon;
+    }
+
+    public void SetSoundName(string sound)
+    {
+        Sound = sound;
+    }
+}
+
+public class AndroidNotificationManager
+{
+    static readonly AndroidNotificationManager single = new AndroidNotificationManager();
+    readonly List<AndroidNotificationBuilder> scheduled = new List<AndroidNotificationBuilder>();
+    int lastId;
+
+    public static AndroidNotificationManager instance
+    {
+        get { return single; }
+    }
+
+    // Stand-in only: the notifications scheduled and not cancelled.
+    public IList<AndroidNotificationBuilder> Scheduled
+    {
+        get { return scheduled.AsReadOnly(); }
+    }
+
+    public int ScheduleLocalNotification(AndroidNotificationBuilder builder)
+    {
+        if (builder.Id <= 0)
+        {
+            builder.Id = ++lastId;
+        }
+        else if (builder.Id > lastId)
+        {
+            lastId = builder.Id;
+        }
+        scheduled.RemoveAll(b => b.Id == builder.Id);
+        scheduled.Add(builder);
+        return builder.Id;
+    }
+
+    public void CancelAllLocalNotifications()
+    {
+        scheduled.Clear();
+    }
+}
