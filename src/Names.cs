@@ -9,3 +9,4 @@ global using ZallanexUpdateManager = Zallanex.Services.MhlUpdateManager;
 global using ZallanexLuasrv = Zallanex.Net.MhlLuasrv;
 global using ZallanexJsTreeRegistryConfig = Zallanex.Infrastructure.MhlJsTreeRegistryConfig;
 global using MhlEditorAmfDataContext = Zallanex.DataLayer.Amf.ZallanexEditorAmfDataContext;
+global using IZallanexEditorDataContext = Zallanex.Infrastructure.IMhlEditorDataContext;

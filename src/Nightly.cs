@@ -4,39 +4,17 @@ using System.Linq;
 using System.Collections.Generic;
 using TalriTec;
 using TalriTec.Mvvm;
-using TalriTec.ViewModel;
-using TalriTec.ViewModel.Resources;
-using TalriTec.ViewModel.Common;
 using Ninject;
 using Ninject.Syntax;
 using Zallanex.Infrastructure;
 using Zallanex.Services;
-using Mhl.SceneData;
-using Zallanex.Models.Buildings;
 using Zallanex.Models;
-using Mhl.Builders;
-using Mhl.CharacterStates;
 using Zallanex.DataLayer.Persistence;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
-using Zallanex.Events.TourViews;
 using TalriTec.EventModel;
 using Zallanex.Utils;
-using Zallanex.DataLayer.Config;
 using TalriTec.Extensions;
-using Mhl.Views;
-using Mhl.Views.WindowParts;
-using Mhl.WindowCommands;
-using Mhl.Views.Missions;
-using Mhl.Views.Bonuses;
-using Mhl.Views.MapObjects;
-using Mhl.ViewModel.Map;
-using Mhl.ViewModel.Popups;
-using TalriTec.ViewModel.Popups;
-using Zallanex.Infrastructure.Offers;
-using Zallanex.Models.MapObjectLogic;
-using Zallanex.Infrastructure.MapObjectLogic;
-using Zallanex.Utils.Buildings;
 using AssemblyCSharp;
 
 
@@ -77,8 +55,8 @@ public class MarketingSDKProxy: ViewModelBase {
 		set
 		{
 			advertisingEnabled_ = value;
-			PelraRel.Daltaria.SetPushesAllowed(advertisingEnabled_);
-			PelraRel.Daltaria.SetNotificationsAllowed(advertisingEnabled_);
+			PelraRel.Funzay.SetPushesAllowed(advertisingEnabled_);
+			PelraRel.Funzay.SetNotificationsAllowed(advertisingEnabled_);
 			Log.Info("Avertising enabled = {0}", value);
 		}
 	}
@@ -239,7 +217,7 @@ public class MarketingSDKProxy: ViewModelBase {
         
     	DevToDevSDK.RealPayment(transactionIdentifier, (float)pos.price, pos.bundleId, "USD");
 
-        PelraRel.Daltaria.SavePayment(pos.bundleId, "USD", pos.price, pos.MoneyType.stat, pos.amount);
+        PelraRel.Funzay.SavePayment(pos.bundleId, "USD", pos.price, pos.MoneyType.stat, pos.amount);
         
         googleAnalytics.LogEvent(new EventHitBuilder()
         	.SetEventCategory("Payment")

@@ -8,7 +8,6 @@ using TalriTec.Extensions;
 using TalriTec.JsTree;
 using TalriTec.Infrastructure;
 using TalriTec.Utils;
-using Zallanex.DataLayer.GeneratedSql;
 using Zallanex.Events;
 using Zallanex.DataLayer.Persistence;
 using Zallanex.DataLayer.Amf;

@@ -1,3 +1,4 @@
+using System;
 using TalriTec.EventModel;
 
 using Zallanex.DataLayer.GeneratedAmf;

@@ -5,18 +5,14 @@ using System.Collections.Generic;
 
 using TalriTec.Collections.Persistence;
 using TalriTec.Infrastructure;
-using TalriTec.Inspection;
 using TalriTec.JsTree;
 using TalriTec.EventModel;
-using TalriTec.RpcModel;
 
-using Mhl.Client.ViewModels;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
 
 using Interlace.Amf;
-using MowlVariables;
 using Ninject;
 
 namespace Zallanex.Models

@@ -6,7 +6,6 @@ using TalriTec.EventModel;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using TalriTec.Analytics;
 using Zallanex.DataLayer.Persistence;
 
 namespace Zallanex.Models

@@ -1,4 +1,3 @@
-using TalriTec.Analytics;
 using TalriTec.EventModel;
 using TalriTec.JsTree;
 

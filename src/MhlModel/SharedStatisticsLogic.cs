@@ -1,13 +1,12 @@
+using System;
 using TalriTec.Collections.Persistence;
 using Interlace.Amf;
-using MowlVariables;
 using Ninject;
 using UnityEngine;
 
 using System.Collections.Generic;
 
 using TalriTec.EventModel;
-using TalriTec.RpcModel;
 
 using Zallanex.DataLayer.Amf;
 using Zallanex.DataLayer.GeneratedAmf;

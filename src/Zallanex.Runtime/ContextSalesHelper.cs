@@ -10,7 +10,6 @@ using System.Linq;
 using TalriTec.Extensions;
 using TalriTec.Utils;
 using Zallanex.DataLayer.Persistence;
-using Mhl.Build;
 
 
 public class ContextSalesHelper : IContextSalesHelper

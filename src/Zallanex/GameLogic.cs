@@ -16,7 +16,6 @@ using Zallanex.Events;
 using Zallanex.Infrastructure;
 using Zallanex.Models;
 using Zallanex.DataLayer.Persistence;
-using Mhl.UI.Screens;
 using Zallanex.DataLayer.GeneratedAmf;
 using Ninject;
 

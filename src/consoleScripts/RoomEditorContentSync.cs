@@ -1,6 +1,6 @@
 using System;
 using TalriTec.EventModel;
-using TalriTec.FancyTools.MhlSettings;
+using TalriTec.FancyTools;
 using AdminkaTools;
 using Zallanex.DataLayer.Amf;
 using Zallanex.DataLayer.GeneratedAmf;
@@ -24,7 +24,7 @@ public class RoomEditorContentSync
 		{
 			if (tools == null)
 			{
-				string host = string.Format("http://{0}/admin/", DataUrls.ReleaseCandidate);
+				string host = string.Format("http://{0}/admin/", MhlSettings.DataUrls.ReleaseCandidate);
 				tools = new AdminkaHandler(host);
 			}
 

@@ -1,4 +1,4 @@
-// Stand-in for Ninject's Ninject.IKernel, ActivationException and Ninject.Modules.INinjectModule (see README).
+// Stand-in for Ninject's Ninject.IKernel, IInitializable (called once a new instance is injected), ActivationException and Ninject.Modules.INinjectModule (see README).
 using System;
 using Ninject.Syntax;
 
@@ -10,6 +10,11 @@ namespace Ninject
         IBindingToSyntax<T> Rebind<T>();
         T Get<T>();
         void Inject(object instance);
+    }
+
+    public interface IInitializable
+    {
+        void Initialize();
     }
 
     public class ActivationException : Exception

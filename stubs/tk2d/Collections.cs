@@ -132,7 +132,3 @@ namespace tk2dRuntime
         }
     }
 }
-
-namespace tk2dRuntime.TileMap
-{
-}

@@ -5,7 +5,6 @@ using TalriTec.Mvvm;
 using Zallanex.DataLayer.Amf;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
-using Mhl.Logging;
 using Zallanex.Models;
 using Zallanex.Utils;
 using Ninject;
@@ -155,7 +154,7 @@ namespace Zallanex.ViewModels
 				if (value != null) {
 					name = string.Format("[{0}] - {1}", value.id, value.title);
 
-					MovementSpeed = value.baseMovementSpeed != 0 ? value.baseMovementSpeed : DataContext.gameSettings.playerCharacterSpeedBase;
+					MovementSpeed = value.baseMovementSpeed != 0 ? value.baseMovementSpeed : (float)DataContext.gameSettings.playerCharacterSpeedBase;
 				}
 				else {
 					name = "Unset character";

@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Zallanex.DataLayer.DesignTime;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using Zallanex.Infrastructure.Assets;
 using UnityEngine;
 using Zallanex.Utils;
 using Ninject;
-using UniRx;
 using UnityEngine.UI;
 using TalriTec.EventModel;
 using TalriTec.Infrastructure;

@@ -226,7 +226,7 @@ namespace Zallanex.ViewModels
 				contactBase.gameObject.SetActive (false);	
 				foreach(Contacts dataCopy in DataContext.contacts.Values.OrderBy(c => c.order))
 				{
-					if (dataCopy.visible.IsSet && !dataCopy.visible.Value().Value)
+					if (dataCopy.visible.IsSet && !dataCopy.visible.Value.Invoke<bool>().Value)
 					{
 						continue;
 					}
@@ -242,7 +242,7 @@ namespace Zallanex.ViewModels
 						if (dataCopy.action.IsSet)
 						{
 							Debug.Log ("call action");
-							dataCopy.action.Value();
+							dataCopy.action.Value.Invoke();
 						}
 					});
 				}
@@ -256,7 +256,7 @@ namespace Zallanex.ViewModels
 				var apps = DataContext.phoneApps.Values.OrderBy(a => a.order);
 				foreach (PhoneApps dataCopy in apps)
 				{
-					if (dataCopy.visibility.IsSet && !dataCopy.visibility.Value().Value)
+					if (dataCopy.visibility.IsSet && !dataCopy.visibility.Value.Invoke<bool>().Value)
 					{
 				 		continue;
 					}

@@ -1,7 +1,6 @@
 namespace Zallanex.Events {
     using TalriTec.EventModel;
     using TalriTec.FancyAmf;
-    using Zallanex.DataLayer.Services;
 
     public class SwitchPlayerActorEventArgs {
         public SwitchPlayerActorEventArgs(int currentActorId, int newActorId, string currentActorText, string newActorText, JsTreeMethod onComplete) {

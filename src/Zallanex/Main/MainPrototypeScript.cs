@@ -15,6 +15,7 @@ namespace Zallanex
 {
     using global::TalriTec.BasicEvents;
     using global::TalriTec.EventModel;
+    using global::TalriTec.EventModelUtils;
     using global::TalriTec.FancyAmf;
     using global::TalriTec.FancyTools;
     using global::TalriTec.Infrastructure;

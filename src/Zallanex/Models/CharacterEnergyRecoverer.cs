@@ -3,13 +3,10 @@ using TalriTec.EventModel;
 using TalriTec.Extensions;
 using TalriTec.Utils;
 using Zallanex.DataLayer.GeneratedAmf;
-using TalriTec.ViewModel;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using Zallanex.Models.Attributes;
 using Ninject;
 using UnityEngine;
-using Mhl.SceneData;
 
 namespace Zallanex.Models
 {

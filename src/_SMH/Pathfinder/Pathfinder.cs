@@ -1,7 +1,6 @@
 using System.Linq;
 using Zallanex.Infrastructure;
 using Zallanex.DataLayer.Amf;
-using Mhl.Logging;
 using Zallanex.Models;
 using UnityEngine;
 

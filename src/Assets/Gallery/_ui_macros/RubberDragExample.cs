@@ -1,3 +1,4 @@
+using System;
 using TalriTec.Utils;
 using UnityEngine;
 

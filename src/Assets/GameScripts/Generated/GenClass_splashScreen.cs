@@ -1,14 +1,8 @@
 using TalriTec;
-using TalriTec.Infrastructure.ResourceManagement;
-using TalriTec.UI.IMGUI;
 using TalriTec.Utils;
 using Zallanex.Infrastructure;
 using Zallanex.ViewModels;
 using Services.GUIGenClass;
-using Services.GUIGenClass.Events.Base;
-using Services.GUIGenClass.Prefabs.Base;
-using Services.GUIGenClass.ViewModels;
-using Services.GUIGenClass.Views;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -4,7 +4,6 @@ using Zallanex.Utils;
 using System;
 using System.ComponentModel;
 using UnityEngine;
-using UnityEditor;
 
 using Object = UnityEngine.Object;
 

@@ -1560,7 +1560,7 @@ public class RoomEditorMain : ViewModelBase {
 
             float radius = Mathf.Sqrt (xOffset * xOffset + yOffset * yOffset);
             float phi = Mathf.Atan2 (yOffset, xOffset) * Mathf.Rad2Deg;
-            float theta = (phi - selectedRoomVisualInfo.roomVisual.rotate) * Mathf.Deg2Rad;
+            float theta = (phi - (float)selectedRoomVisualInfo.roomVisual.rotate) * Mathf.Deg2Rad;
 
             dragUtil.snapOffsetX = (int)(radius * Mathf.Cos (theta));
             dragUtil.snapOffsetY = -(int)(radius * Mathf.Sin (theta));
@@ -1721,6 +1721,7 @@ public class EditorZOrederConflict {
     }
 }
 
+#if ROOM_EDITOR_SECOND_COPIES // the copy built is src/Scripts/RoomVisualInfo.cs
 public class RoomVisualInfo : VisualInfoBase {
     public GameObject collisionDetector;
 
@@ -1760,7 +1761,9 @@ public class RoomVisualInfo : VisualInfoBase {
         sections = new List<GameObject> ();
     }
 }
+#endif
 
+#if ROOM_EDITOR_SECOND_COPIES // the copy built is src/consoleScripts/MainSpriteData.cs
 public class MainSpriteData {
     public float xMin, xMax, yMin, yMax;
 
@@ -1768,5 +1771,6 @@ public class MainSpriteData {
 
     public Dictionary<int, RoomVisualEditor> editorRoomVisuals;
 }
+#endif
 
 #endregion

@@ -9,7 +9,6 @@ namespace Zallanex.Datalayer
     using TalriTec.JsTree;
     using TalriTec.Threading;
     using TalriTec.Utils;
-    using Zallanex.Datalayer.Entities;
     using Zallanex.Events;
     using Zallanex.Infrastructure;
     using Zallanex.ViewModels.World;
@@ -173,7 +172,7 @@ namespace Zallanex.Datalayer
 
             foreach (var trigger in triggers)
             {
-                trigger(tl);
+                trigger.Invoke(tl);
             }
         }
 

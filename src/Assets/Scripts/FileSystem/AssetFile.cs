@@ -116,7 +116,7 @@ namespace TalriTec.FileSystem
 			}
 			catch (Exception ex)
 			{
-				TalriTec.Logger.AddRecord("Parse AMF failed", ex);
+				Logger.AddRecord("Parse AMF failed", ex);
 				amfArray = null;
 			}
 			return result;
@@ -143,7 +143,7 @@ namespace TalriTec.FileSystem
 
 							if (data.Length < dataSize)
 							{
-								TalriTec.Logger.AddRecord("cannot parse amf.\nSize is incorrect!");
+								Logger.AddRecord("cannot parse amf.\nSize is incorrect!");
 							}
 							else
 							{
@@ -157,13 +157,13 @@ namespace TalriTec.FileSystem
 								}
 								else
 								{
-									TalriTec.Logger.AddRecord("cannot parse amf");
+									Logger.AddRecord("cannot parse amf");
 								}	
 							}
 						}
 						else
 						{
-							TalriTec.Logger.AddRecord("data is empty bytes");
+							Logger.AddRecord("data is empty bytes");
 						}
 					}
 					else
@@ -178,8 +178,8 @@ namespace TalriTec.FileSystem
 				}
 				catch (Exception ex)
 				{
-					TalriTec.Logger.DumpError(ex);
-					TalriTec.Logger.AddRecord("data is " + data.Length + " bytes long", Logger.LoggerLevel.INFO);
+					Logger.DumpError(ex);
+					Logger.AddRecord("data is " + data.Length + " bytes long", Logger.LoggerLevel.INFO);
 				}	
 			}
 			return null;

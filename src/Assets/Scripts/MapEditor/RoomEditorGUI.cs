@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using TalriTec.EventModel;
-using CielaSpike;
 using Zallanex.Utils;
 
 public class RoomEditorGUI 

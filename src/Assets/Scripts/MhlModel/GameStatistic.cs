@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using TalriTec.Collections.Persistence;
 using TalriTec.EventModel;
-using TalriTec.RpcModel;
 
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;

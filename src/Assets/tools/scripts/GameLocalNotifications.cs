@@ -1,13 +1,11 @@
 using System;
 using TalriTec.EventModel;
 using TalriTec.FancyAmf;
-using Lib;
 using Zallanex;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.DataLayer.Persistence;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using Zallanex.Tools;
 using Zallanex.Utils;
 using Ninject;
 using UnityEngine;

@@ -7,9 +7,7 @@ using Zallanex.DataLayer.Amf;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
 using Zallanex.Services;
-using StaticResolutionHelper = Zallanex.Infrastructure.NotificationCenterStaticResolutionHelper;
 using Object = UnityEngine.Object;
-using TalriTec.Mvvm.Commands;
 
 namespace Zallanex.Infrastructure
 {

@@ -57,7 +57,7 @@ namespace TalriTec.Data {
 		public bool IsPublic {
 			get {
 				if(isField)
-					return field.IsPublic;
+					return this.field.IsPublic;
 				return prop.GetGetMethod().IsPublic;
 			}
 		}

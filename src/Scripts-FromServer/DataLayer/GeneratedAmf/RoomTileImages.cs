@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Interlace.Collections;
 using Interlace.Amf;
 using TalriTec;
 using TalriTec.FancyAmf;
-using TalriTec.FancyAmf.AmfDataLayer;
 
 namespace Zallanex.DataLayer.GeneratedAmf
 {

@@ -1,9 +1,7 @@
 using System;
-using Interlace.Collections;
 using Interlace.Amf;
 using TalriTec;
 using TalriTec.FancyAmf;
-using TalriTec.FancyAmf.AmfDataLayer;
 
 namespace Zallanex.DataLayer.GeneratedAmf
 {

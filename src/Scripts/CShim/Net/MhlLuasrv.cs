@@ -1,7 +1,7 @@
 namespace Zallanex.Net {
   using System;
   using System.Collections.Generic;
-  using Annotations;
+  using JetBrains.Annotations;
   using TalriTec.EventModel;
   using TalriTec.Extensions;
   using TalriTec.Infrastructure;

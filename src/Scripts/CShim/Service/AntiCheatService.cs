@@ -1,5 +1,5 @@
 namespace Zallanex.Service {
-  using Annotations;
+  using JetBrains.Annotations;
   using DataLayer.GeneratedAmf;
   using Events;
   using TalriTec.Commands;

@@ -1,5 +1,5 @@
 namespace Zallanex.Services {
-  using Annotations;
+  using JetBrains.Annotations;
   using TalriTec.Commands;
   using TalriTec.FancyAmf;
   using TalriTec.Extensions;
@@ -7,7 +7,7 @@ namespace Zallanex.Services {
   using TalriTec.Managers;
   using Models;
   using Ninject;
-  using PluginsSolution.EncryptionManager;
+  using Zallanex.Infrastructure;
   using System;
   using System.Collections.Generic;
   using System.Text.RegularExpressions;
@@ -63,6 +63,10 @@ namespace Zallanex.Services {
         Debug.LogWarning("Funzay.GetUDID exception: " + e.ToString());
         return null;
       }
+    }
+
+    public void Login(string email, string password) {
+      throw new NotSupportedException();
     }
 
     /// <summary>

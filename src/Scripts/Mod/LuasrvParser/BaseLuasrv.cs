@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Interlace.Amf;
-using COMMON.Models;
 using TalriTec.Extensions;
 
 namespace TalriTec

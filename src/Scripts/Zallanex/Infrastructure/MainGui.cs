@@ -3,7 +3,6 @@ using TalriTec.Mvvm;
 using TalriTec.Interactive;
 using Zallanex.DataLayer.GeneratedAmf;
 using UnityEngine;
-using Zallanex.ViewModels.Preloader;
 using Zallanex.ViewModels.World;
 using Ninject;
 using Zallanex.Managers;

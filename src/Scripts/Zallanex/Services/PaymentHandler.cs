@@ -2,6 +2,7 @@ using TalriTec;
 
 namespace Zallanex.Services
 {
+	using System;
 	using System.Collections.Generic;
 	using System.Linq;
 

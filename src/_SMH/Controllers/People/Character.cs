@@ -1,5 +1,4 @@
 using TalriTec.JsTree;
-using TalriTec.Runtime.Extensions;
 using Interlace.Amf;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;

@@ -4,8 +4,6 @@ using Zallanex.Infrastructure;
 using TalriTec.Utils;
 using UnityEngine;
 using UnityEngine.UI;
-using TalriTec.Unity.UI;
-using com.ootii.Messages;
 
 namespace Services.GUIGenClass.Prefabs
 { 

@@ -1,8 +1,6 @@
 using System;
 using TalriTec.EventModel;
 
-using Mhl.Components;
-using Mhl.Customer;
 using Zallanex.DataLayer;
 using Zallanex.DataLayer.GeneratedAmf;
 

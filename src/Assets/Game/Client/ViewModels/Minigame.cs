@@ -3,7 +3,6 @@ using System.Linq;
 using TalriTec.EventModel;
 using TalriTec.JsTree;
 using TalriTec.Mvvm;
-using TalriTec.Services;
 using Ninject;
 using UnityEngine;
 using UnityEngine.Events;
@@ -82,7 +81,7 @@ namespace Zallanex.ViewModels
 					FloatersService_.CreateResourceSpent(transform.position, cost.Statistic, -cost.Value);
 				}
 
-				nextImpact_.Value(this);
+				nextImpact_.Value.Invoke(this);
 			}
 
 			EventAggregator.GetEvent<MinigameEntryCloseEvent>().Publish();

@@ -7,7 +7,6 @@ using TalriTec.Managers;
 using TalriTec.Mvvm;
 using TalriTec.Utils;
 using Ninject;
-using Zallanex.Components.Scripts;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
 using Zallanex.Infrastructure;

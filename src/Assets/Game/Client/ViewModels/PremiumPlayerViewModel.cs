@@ -119,7 +119,7 @@ public class PremiumPlayerViewModel : Zallanex.ViewModels.GuiWidgetViewModel
     {
         if (onFinish != null)
         {
-            onFinish();
+            onFinish.Invoke();
         }
 
         if (m_videoPlayer != null)

@@ -3,7 +3,6 @@ using System;
 using TalriTec.Assets;
 using TalriTec.FancyAmf;
 using TalriTec.Infrastructure;
-using TalriTec.SerializationEx;
 using TalriTec.Utils;
 
 using UnityEngine;

@@ -6,14 +6,11 @@ using TalriTec.Assets;
 using TalriTec.FancyAmf;
 using TalriTec.EventModel;
 using TalriTec.Infrastructure;
-using TalriTec.Workers;
 using TalriTec.Utils;
 
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using Mhl.Messages;
 using Zallanex.Services;
-using Mhl.Requests;
 using Zallanex.Utils;
 using Ninject;
 

@@ -6,9 +6,7 @@ namespace Zallanex.DataLayer.JsTree
     using TalriTec.JsTree;
     using TalriTec.Threading;
     using TalriTec.Utils;
-    using Zallanex.Iface;
     using Zallanex.Datalayer;
-    using Zallanex.Datalayer.Entities;
     using Zallanex.Infrastructure;
     using Zallanex.Events;
 

@@ -12,6 +12,7 @@ using Zallanex.Models;
 using Zallanex.Events;
 using Zallanex.DataLayer.GeneratedAmf;
 
+using Ninject;
 using UnityEngine;
 using UnityEngine.UI;
 

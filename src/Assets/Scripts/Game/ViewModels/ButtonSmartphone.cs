@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using TalriTec.Infrastructure;
 using TalriTec.Interactive;
+using TalriTec.EventModel;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.DataLayer.Persistence;
 using Zallanex.Events;

@@ -1,5 +1,4 @@
 using TalriTec.EventModel;
-using Zallanex.Views;
 using Zallanex.DataLayer.GeneratedAmf;
 
 namespace Zallanex.Events

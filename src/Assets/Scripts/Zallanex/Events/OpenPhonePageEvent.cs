@@ -1,5 +1,4 @@
 using TalriTec.EventModel;
-using Zallanex.Views;
 
 public class OpenPhonePageEventArgs
 {

@@ -7,7 +7,6 @@ using Zallanex.Events;
 using Zallanex.Infrastructure;
 using Zallanex.Managers;
 using Zallanex.Services;
-using Zallanex.ViewModels.AssetManager;
 using UnityEngine;
 using UnityEngine.UI;
 

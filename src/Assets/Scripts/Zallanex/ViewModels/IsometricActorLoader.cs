@@ -4,17 +4,14 @@ using System.Linq;
 using Spine;
 using Ninject;
 using System.IO;
-using Assets;
 using TalriTec.EventModel;
 using TalriTec.Threading;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using Mhl.Model;
 using Zallanex.Models;
 using Zallanex.Services;
 using UnityEngine;
-using Mhl.ServiceLocator;
 using Exceptions = System.Exceptions ;
 using Object = UnityEngine.Object;
 

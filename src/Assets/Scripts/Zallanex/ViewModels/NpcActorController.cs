@@ -5,7 +5,6 @@ using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.DataLayer.Persistence;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using Zallanex.Infrastructure.Generated;
 using Zallanex.Services;
 using Ninject;
 using UnityEngine;

@@ -1,12 +1,10 @@
 using System;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
-using Zallanex.Infrastructure.Generated;
 using Zallanex.Models;
 using Ninject;
 using UnityEngine;
 using TalriTec.EventModel;
-using Mhl.ServiceLocator;
 
 namespace Zallanex.ViewModels
 {

@@ -15,7 +15,7 @@ public class DragUtil
 		sceneCamera = camera;
 		dragging = false;
 		Snap = false;
-		EventModelUtils.OneSceneOnlyEvent<MainUpdate>.GlobalSubscribe(Update);
+		TalriTec.EventModelUtils.OneSceneOnlyEvent<TalriTec.EventModelUtils.MainUpdate>.GlobalSubscribe(Update);
 	}
 
 	public bool dragging { get; private set; }

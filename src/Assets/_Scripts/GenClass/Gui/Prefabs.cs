@@ -1,6 +1,6 @@
 namespace Services.GUIGenClass.Prefabs
 {
-    public class GenClassPremiumContent : global::Services.GUIGenClass.Prefabs.GenClassTextPrefab
+    public class GenClassPremiumContent : global::GenClassTextPrefab
     {
         public GenClassPremiumContent() : base()
         {

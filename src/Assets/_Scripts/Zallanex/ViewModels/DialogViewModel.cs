@@ -230,7 +230,7 @@ namespace Zallanex.ViewModels
 
 		private AnswerViewModel InitializeAnswer_()
 		{
-			var view = GenClassTextPrefab.CreateIn<Services.GUIGenClass.Prefabs.GenClassDialogAnswer, AnswerViewModel>(answers.transform);
+			var view = GenClassTextPrefab.CreateIn<global::Services.GUIGenClass.Prefabs.GenClassDialogAnswer, AnswerViewModel>(answers.transform);
 			return view;
 		}
 

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using TalriTec.FancyTools;
 using Zallanex.DataLayer.GeneratedAmf;
-using Zallanex.DataLayer.Services;
 using Zallanex.Events;
 using Zallanex.ViewModels.World;
 using UnityEngine;

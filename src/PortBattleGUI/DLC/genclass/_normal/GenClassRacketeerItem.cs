@@ -1,14 +1,11 @@
-using Services.GUIGenClass.Components;
-using Services.GUIGenClass.Base;
 using UnityEngine;
-using Services.GUIGenClass.Layouts;
 using TalriTec.Utils;
 using UnityEngine.UI;
 using Zallanex;
 using Services.GUIGenClass.Prefabs;
 using System;
 namespace Services.GUIGenClass.Prefabs{
-public class GenClassRacketeerItem: Services.GUIGenClass.Prefabs.GenClassTextPrefab{
+public class GenClassRacketeerItem: global::GenClassTextPrefab{
 	public GenClassRacketeerItem(){
 
 	}

@@ -1,7 +1,4 @@
-using Services.GUIGenClass.Components;
-using Services.GUIGenClass.Base;
 using UnityEngine;
-using Services.GUIGenClass.Layouts;
 using TalriTec.Utils;
 using UnityEngine.UI;
 using Zallanex.ViewModels;
@@ -9,7 +6,7 @@ using Zallanex.Infrastructure;
 using Services.GUIGenClass.Prefabs;
 using System;
 namespace Services.GUIGenClass.Prefabs{
-public class GenClassRacketeerPanel: Services.GUIGenClass.Prefabs.GenClassTextPrefab{
+public class GenClassRacketeerPanel: global::GenClassTextPrefab{
 	public GenClassRacketeerPanel(){
 
 	}

@@ -1,10 +1,6 @@
 using UnityEngine;
 using System;
 using Zallanex.ViewModels;
-using Services.ScriptableObjects;
-using Services.Scene;
-using Services.Scene.Tools;
-using Services.Scene.Tools.Scripts;
 using TalriTec.Utils;
 using UnityEngine.UI;
 

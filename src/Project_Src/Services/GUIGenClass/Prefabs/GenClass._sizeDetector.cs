@@ -1,7 +1,5 @@
 using UnityEngine;
 using Zallanex.ViewModels;
-using TalriTec.Data.GuiTemplates;
-using Services.Localization;
 using TalriTec.Utils;
 
 namespace Services.GUIGenClass.Prefabs { 

@@ -1,6 +1,5 @@
 using Zallanex.Infrastructure;
 using Zallanex.ViewModels;
-using Mhl.Views;
 using UnityEngine;
 using TalriTec.Utils;
 using UnityEngine.UI;

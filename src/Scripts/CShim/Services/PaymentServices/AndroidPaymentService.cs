@@ -1,7 +1,7 @@
 namespace Zallanex.Services {
   using System;
   using System.Collections.Generic;
-  using Annotations;
+  using JetBrains.Annotations;
   using TalriTec.FancyAmf;
   using Models;
   using Ninject;

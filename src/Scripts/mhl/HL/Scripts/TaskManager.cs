@@ -29,7 +29,7 @@ namespace Zallanex.Managers
 
         void Awake()
         {
-            EventModelUtils.OneSceneOnlyEvent<MainUpdate>.GlobalSubscribe( mainThread.Update );
+            TalriTec.EventModelUtils.OneSceneOnlyEvent<TalriTec.EventModelUtils.MainUpdate>.GlobalSubscribe( mainThread.Update );
         }
 
         public void PostTask(IEnumerator task)

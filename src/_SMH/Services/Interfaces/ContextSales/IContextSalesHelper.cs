@@ -12,6 +12,6 @@ namespace Zallanex.Infrastructure
 
     Boolean CheckResource(Stats stat, Int32 value, Action onBuyResources);
 
-    Boolean SpendResource(Stats spendStat, Int32 spentAmount, Int32 boughtObjectId, Int32 boughtAmount, Boolean playSound);
+    Boolean SpendResource(Stats spendStat, Int32 spentAmount, Int32 boughtObjectId, Int32 boughtAmount = 1, Boolean playSound = true);
   }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-using StaticResolutionHelper = Zallanex.Infrastructure.NotificationCenterStaticResolutionHelper;
 
 using Zallanex.ViewModels.World;
 

@@ -12,7 +12,7 @@ namespace TalriTec.Managers
         private readonly Queue<Command> commands_ = new Queue<Command>();
         private Command current_;
 
-        public void Add(Command command)
+        public void Add<T>(T command) where T : Command
         {
             lock (commands_)
             {

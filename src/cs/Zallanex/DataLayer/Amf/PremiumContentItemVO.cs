@@ -1,6 +1,4 @@
 using Zallanex.DataLayer.Amf;
-using NiftyFramework.LightDI;
-using Mhl.GameLayer;
 using UnityEngine;
 using TalriTec.EventModel;
 

@@ -3,10 +3,7 @@ using System;
 using System.Collections.Generic;
 
 using Interlace.Amf;
-using Mhl.GameLayer;
-using Mhl.GameLayer.GuiElements.ShopItems;
 using Zallanex.DataLayer.Amf;
-using Zallanex.Utils.Dto;
 using TalriTec.FancyAmf;
 
 namespace Zallanex.DataLayer.GeneratedAmf

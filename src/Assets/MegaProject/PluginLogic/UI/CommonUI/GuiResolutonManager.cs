@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Ninject;
-using UniRx;
 using Zallanex.Services;
 
 using TalriTec.Mvvm;

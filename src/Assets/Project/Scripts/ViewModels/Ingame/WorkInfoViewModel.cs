@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TalriTec.JsTree;
 using TalriTec.Mvvm;
-using TalriTec.Services;
 using Zallanex.Extensions;
 using Services.GUIGenClass.Prefabs;
 using System.Collections.Generic;

@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using P31RestKit.GenericDom;
 using TalriTec.Utils;
 using Zallanex;
 using Zallanex.Infrastructure;
-using Services.LocalGui;
 namespace Services.GUIGenClass.Prefabs
 {
 	public class GenClassBankItem:GenClassTextPrefab

@@ -128,7 +128,7 @@ namespace Zallanex.ViewModels {
 
         private void Done() {            
             if (comics.onComplete.IsSet) {
-                comics.onComplete.Value();
+                comics.onComplete.Value.Invoke();
             } else {
                 var mapId = Infrastructure.NiftyInsert.Get<ZallanexAmfTestDataContext>().gameSettings.currentMapId;
                 GlobalCommands.ShowMap.Execute(mapId);

@@ -1,16 +1,17 @@
 using System;
 using UnityEngine;
 
-public enum ActiveGUIControlValue { None, SwitchGUI }
+public enum ActiveGUIControlValue { None, SwitchGUI, ID, Version, Password, Position, Conflict, EditorState, Login, X, Y, Z, Rotation, Control, Snap, Direction, Basis }
 public enum ActiveGUIControlType
 {
 	Unknown = 0,
 	UnityButton, UnitySlider,
 	USEDynamicButton, USECheckBox, USESlicedRadioGroup, USESlider, USEUnityTextField, USEDynamicTextField, USEButton,
-	NGUIButton, NGUISlider, SelectionCell, SortableListItem, BoardCell, BoardPiece, WordPlate, FBButton
+	NGUIButton, NGUISlider, SelectionCell, SortableListItem, BoardCell, BoardPiece, WordPlate, FBButton,
+	Title, Image, Input, Slider, Button, Toggle
 }
 
-public enum ActiveGUIControlAction { None, Click, OpenNextScene, OpenNextGUI, Back, Process, ToggleValue, SetValue, AddText, Close, BackSpace }
+public enum ActiveGUIControlAction { None, Click, OpenNextScene, OpenNextGUI, Back, Process, ToggleValue, SetValue, AddText, Close, BackSpace, Block, Select, Change, Restore, Save, Decrease, Increase, ChangeAll, Flip }
 
 public class ActiveGUIControl : MonoBehaviour
 {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Holoville.HOTween;
 using UnityEngine;
 using Holoville.HOTween.Plugins.Core;
-using TalriTec.ViewBehaviours;
+using Holoville.HOTween.Plugins;
 using Holoville.HOTween.Core;
 using TalriTec;
 

@@ -1,22 +1,12 @@
-using Realtime.Messages;
-using Games.LinkWords.Components;
-using Services.LogicManagers;
 using Zallanex.Controllers;
 using TalriTec.Utils;
-using TalriTec.Components.Popups;
-using TalriTec.Services;
-using TalriTec.GUI;
 
 
 using Services.GUIGenClass;
 using Services.GUIGenClass.Prefabs;
-using Services.GUIGenClass.Extend;
 using UnityEngine;
 using Zallanex;
 using UnityEngine.UI;
-using Services.GUIGenClass.Attributes;
-using Services.GUIGenClass.Index;
-using GiGGUI3; 
 
 
 namespace Services.GUIGenClass.Prefabs{

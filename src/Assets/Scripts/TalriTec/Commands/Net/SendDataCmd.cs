@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using TalriTec.EventModel;
 using TalriTec.Collections;
-using MiniJSON;
 using Interlace.Amf;
 using TalriTec.Utils;
 using TalriTec.Net;

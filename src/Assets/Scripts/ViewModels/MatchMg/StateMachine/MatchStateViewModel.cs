@@ -3,7 +3,6 @@ using System.Linq;
 using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Zallanex.Services;
-using Zallanex.Utility;
 using Zallanex.ViewModels;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using TalriTec.FancyAmf;
-using TalriTec.Utils.TimeUtils;
 using System;
 
 namespace Zallanex.DataLayer.Persistence

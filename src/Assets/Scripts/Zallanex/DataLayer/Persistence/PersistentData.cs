@@ -9,10 +9,9 @@ using TalriTec.FancyAmf;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
 using Zallanex.Models;
-using TalriTec.Utils.Extensions;
-using Exceptions = TalriTec.Utils.Exceptions;
-using Log = TalriTec.Unity.Log;
-using TimeUtils = TalriTec.Utils.TimeUtils.TimeUtils;
+using Exceptions = System.Exceptions;
+using Log = System.Log;
+using TimeUtils = TalriTec.Utils.TimeUtils;
 using Zallanex.Services;
 
 namespace Zallanex.DataLayer.Persistence

@@ -100,7 +100,7 @@ public class CharacterSwitchScreenViewModel : ViewModelBase
                 {
                     content.SetActive(false);
                     switchInProgress_ = false;
-                    if (args.OnComplete != null) args.OnComplete();
+                    if (args.OnComplete != null) args.OnComplete.Invoke();
                     currentCharacter.Cleanup();
                     newCharacter.Cleanup();
                 },

@@ -1,27 +1,10 @@
-using Dash.Mobile.BusinessLogic.Models;
-using TalriTec.Core.Infrastructure;
-using TalriTec.Core.Primitives;
 using TalriTec.Utils;
-using TalriTec.ViewModels.Behaviours;
-using TalriTec.ViewModels.Common;
-using TalriTec.ViewModels.FoundationDB;
-using TalriTec.ViewModels.Layouts;
-using TalriTec.ViewModels.Widgets;
 using Zallanex.Infrastructure;
 using Zallanex.ViewModels;
-using Zallanex.ViewModels.Behaviours;
-using Zallanex.ViewModels.FSM.Rendering;
-using Zallanex.ViewModels.FSM.ScreenFSM;
-using Zallanex.ViewModels.FoundationDB;
-using Zallanex.ViewModels.Layouts;
-using Services.GUICamera;
-using Services.GUIResource;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Services.LocalizationService;
-using Services.Web;
 
 namespace Services.GUIGenClass.Prefabs
 {

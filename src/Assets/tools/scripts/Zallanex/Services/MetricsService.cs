@@ -11,7 +11,6 @@ using TalriTec.Utils;
 using Zallanex.Commands;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
-using Zallanex.Tools;
 using Ninject;
 using UnityEngine;
 

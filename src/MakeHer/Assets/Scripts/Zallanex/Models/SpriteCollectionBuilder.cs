@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using TalriTec.Threading;
-using tk2dRuntime.TileMap;
 using UnityEngine;
 
 namespace Zallanex.Models

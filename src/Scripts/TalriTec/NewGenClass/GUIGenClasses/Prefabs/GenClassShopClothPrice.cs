@@ -5,7 +5,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
-using TalriTec.NewGenClass;
 using Application = UnityEngine.Application;
 
 

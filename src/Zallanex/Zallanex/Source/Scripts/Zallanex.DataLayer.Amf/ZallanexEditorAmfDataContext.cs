@@ -5,7 +5,6 @@ using TalriTec.FancyAmf;
 using Ninject;
 
 using TalriTec.Infrastructure;
-using TalriTec.IO;
 
 
 

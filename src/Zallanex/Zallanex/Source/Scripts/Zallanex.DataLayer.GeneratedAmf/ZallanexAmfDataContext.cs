@@ -9,5 +9,5 @@ public class ZallanexAmfTestDataContextEditor : ZallanexAmfTestDataContext
 {
     [Inject]
     public ZallanexAmfTestDataContextEditor( IAssetManager assetManager )
-    : base( new Zallanex.Services.ConfigurationService( TalriTec.FancyTools.ZallanexSettings.DataFolders.Editor ), assetManager ) {}
+    : base( new Zallanex.Services.ConfigurationService( TalriTec.FancyTools.MhlSettings.DataFolders.Editor ), assetManager ) {}
 }

@@ -3,8 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Zallanex.ViewModels;
 using Zallanex.Infrastructure;
-using Zallanex.Views;
-using Zallanex.Views.Components;
 using TalriTec.Utils;
 
 namespace Services.GUIGenClass.Prefabs {

@@ -83,10 +83,10 @@ namespace Zallanex.ViewModels {
         public void GameStart() {
             stoping_ = false;
             speeds = new List<float> {
-                arrowControl.Width/cheerleaderSetting_.speed,
-                arrowControl.Width/cheerleaderSetting_.mult1Speed,
-                arrowControl.Width/cheerleaderSetting_.mult2Speed,
-                arrowControl.Width/cheerleaderSetting_.mult3Speed,
+                (float)(arrowControl.Width/cheerleaderSetting_.speed),
+                (float)(arrowControl.Width/cheerleaderSetting_.mult1Speed),
+                (float)(arrowControl.Width/cheerleaderSetting_.mult2Speed),
+                (float)(arrowControl.Width/cheerleaderSetting_.mult3Speed),
             };
             arrowControl.Speed = speeds[0];
             bonus.Initialize(cheerleaderSetting_);

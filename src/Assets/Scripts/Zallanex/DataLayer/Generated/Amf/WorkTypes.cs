@@ -1,16 +1,11 @@
 using Interlace.Amf;
-using Game;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using TalriTec.Collections;
 using TalriTec.Collections.Persistence;
-using TalriTec.Collections.WeakRef;
 using TalriTec.Extensions;
-using TalriTec.Ioc;
-using TalriTec.StateMachine.Unity;
 using TalriTec.Utils;
-using TalriTec.Utils.String;
 
 namespace Zallanex.DataLayer.GeneratedAmf
 {

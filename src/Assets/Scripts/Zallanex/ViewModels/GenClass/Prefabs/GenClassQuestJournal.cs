@@ -1,7 +1,6 @@
 using TalriTec.Utils;
 
 using Zallanex.ViewModels;
-using Services.GUIGenClass.Asset;
 using UnityEngine;
 using UnityEngine.UI;
 

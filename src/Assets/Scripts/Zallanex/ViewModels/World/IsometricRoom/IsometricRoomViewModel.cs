@@ -8,7 +8,6 @@ using TalriTec.Infrastructure;
 using TalriTec.Interactive;
 using TalriTec.JsTree;
 using TalriTec.Managers;
-using TalriTec.Serialization;
 using TalriTec.Threading;
 using TalriTec.Utils;
 using Zallanex.DataLayer.Amf;

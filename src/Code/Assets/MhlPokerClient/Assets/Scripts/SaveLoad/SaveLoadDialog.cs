@@ -1,4 +1,3 @@
-using ShipHunter;
 using System;
 using System.IO;
 using UnityEngine;

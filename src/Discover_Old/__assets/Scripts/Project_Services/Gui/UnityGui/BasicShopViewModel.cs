@@ -4,26 +4,17 @@ using System.Linq;
 using Zallanex.Events;
 using Zallanex.Extensions;
 using Zallanex.DataLayer.GeneratedAmf;
-using Zallanex.Extensions.Collections;
 using Zallanex.Infrastructure;
-using Zallanex.UnityGui;
 using Zallanex.ViewModels.World;
-using Zallanex.Views.World;
 using Zallanex.ViewModels;
 using Zallanex.Events;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
 using Zallanex.Models;
-using Zallanex.Models.Facilities;
-using Zallanex.Services.Serialization.Operations;
-using Zallanex.UnityGui;
 using TalriTec.Mvvm;
 using TalriTec.Threading;
 using UnityEngine;
-using TalriTec.NativeBridge.Facebook;
 using Zallanex.Services;
-using Zallanex.Services.GameEvents;
-using Zallanex.Views;
 using UnityEngine.UI;
 
 public abstract class BasicShopViewModel : GuiWidgetViewModel

@@ -39,16 +39,16 @@ namespace Zallanex.DataLayer.Persistence
 
 		[NonSerialized]
 		[AmfNotMapped]
-		private Zallanex.DataLayer.GeneratedAmf.MhlAmfTestDataContext context_;
+		private Zallanex.DataLayer.GeneratedAmf.ZallanexAmfTestDataContext context_;
 
 		[AmfNotMapped]
-		public Zallanex.DataLayer.GeneratedAmf.MhlAmfTestDataContext Context
+		public Zallanex.DataLayer.GeneratedAmf.ZallanexAmfTestDataContext Context
 		{
 			get
 			{
 				if (context_ == null)
 				{
-					context_ = Zallanex.Infrastructure.NiftyInsert.Get<Zallanex.DataLayer.GeneratedAmf.MhlAmfTestDataContext>();
+					context_ = Zallanex.Infrastructure.NiftyInsert.Get<Zallanex.DataLayer.GeneratedAmf.ZallanexAmfTestDataContext>();
 				}
 				return context_;
 			}

@@ -1,8 +1,8 @@
+using System;
 using System.Collections.Generic;
 using TalriTec.JsTree;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.DataLayer.JsTree;
-using Mhl.Views.Elements.Progress;
 using UnityEngine;
 using Ninject;
 using TalriTec.Utils;

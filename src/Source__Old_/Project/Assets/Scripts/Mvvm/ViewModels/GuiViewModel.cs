@@ -1,8 +1,6 @@
 using TalriTec.Mvvm;
-using TalriTec.Screens;
 using Zallanex.Events;
 using Zallanex.Services;
-using Zallanex.UIDesigner;
 using Ninject;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,3 @@
-using Services.GUIPrefabBuild;
-using MissingResourceException = Services.GUIPrefabBuild.MissingResourceException;
 using UnityEngine;
 using UnityEngine.UI;
 using TalriTec.Utils;

@@ -1,5 +1,3 @@
-using Services.GUIPrefabBuild;
-using MissingResourceException = Services.GUIPrefabBuild.MissingResourceException;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -6,7 +6,6 @@ using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
 using Zallanex.Managers;
 using Zallanex.Models;
-using UI;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using TalriTec.Extensions;
 using TalriTec.Mvvm;
 using TalriTec.Infrastructure;
 
-using UI.Infrastructure;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,7 +2,6 @@ using TalriTec.Mvvm;
 using TalriTec.Infrastructure;
 using TalriTec.Threading;
 
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
 

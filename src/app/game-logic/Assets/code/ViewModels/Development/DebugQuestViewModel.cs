@@ -8,7 +8,6 @@ using Ninject;
 using Zallanex.Events;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
-using Zallanex.ViewModels.World.Behaviors;
 
 public class DebugQuestViewModel : ViewModelBase
 {

@@ -1,8 +1,6 @@
-using TalriTec.Diagnostic;
 using TalriTec.Extensions;
 using TalriTec.Mvvm;
 using TalriTec.Threading;
-using TalriTec.Utilities;
 using TalriTec.Managers;
 using UnityEngine;
 using UnityEngine.UI;

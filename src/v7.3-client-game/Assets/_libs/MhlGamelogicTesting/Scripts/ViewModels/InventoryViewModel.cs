@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using DataLayer.GeneratedAmf;
 using TalriTec.Mvvm;
 using Services.GUIGenClass.Prefabs;
 using UnityEngine;

@@ -12,7 +12,7 @@ using Zallanex;
 using TalriTec.Infrastructure;
 
 using TalriTec.EventModel;
-using Zallanex.ViewModels.Tutorial;
+using Services.GUIGenClass.Prefabs;
 
 
 namespace Zallanex.ViewModels

@@ -5,7 +5,6 @@ using Zallanex.Infrastructure;
 using Zallanex.Events;
 using Ninject;
 using TalriTec.EventModel;
-using Mhl.Command.OutPipes.Minigames.ClassResults;
 using Services.GUIGenClass.Prefabs;
 using Zallanex.Commands;
 

@@ -1,8 +1,6 @@
 using TalriTec.EventModel;
 using TalriTec.EventModelUtils;
 using TalriTec.Infrastructure;
-using TalriTec.Foundation.WeakValueObject;
-using RestKit;
 using TalriTec.Utils;
 using Zallanex.Events;
 using Zallanex.DataLayer.GeneratedAmf;
@@ -16,9 +14,6 @@ using UnityEngine;
 using TalriTec.Threading;
 using System.Text.RegularExpressions;
 using Zallanex.Infrastructure;
-using Mhl.Logic.Appmissions;
-using Mhl.CSV;
-using TalriTec.SpyreUI.Element;
 using UnityEngine.EventSystems;
 
 namespace Zallanex.ViewModels.World.CityMap {

@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 
-using TalriTec.Actions;
-using TalriTec.DataLayer;
-using TalriTec.DataLayer.Entities;
-using TalriTec.DataModel;
 using TalriTec.EventModel;
 using Interlace.Amf;
-using TalriTec.Infrastructure.Logging;
 using TalriTec.Utils;
 
 namespace Zallanex.DataLayer.Persistence

@@ -4,18 +4,14 @@ using TalriTec.EventModel;
 using TalriTec.Mvvm;
 using TalriTec.Infrastructure;
 using Ninject;
-using TalriTec.Impl;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
 
-using Assets._libs.MhlGamelogicTesting.Scripts.DataLayer;
-using DataLayer.GeneratedAmf;
 using Services.GUIGenClass.Prefabs;
 using System;
 using Zallanex.Commands;
 using Zallanex.Models;
 using TalriTec.Managers;
-using Zallanex.Models.Delegate;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

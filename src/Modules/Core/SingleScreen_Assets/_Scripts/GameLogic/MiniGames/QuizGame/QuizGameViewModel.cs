@@ -32,7 +32,7 @@ public class QuizGameViewModel : TalriTec.Mvvm.ViewModelBase, IResourceOrigin
     private Zallanex.Infrastructure.IGameLogic GameLogic { get; set; }
 
     [Inject]
-    private Zallanex.DataLayer.GeneratedAmf.MhlAmfTestDataContext DataContext { get; set; }
+    private Zallanex.DataLayer.GeneratedAmf.ZallanexAmfTestDataContext DataContext { get; set; }
 
     public bool ProgressBarMode
     {

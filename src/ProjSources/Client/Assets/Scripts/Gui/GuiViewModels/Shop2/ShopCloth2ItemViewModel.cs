@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using TalriTec.Mvvm;
 using Zallanex;
-using Mhl.ClothingSystem;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
@@ -82,7 +81,7 @@ public class ShopCloth2ItemViewModel : BasicShopItemViewModel
         }
         catch (Exception excep)
         {
-            Debug.LogError(excep.ToString());
+            UnityEngine.Debug.LogError(excep.ToString());
         }
     }
 }

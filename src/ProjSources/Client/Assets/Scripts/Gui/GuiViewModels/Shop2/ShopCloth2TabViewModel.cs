@@ -1,4 +1,3 @@
-using Mhl.ClothingSystem;
 using UnityEngine;
 using Zallanex.DataLayer.GeneratedAmf;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using TalriTec.JsTree;
 using TalriTec.Mvvm;
-using TalriTec.UiTools.Views;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;
 using Zallanex.Infrastructure;

@@ -5,7 +5,6 @@ using Zallanex.Infrastructure;
 using UnityEngine;
 using UnityEngine.UI;
 using Zallanex.Events;
-using Zallanex.Events.SocialEvents;
 
 namespace Zallanex.ViewModels
 {

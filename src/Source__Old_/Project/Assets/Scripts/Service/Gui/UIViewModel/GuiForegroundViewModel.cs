@@ -1,14 +1,10 @@
-using TalriTec.Screens;
 using TalriTec.Mvvm;
-using Infrastructure;
-using Zallanex.Configs;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.DataLayer.JsTree;
 using Zallanex.Events;
 using Zallanex.Extensions;
 using Zallanex.Infrastructure;
 using Zallanex.Models;
-using Zallanex.UIDesigner;
 using Zallanex.ViewModels.World;
 using Ninject;
 using Ninject.Syntax;
@@ -96,6 +92,11 @@ namespace Zallanex.ViewModels
             var position = Vector3.Scale(center, screenSize);
             CreateResourceSpent_(position, stat, amount);
         }
+
+	    public void CreateItemDrop(Vector3 origin, Items item)
+	    {
+	        throw new System.NotSupportedException();
+	    }
 
 	    private void CreateRewardDrop_(Vector3 origin, Stats stat, int amount)
 	    {

@@ -1,7 +1,6 @@
 using TalriTec.Mvvm;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Infrastructure;
-using Zallanex.UIDesigner;
 using Zallanex.ViewModels.World;
 using Zallanex.Models;
 using Zallanex.Services;

@@ -6,7 +6,6 @@ namespace TalriTec.Mvvm {
     using TalriTec;
     using TalriTec.Collections;
     using TalriTec.EventModel;
-    using TalriTec.Settings;
     using Zallanex.Infrastructure;
     using Ninject;
     using Ninject.Parameters;

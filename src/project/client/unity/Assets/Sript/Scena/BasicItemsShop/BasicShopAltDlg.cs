@@ -6,7 +6,6 @@ using TalriTec.Mvvm;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
 using Zallanex.DataLayer.GeneratedAmf;
-using Mhl.Database;
 
 public class BasicShopAltDlg : MonoBehaviour
 {

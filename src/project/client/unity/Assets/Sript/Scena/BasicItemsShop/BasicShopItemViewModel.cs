@@ -1,3 +1,4 @@
+using Ninject;
 using UnityEngine;
 using UnityEngine.UI;
 using TalriTec;
@@ -6,7 +7,6 @@ using TalriTec.EventModel;
 using Zallanex.Events;
 using Zallanex.Infrastructure;
 using Zallanex.DataLayer.GeneratedAmf;
-using Mhl.Database;
 using System.Linq;
 using Zallanex;
 using TalriTec.Infrastructure;

@@ -1,3 +1,4 @@
+using Ninject;
 using UnityEngine;
 using UnityEngine.UI;
 using System;

@@ -1,5 +1,3 @@
-using Assets.Scripts.UI.Common.Atlases;
-using Assets.src.Gui_Code.Common.ViewModels;
 using TalriTec.Utils;
 using Zallanex;
 using Zallanex.Infrastructure;

@@ -1,6 +1,6 @@
 namespace Services.GUIGenClass.Prefabs
 {
-	public class GenClassShopFurnitureTab : Services.GUIGenClass.Prefabs.GenClassTextPrefab  {
+	public class GenClassShopFurnitureTab : global::GenClassTextPrefab  {
 		public override void BuildInitial()
 		{
 			this.gameobject = new UnityEngine.GameObject("ShopFurnitureTab");

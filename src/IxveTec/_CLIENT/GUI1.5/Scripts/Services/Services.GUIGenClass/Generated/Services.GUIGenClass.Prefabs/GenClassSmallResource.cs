@@ -1,6 +1,6 @@
 namespace Services.GUIGenClass.Prefabs
 {
-	public class GenClassSmallResource : Services.GUIGenClass.Prefabs.GenClassTextPrefab  {
+	public class GenClassSmallResource : global::GenClassTextPrefab  {
 		public override void BuildInitial()
 		{
 			this.gameobject = new UnityEngine.GameObject("smallResource");
