@@ -74,7 +74,7 @@ namespace UnityEngine
             return index < levels.Count ? levels[index] : index.ToString();
         }
 
-        static void Load(string name, bool additive)
+        internal static void Loaded(string name)
         {
             if (!levels.Contains(name))
             {
@@ -82,6 +82,11 @@ namespace UnityEngine
             }
             loadedLevelName = name;
             loadedLevel = levels.IndexOf(name);
+        }
+
+        static void Load(string name, bool additive)
+        {
+            Loaded(name);
             UnityPlayer.LoadLevel(additive);
         }
 

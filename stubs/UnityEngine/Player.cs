@@ -19,6 +19,7 @@ namespace UnityEngine
         static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static Dictionary<Type, Msgs> msgs = new Dictionary<Type, Msgs>();
         static string run, resources;
+        static bool loading;
         static int mainThread = Thread.CurrentThread.ManagedThreadId;
 
         internal static bool OnMainThread
@@ -79,6 +80,27 @@ namespace UnityEngine
             foreach (var d in due)
             {
                 DestroyNow(d.Key);
+            }
+        }
+
+        // Builds a scene's root objects as a scene file holds them: Awake and OnEnable run once the whole scene stands,
+        // in the order the components were added (the host adds them in the game's script execution order).
+        public static void LoadScene(string name, Action build)
+        {
+            Application.Loaded(name);
+            var first = behaviours.Count;
+            loading = true;
+            try
+            {
+                build();
+            }
+            finally
+            {
+                loading = false;
+            }
+            foreach (var b in behaviours.Skip(first).ToList())
+            {
+                Refresh(b);
             }
         }
 
@@ -221,7 +243,7 @@ namespace UnityEngine
         internal static void Refresh(Behaviour behaviour)
         {
             var b = behaviour as MonoBehaviour;
-            if (b == null || b.destroyed || b.dying)
+            if (loading || b == null || b.destroyed || b.dying)
             {
                 return;
             }

@@ -1,8 +1,12 @@
 // Stand-in for Unity's UnityEngine.Resources, AssetBundle, TextAsset and ScriptableObject (no engine; see README).
+// Resources.Load reads UnityPlayer.ResourcesFolder: a file becomes a TextAsset; a "<path>.prefab" file (JSON: name,
+// components [{type, fields}], children) becomes a prefab; a ScriptableObject asset gets the file's bytes in its byte[] field.
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -25,6 +29,18 @@ namespace UnityEngine
             var file = !Directory.Exists(dir) ? null : File.Exists(full) ? full
                 : Directory.GetFiles(dir, Path.GetFileName(full) + ".*").OrderBy(f => f).FirstOrDefault();
             var name = Path.GetFileName(path);
+            if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject)))
+            {
+                return Prefab(JsonDocument.Parse(File.ReadAllText(file)).RootElement, null);
+            }
+            if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
+            {
+                var asset = ScriptableObject.CreateInstance(type);
+                asset.name = name;
+                var field = type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).First(f => f.FieldType == typeof(byte[]));
+                field.SetValue(asset, File.ReadAllBytes(file));
+                return asset;
+            }
             if (file != null && (type == typeof(Object) || type == typeof(TextAsset)))
             {
                 return new TextAsset(File.ReadAllBytes(file)) { name = name };
@@ -35,6 +51,42 @@ namespace UnityEngine
                 ((Texture2D)art).LoadImage(File.ReadAllBytes(file));
             }
             return art;
+        }
+
+        static GameObject Prefab(JsonElement json, Transform parent)
+        {
+            var go = new GameObject(json.GetProperty("name").GetString(), new Transform(), true);
+            if (parent != null)
+            {
+                go.transform.SetParent(parent, false);
+            }
+            JsonElement list;
+            if (json.TryGetProperty("components", out list))
+            {
+                foreach (var entry in list.EnumerateArray())
+                {
+                    var typeName = entry.GetProperty("type").GetString();
+                    var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+                    var component = go.GetComponent(type) ?? go.AddComponent(type);
+                    JsonElement fields;
+                    if (entry.TryGetProperty("fields", out fields))
+                    {
+                        foreach (var value in fields.EnumerateObject())
+                        {
+                            var field = type.GetField(value.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                            field.SetValue(component, JsonSerializer.Deserialize(value.Value.GetRawText(), field.FieldType));
+                        }
+                    }
+                }
+            }
+            if (json.TryGetProperty("children", out list))
+            {
+                foreach (var child in list.EnumerateArray())
+                {
+                    Prefab(child, go.transform);
+                }
+            }
+            return go;
         }
 
         internal static Object Placeholder(Type type, string name)

@@ -158,7 +158,7 @@ public class ClothAttachmentLoader : AttachmentLoader {
 			string slotName = part.SkeletonSlot.title;
 			
 			assetHandle.LazyCallOnAssetLoaded(tex => {
-				collectionBuilder.AddTexture(tex, slotName);
+				collectionBuilder.AddTexture(tex, slotName, tk2dBaseSprite.Anchor.MiddleCenter);
 				
 				if (collectionBuilder.TextureInfos.Count == GetClothParts(cloth, emotion).Count()) {
 					collectionBuilder.Rebuild(true);

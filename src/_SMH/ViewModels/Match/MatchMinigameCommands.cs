@@ -4,6 +4,7 @@ namespace Zallanex.ViewModels
   {
     Cheerleader = 0,
     Restart = 1,
-    Next = 2
+    Next = 2,
+    PlayerLose = Next
   }
 }

@@ -6,6 +6,10 @@ namespace Zallanex.ViewModels
     BreakTime = 1,
     Finish = 2,
     Match = 3,
-    None = 4
+    None = 4,
+    CheerleaderStart = Cheerleder,
+    MatchBreak = BreakTime,
+    MatchEnd = Finish,
+    FirstWelcomeDialog = None
   }
 }

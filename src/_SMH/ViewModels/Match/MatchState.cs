@@ -5,6 +5,8 @@ namespace Zallanex.ViewModels
     None = 0,
     Facedown = 1,
     EnemyAttack = 2,
-    PlayerAttack = 3
+    PlayerAttack = 3,
+    Attack = PlayerAttack,
+    Defense = EnemyAttack
   }
 }

@@ -4,6 +4,7 @@ namespace Zallanex.ViewModels
   {
     None = 0,
     Enemy = 1,
-    Player = 2
+    Player = 2,
+    Bot = Enemy
   }
 }

@@ -17,5 +17,10 @@ namespace TalriTec.Assets
             get { return bytes_; }
             set { bytes_ = value; }
         }
+
+        public string Text
+        {
+            get { return System.Text.Encoding.UTF8.GetString(bytes_); }
+        }
     }
 }

@@ -5,6 +5,7 @@ using Spine;
 using Ninject;
 using System.IO;
 using TalriTec.EventModel;
+using TalriTec.Infrastructure;
 using TalriTec.Threading;
 using Zallanex.DataLayer.GeneratedAmf;
 using Zallanex.Events;

@@ -48,7 +48,7 @@ namespace Zallanex.ViewModels
             {
                 EventAggregator.GetEvent<DataReadyEvent>().Subscribe(() =>
                 {
-                    var context = Infrastructure.NiftyInsert.Get<DataLayer.GeneratedAmf.MhlAmfTestDataContext>();
+                    var context = Infrastructure.NiftyInsert.Get<DataLayer.GeneratedAmf.ZallanexAmfTestDataContext>();
                     hints_ = context.hints.Values.ToList();
                     if (hints_.Count == 0) return;
                     var id = UnityEngine.Random.Range(0, hints_.Count);

@@ -11,6 +11,7 @@ using Holoville.HOTween;
 using Holoville.HOTween.Core;
 using Holoville.HOTween.Plugins.Core;
 using Ninject;
+using TalriTec.EventModelUtils;
 using TalriTec.Managers;
 using TalriTec.Mvvm;
 

@@ -1,3 +1,4 @@
+using System;
 using TalriTec.Extensions;
 using TalriTec.Infrastructure;
 using TalriTec.Managers;

@@ -353,7 +353,7 @@ namespace Zallanex.ViewModels.World.IsometricRoom
 			for (var x = 0; x < WorldGrid.xMax; x++)
 				for (var y = 0; y < WorldGrid.yMax; y++)
 				{
-					if (!WorldGrid.fills[y, x]) continue;
+					if (!WorldGrid.fills[x, y]) continue;
 					var nextPos = new Vector3(x, y);
 					var nextDistance = Vector3.Distance(playerStartPosition, nextPos);
 					if (nextDistance < distance)
@@ -496,7 +496,7 @@ namespace Zallanex.ViewModels.World.IsometricRoom
 				go.gameObject.transform.parent = gameObject.transform;
 				go.Initialize(v, spriteCollection_);
 
-				go.transform.localEulerAngles = new Vector3(0, 0, v.rotate);
+				go.transform.localEulerAngles = new Vector3(0, 0, (float)v.rotate);
 
 				go.Split(WorldGrid);
 				objects[v.id] = go;

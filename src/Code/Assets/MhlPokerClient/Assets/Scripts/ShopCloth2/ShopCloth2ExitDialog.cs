@@ -68,7 +68,7 @@ public class ShopCloth2ExitDialog : ViewModelBase
         int i = 0;
 	    foreach (var pair in dic)
 	    {
-            var priceParam = this.CreateObject<GenClassShopClothPrice>();
+            var priceParam = GenClassTextPrefab.CreateIn<GenClassShopClothPrice>(this.transform).gameobject.transform;
 			var image = priceParam.GetComponent<Image>();
 
             IconsService.InitializeImage(ref image, pair.Key);

@@ -119,7 +119,7 @@ namespace Zallanex.ViewModels
 					uv.Add(new Vector2( vx, vy));
 					uv.Add(new Vector2( vx, uy));
 
-					var auv1 = new Vector2(0, 0),
+					Vector2 auv1 = new Vector2(0, 0),
 						buv1 = new Vector2(0, 1),
 						cuv1 = new Vector2(1, 1),
 						duv1 = new Vector2(1, 0);
