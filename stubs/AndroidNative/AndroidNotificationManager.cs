@@ -41,12 +41,6 @@ public class AndroidNotificationManager
         get { return single; }
     }
 
-    // Stand-in only: the notifications scheduled and not cancelled.
-    public IList<AndroidNotificationBuilder> Scheduled
-    {
-        get { return scheduled.AsReadOnly(); }
-    }
-
     public int ScheduleLocalNotification(AndroidNotificationBuilder builder)
     {
         if (builder.Id <= 0)

@@ -8,22 +8,12 @@ public class GooglePurchase
     public string productId { get; set; }
     public string originalJson { get; set; }
     public string signature { get; set; }
-
-    public override string ToString()
-    {
-        return "GooglePurchase productId: " + productId + ", orderId: " + orderId;
-    }
 }
 
 public class GoogleSkuInfo
 {
     public string productId { get; set; }
     public string price { get; set; }
-
-    public override string ToString()
-    {
-        return "GoogleSkuInfo productId: " + productId + ", price: " + price;
-    }
 }
 
 namespace Prime31

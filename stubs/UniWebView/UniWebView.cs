@@ -1,4 +1,4 @@
-// Stand-in for the UniWebView plugin (UniWebView, UniWebViewEdgeInsets): keeps url, insets and visibility, shows no page (see README).
+// Stand-in for the UniWebView plugin (UniWebView, UniWebViewEdgeInsets): keeps url and insets, shows no page (see README).
 using UnityEngine;
 
 public class UniWebViewEdgeInsets
@@ -20,9 +20,6 @@ public class UniWebView : MonoBehaviour
     public UniWebViewEdgeInsets insets = new UniWebViewEdgeInsets(0, 0, 0, 0);
     public bool loadOnStart, autoShowWhenLoadComplete, toolBarShow, backButtonEnable = true, bouncesEnable, zoomEnable;
 
-    // Stand-in only: whether Show was called more lately than Hide.
-    public bool Visible { get; private set; }
-
     void Start()
     {
         if (loadOnStart)
@@ -38,11 +35,9 @@ public class UniWebView : MonoBehaviour
 
     public void Show()
     {
-        Visible = true;
     }
 
     public void Hide()
     {
-        Visible = false;
     }
 }

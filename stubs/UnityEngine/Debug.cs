@@ -89,7 +89,7 @@ namespace UnityEngine
         {
             var text = message == null ? "Null" : message.ToString();
             var prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
-            Console.WriteLine(prefix + text);
+            Console.WriteLine(prefix + text + (type == LogType.Exception && !string.IsNullOrEmpty(stack) ? "\n" + stack : ""));
             Application.LogCallback[] main, any;
             lock (later)
             {

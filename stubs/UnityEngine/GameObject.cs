@@ -99,6 +99,10 @@ namespace UnityEngine
                 }
             }
             var c = (Component)Activator.CreateInstance(type, true);
+            if (c is MonoBehaviour)
+            {
+                UnityPlayer.FillSerialized(c, 0);
+            }
             Attach(c);
             UnityPlayer.Added(c);
             return c;

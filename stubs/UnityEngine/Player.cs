@@ -425,6 +425,44 @@ namespace UnityEngine
             return dst;
         }
 
+        // Unity's serializer never leaves a script's serialized field null: strings, arrays, lists and [Serializable] classes start empty.
+        internal static void FillSerialized(object o, int depth)
+        {
+            for (var t = o.GetType(); t != null && t != typeof(object) && (t.Namespace == null || !t.Namespace.StartsWith("UnityEngine")); t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.GetValue(o) != null)
+                    {
+                        continue;
+                    }
+                    var ft = f.FieldType;
+                    object v = null;
+                    if (ft == typeof(string))
+                    {
+                        v = "";
+                    }
+                    else if (ft.IsArray && ft.GetArrayRank() == 1)
+                    {
+                        v = Array.CreateInstance(ft.GetElementType(), 0);
+                    }
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        v = Activator.CreateInstance(ft);
+                    }
+                    else if (ft.IsClass && !typeof(Object).IsAssignableFrom(ft) && ft.IsDefined(typeof(SerializableAttribute), false) && depth < 7 && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        v = Activator.CreateInstance(ft);
+                        FillSerialized(v, depth + 1);
+                    }
+                    if (v != null)
+                    {
+                        f.SetValue(o, v);
+                    }
+                }
+            }
+        }
+
         static void CopyFields(object src, object dst, Type stop, bool unity, Dictionary<Object, Object> map, int depth)
         {
             for (var t = src.GetType(); t != null && t != stop; t = t.BaseType)

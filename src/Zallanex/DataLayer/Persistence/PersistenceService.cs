@@ -319,7 +319,7 @@ namespace Zallanex.DataLayer.Persistence
 
         private void BackgroundSave_(AmfArray amfArray, string path)
         {
-            Dispatcher.Current.PostBackgroundTask(() => {
+            Dispatcher.Current.PostBackgroundTask(() => { lock (metaBuilder_) {
                 try
                 {
                     Stopwatch watch = Stopwatch.StartNew();
@@ -347,7 +347,7 @@ namespace Zallanex.DataLayer.Persistence
                     Log.Error("Unable to save game to {0}:\n{1}", path, e.FullMessage());
                     saveCompleteEvent_.Set();
                 }
-            });
+            }});
         }
 
         private void DoSave_(string path)

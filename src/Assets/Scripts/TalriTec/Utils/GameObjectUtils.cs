@@ -20,6 +20,10 @@ namespace TalriTec.Utils
 
         public static GameObject FindChild(this GameObject parent, string name)
         {
+            if (parent == null)
+            {
+                return null;
+            }
             foreach (Transform child in parent.transform)
             {
                 if (child.name == name)

@@ -61,7 +61,7 @@ namespace Zallanex.DataLayer.Persistence
                 {
                     Log.Info("PeristentData {0} ({1}) was null, creating new instance", p.Name, p.PropertyType.Name);
                     object instance = Activator.CreateInstance(p.PropertyType);
-                    p.SetValue(this, instance);
+                    GetType().GetProperty(p.Name).SetValue(this, instance, null);
                 }
             }
         }

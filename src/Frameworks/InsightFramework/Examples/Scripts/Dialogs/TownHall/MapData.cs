@@ -28,7 +28,7 @@ namespace Zallanex.DataLayer.Persistence
 				{
 					Log.Info("SaveData {0} ({1}) was null, creating new instance", propertyDescriptor.Name, propertyDescriptor.PropertyType.Name);
 					var defaultValue = Activator.CreateInstance(propertyDescriptor.PropertyType);
-					propertyDescriptor.SetValue(this, defaultValue);
+					GetType().GetProperty(propertyDescriptor.Name).SetValue(this, defaultValue, null);
 				}
 			}
 		}

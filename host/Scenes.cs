@@ -1,0 +1,56 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Zallanex;
+using Zallanex.Infrastructure;
+using Zallanex.Services;
+
+namespace Host
+{
+    // The scenes the game starts from, with the root objects a scene file would hold (no scene files exist).
+    // Components are listed in the game's script execution order: PrioritySetupService binds the kernel first.
+    public static class Scenes
+    {
+        public static void BuildStart()
+        {
+            var camera = new GameObject("Main Camera");
+            camera.tag = "MainCamera";
+            camera.AddComponent<Camera>();
+            camera.AddComponent<AudioListener>();
+
+            var audio = new GameObject("_AudioManager");
+
+            var env = new GameObject("_GlobalEnv");
+            var splash = new GameObject("splashScreenCanvas");
+            splash.transform.SetParent(env.transform, false);
+            splash.AddComponent<RectTransform>();
+            splash.AddComponent<Canvas>();
+            splash.AddComponent<CanvasScaler>();
+
+            var video = new GameObject("logoVideo");
+            video.transform.SetParent(splash.transform, false);
+            video.AddComponent<RectTransform>();
+            foreach (var name in new[] { "videoLayer", "videoPreview" })
+            {
+                var layer = new GameObject(name);
+                layer.transform.SetParent(video.transform, false);
+                layer.AddComponent<RawImage>();
+            }
+
+            env.AddComponent<PrioritySetupService>();
+            env.AddComponent<MainPrototypeScript>();
+            env.AddComponent<DownloadService>();
+            env.AddComponent<NeverDestroy>();
+            env.AddComponent<SpriteManagerProxy>().sprites = new System.Collections.Generic.List<Sprite>();
+            video.AddComponent<PlayFullScreenVideo>();
+            audio.AddComponent<AudioManager>();
+        }
+
+        public static void BuildEditorRoom()
+        {
+            var env = new GameObject("_GlobalEnv");
+            env.AddComponent<PrioritySetupServiceEditor>();
+            env.AddComponent<DownloadService>();
+            new GameObject("RoomEditor").AddComponent<RoomEditorMain>();
+        }
+    }
+}

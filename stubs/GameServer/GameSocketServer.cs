@@ -1,0 +1,274 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace GameServerStandIn
+{
+    // The game server over TCP: frames of a 4-byte big-endian length and an AMF3 body (length 0 is a keep-alive).
+    // A request is a map with cmd and seq; the reply carries the same seq, status, the server time and, for enter,
+    // the updates that create the user's node in the client's luasrv tree.
+    sealed class GameSocketServer : IDisposable
+    {
+        readonly TcpListener listener;
+        readonly Users users;
+        readonly List<TcpClient> clients = new List<TcpClient>();
+        Thread thread;
+
+        public GameSocketServer(int tcpPort, Users users)
+        {
+            listener = new TcpListener(IPAddress.Loopback, tcpPort);
+            this.users = users;
+        }
+
+        public void Start()
+        {
+            listener.Start();
+            thread = new Thread(Accept_) { IsBackground = true, Name = "GameServer TCP" };
+            thread.Start();
+        }
+
+        public void Dispose()
+        {
+            listener.Stop();
+            lock (clients)
+            {
+                foreach (var client in clients)
+                {
+                    client.Close();
+                }
+                clients.Clear();
+            }
+        }
+
+        void Accept_()
+        {
+            while (true)
+            {
+                TcpClient client;
+                try
+                {
+                    client = listener.AcceptTcpClient();
+                }
+                catch (Exception)
+                {
+                    return;
+                }
+                lock (clients)
+                {
+                    clients.Add(client);
+                }
+                new Thread(() => Serve_(client)) { IsBackground = true, Name = "GameServer client" }.Start();
+            }
+        }
+
+        void Serve_(TcpClient client)
+        {
+            client.NoDelay = true;
+            User user = null;
+            try
+            {
+                var stream = client.GetStream();
+                byte[] frame;
+                while ((frame = ReadFrame_(stream)) != null)
+                {
+                    if (frame.Length == 0)
+                    {
+                        continue;
+                    }
+                    int size;
+                    var request = AMF3.Decode(frame, 0, out size).Map;
+                    if (request == null)
+                    {
+                        continue;
+                    }
+                    var body = AMF3.Encode(Answer_(request, ref user));
+                    var data = new byte[body.Length + 4];
+                    data[0] = (byte)(body.Length >> 24);
+                    data[1] = (byte)(body.Length >> 16);
+                    data[2] = (byte)(body.Length >> 8);
+                    data[3] = (byte)body.Length;
+                    Buffer.BlockCopy(body, 0, data, 4, body.Length);
+                    stream.Write(data, 0, data.Length);
+                }
+            }
+            catch (Exception e)
+            {
+                if (!(e is IOException || e is ObjectDisposedException || e is SocketException))
+                {
+                    Console.Error.WriteLine("[GameServer] game connection: " + e);
+                }
+            }
+            finally
+            {
+                lock (clients)
+                {
+                    clients.Remove(client);
+                }
+                client.Close();
+            }
+        }
+
+        static byte[] ReadFrame_(Stream stream)
+        {
+            var header = ReadExactly_(stream, 4);
+            if (header == null)
+            {
+                return null;
+            }
+            var length = (header[0] << 24) | (header[1] << 16) | (header[2] << 8) | header[3];
+            if (length < 0)
+            {
+                throw new IOException("Bad frame length " + length);
+            }
+            return length == 0 ? new byte[0] : ReadExactly_(stream, length);
+        }
+
+        static byte[] ReadExactly_(Stream stream, int count)
+        {
+            var buffer = new byte[count];
+            for (var read = 0; read < count; )
+            {
+                var n = stream.Read(buffer, read, count - read);
+                if (n <= 0)
+                {
+                    return null;
+                }
+                read += n;
+            }
+            return buffer;
+        }
+
+        TypedMap Answer_(TypedMap request, ref User user)
+        {
+            TypedValue cmd, seq;
+            request.TryGetValue("cmd", out cmd);
+            request.TryGetValue("seq", out seq);
+            var reply = new TypedMap();
+            reply["seq"] = seq.Integer;
+            reply["time"] = Users.Now;
+            if (cmd.String == "enter")
+            {
+                user = users.Find(request.Get("setCookie[user]").String, request.Get("setCookie[account]").String);
+                if (user == null)
+                {
+                    return Fail_(reply, "Unknown user: sign in first");
+                }
+                var value = new TypedMap();
+                lock (user)
+                {
+                    value["ticketsCL"] = Copy_(user.Tickets);
+                }
+                var path = new TypedList();
+                path.Add("user");
+                var update = new TypedMap();
+                update["path"] = path;
+                update["value"] = value;
+                var updates = new TypedList();
+                updates.Add(update);
+                reply["status"] = true;
+                reply["updates"] = updates;
+                return reply;
+            }
+            if (cmd.String == "ping")
+            {
+                reply["status"] = true;
+                return reply;
+            }
+            if (user == null)
+            {
+                return Fail_(reply, "Not entered");
+            }
+            lock (user)
+            {
+                switch (cmd.String)
+                {
+                    case "saveProfile":
+                        var profile = new TypedMap();
+                        profile["id"] = request.Get("id").String ?? string.Empty;
+                        profile["data"] = request.Get("data");
+                        profile["meta"] = request.Get("meta");
+                        profile["saveTime"] = Users.Now;
+                        user.Profiles[profile["id"].String] = profile;
+                        break;
+                    case "getProfile":
+                        TypedMap saved;
+                        if (!user.Profiles.TryGetValue(request.Get("id").String ?? string.Empty, out saved))
+                        {
+                            return Fail_(reply, "No profile");
+                        }
+                        foreach (var pair in saved)
+                        {
+                            reply[pair.Key] = pair.Value;
+                        }
+                        break;
+                    case "applyMetrics":
+                        foreach (var metric in Items_(request.Get("metrics")))
+                        {
+                            user.Metrics.Add(metric.Map);
+                        }
+                        break;
+                    case "applySteps":
+                        var steps = request.Get("steps").Map;
+                        if (steps != null)
+                        {
+                            foreach (var step in steps.Keys)
+                            {
+                                long id;
+                                if (long.TryParse(step.String, out id))
+                                {
+                                    user.Steps.Add(id);
+                                }
+                            }
+                        }
+                        break;
+                    case "resolveTicket":
+                        user.Tickets.Remove(request.Get("id").Integer.ToString());
+                        break;
+                    case "setBlockTime":
+                        user.BlockedUntil = Users.Now + request.Get("timeLeft").Double;
+                        user.BlockReason = request.Get("reason").Integer;
+                        break;
+                    default:
+                        return Fail_(reply, "Unknown command " + cmd.String);
+                }
+            }
+            reply["status"] = true;
+            return reply;
+        }
+
+        static TypedMap Fail_(TypedMap reply, string error)
+        {
+            reply["status"] = false;
+            reply["error"] = error;
+            return reply;
+        }
+
+        static TypedMap Copy_(TypedMap map)
+        {
+            var copy = new TypedMap();
+            foreach (var pair in map)
+            {
+                copy[pair.Key] = pair.Value;
+            }
+            return copy;
+        }
+
+        // The dense items of a decoded AMF array: a list, or the "_list" of an array that has named keys too.
+        static TypedList Items_(TypedValue value)
+        {
+            return value.List ?? value["_list"].List ?? new TypedList();
+        }
+    }
+
+    static class TypedMapExtensions
+    {
+        public static TypedValue Get(this TypedMap map, string key)
+        {
+            TypedValue value;
+            return map.TryGetValue(key, out value) ? value : TypedValue.Undefined;
+        }
+    }
+}
