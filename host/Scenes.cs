@@ -48,9 +48,30 @@ namespace Host
         public static void BuildEditorRoom()
         {
             var env = new GameObject("_GlobalEnv");
+            var editor = new GameObject("RoomEditor");
+            var controls = Child(editor, "controls").AddComponent<RectTransform>();
+            var login = Child(editor, "loginPanel");
+            var rooms = Child(editor, "roomPanel");
+            Child(rooms, "Rooms").AddComponent<GridLayoutGroup>();
+            Child(rooms, "Button").AddComponent<Button>();
+            var jobPointer = Child(editor, "jobPointer");
+            jobPointer.SetActive(false);
+
             env.AddComponent<PrioritySetupServiceEditor>();
             env.AddComponent<DownloadService>();
-            new GameObject("RoomEditor").AddComponent<RoomEditorMain>();
+            var main = editor.AddComponent<RoomEditorMain>();
+            main.controls = controls;
+            main.loginPanel = login;
+            main.roomPanel = rooms;
+            main.jobPointerPrefab = jobPointer;
+            main.blockedCell = main.freeCell = main.dot = main.caracter = main.playerJobFront = main.playerJobBack = new Texture2D(1, 1);
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            var child = new GameObject(name);
+            child.transform.SetParent(parent.transform, false);
+            return child;
         }
     }
 }

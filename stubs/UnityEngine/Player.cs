@@ -366,6 +366,11 @@ namespace UnityEngine
                     }
                 }
             }
+            var roots = AssetBundle.SceneRoots(Application.loadedLevelName);
+            if (roots != null)
+            {
+                LoadScene(Application.loadedLevelName, () => Resources.Build(roots, false));
+            }
             Broadcast(m => m.OnLevelWasLoaded, Application.loadedLevel);
         }
 

@@ -1,7 +1,10 @@
 // Stand-in for Unity's UnityEngine.Resources, AssetBundle, TextAsset and ScriptableObject (no engine; see README).
 // Resources.Load reads UnityPlayer.ResourcesFolder: a file becomes a TextAsset; a "<path>.prefab" file (JSON: name,
-// components [{type, fields}], children) becomes a prefab; a ScriptableObject asset gets the file's bytes in its byte[] field.
+// components [{type, fields}], children; a field {"$ref": "child/path"} names an object of the same tree) becomes a prefab;
+// a ScriptableObject asset gets the file's bytes in its byte[] field. An asset bundle's bytes are JSON too:
+// {"mainAsset": name, "assets": {name: prefab}, "scenes": {name: [root prefabs]}}; a bundle that is not JSON is blank.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -31,7 +34,7 @@ namespace UnityEngine
             var name = Path.GetFileName(path);
             if (file != null && file.EndsWith(".prefab") && (type == typeof(Object) || type == typeof(GameObject)))
             {
-                return Prefab(JsonDocument.Parse(File.ReadAllText(file)).RootElement, null);
+                return Build(new[] { JsonDocument.Parse(File.ReadAllText(file)).RootElement }, true)[0];
             }
             if (file != null && typeof(ScriptableObject).IsAssignableFrom(type))
             {
@@ -53,14 +56,27 @@ namespace UnityEngine
             return art;
         }
 
-        static GameObject Prefab(JsonElement json, Transform parent)
+        // Builds prefab trees (assets, outside the scene) or scene roots; fields are set once every tree stands.
+        internal static List<GameObject> Build(IEnumerable<JsonElement> roots, bool asset)
         {
-            var go = new GameObject(json.GetProperty("name").GetString(), new Transform(), true);
+            var fields = new List<Action>();
+            var built = roots.Select(json => Node(json, null, asset, fields)).ToList();
+            fields.ForEach(set => set());
+            return built;
+        }
+
+        static GameObject Node(JsonElement json, Transform parent, bool asset, List<Action> fields)
+        {
+            var go = new GameObject(json.GetProperty("name").GetString(), new Transform(), asset);
             if (parent != null)
             {
                 go.transform.SetParent(parent, false);
             }
             JsonElement list;
+            if (json.TryGetProperty("active", out list))
+            {
+                go.SetActive(list.GetBoolean());
+            }
             if (json.TryGetProperty("components", out list))
             {
                 foreach (var entry in list.EnumerateArray())
@@ -68,13 +84,14 @@ namespace UnityEngine
                     var typeName = entry.GetProperty("type").GetString();
                     var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
                     var component = go.GetComponent(type) ?? go.AddComponent(type);
-                    JsonElement fields;
-                    if (entry.TryGetProperty("fields", out fields))
+                    JsonElement values;
+                    if (entry.TryGetProperty("fields", out values))
                     {
-                        foreach (var value in fields.EnumerateObject())
+                        foreach (var value in values.EnumerateObject())
                         {
                             var field = type.GetField(value.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                            field.SetValue(component, JsonSerializer.Deserialize(value.Value.GetRawText(), field.FieldType));
+                            var json2 = value.Value;
+                            fields.Add(() => field.SetValue(component, Value(json2, field.FieldType, go)));
                         }
                     }
                 }
@@ -83,10 +100,26 @@ namespace UnityEngine
             {
                 foreach (var child in list.EnumerateArray())
                 {
-                    Prefab(child, go.transform);
+                    Node(child, go.transform, asset, fields);
                 }
             }
             return go;
+        }
+
+        static object Value(JsonElement json, Type type, GameObject owner)
+        {
+            JsonElement path;
+            if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("$ref", out path))
+            {
+                var root = owner.transform;
+                while (root.parent != null)
+                {
+                    root = root.parent;
+                }
+                var target = path.GetString() == "" ? root : root.Find(path.GetString());
+                return type == typeof(GameObject) ? (object)target.gameObject : target.GetComponent(type);
+            }
+            return JsonSerializer.Deserialize(json.GetRawText(), type);
         }
 
         internal static Object Placeholder(Type type, string name)
@@ -161,32 +194,60 @@ namespace UnityEngine
 
     public sealed class AssetBundle : Object
     {
-        readonly System.Collections.Generic.List<Object> loaded = new System.Collections.Generic.List<Object>();
+        static readonly List<AssetBundle> open = new List<AssetBundle>();
+        readonly List<Object> loaded = new List<Object>();
+        JsonElement content;
 
-        internal AssetBundle(string name)
+        internal AssetBundle(string name, byte[] binary)
         {
             this.name = name;
+            try
+            {
+                content = JsonDocument.Parse(binary).RootElement;
+                open.Add(this);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        internal static IEnumerable<JsonElement> SceneRoots(string scene)
+        {
+            JsonElement scenes, roots;
+            var bundle = open.FirstOrDefault(b => b.content.TryGetProperty("scenes", out scenes) && scenes.TryGetProperty(scene, out roots));
+            return bundle == null ? null : bundle.content.GetProperty("scenes").GetProperty(scene).EnumerateArray().ToList();
         }
 
         public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
         {
-            return new AssetBundleCreateRequest(new AssetBundle("bundle"));
+            return new AssetBundleCreateRequest(new AssetBundle("bundle", binary));
         }
 
         public static AssetBundle CreateFromMemoryImmediate(byte[] binary)
         {
-            return new AssetBundle("bundle");
+            return new AssetBundle("bundle", binary);
         }
 
         public Object mainAsset
         {
-            get { return Load(name, typeof(GameObject)); }
+            get
+            {
+                JsonElement main;
+                return Load(content.ValueKind == JsonValueKind.Object && content.TryGetProperty("mainAsset", out main) ? main.GetString() : name, typeof(GameObject));
+            }
         }
 
         public Object Load(string name, Type type)
         {
             Object o;
-            if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+            JsonElement assets, prefab;
+            if (content.ValueKind == JsonValueKind.Object && content.TryGetProperty("assets", out assets) && assets.TryGetProperty(name, out prefab)
+                && (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type)))
+            {
+                var go = Resources.Build(new[] { prefab }, true)[0];
+                o = typeof(Component).IsAssignableFrom(type) ? (Object)go.GetComponent(type) : go;
+            }
+            else if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
                 var go = new GameObject(name, new Transform(), true);
                 o = typeof(Component).IsAssignableFrom(type) ? (Object)go.AddComponent(type) : go;
@@ -220,6 +281,7 @@ namespace UnityEngine
                 loaded.ForEach(UnityPlayer.DestroyNow);
             }
             loaded.Clear();
+            open.Remove(this);
             destroyed = true;
         }
     }

@@ -146,7 +146,7 @@ namespace UnityEngine
             {
                 if (bundle == null && done && err == null)
                 {
-                    bundle = new AssetBundle(Path.GetFileNameWithoutExtension(new Uri(url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(url).AbsolutePath : url));
+                    bundle = new AssetBundle(Path.GetFileNameWithoutExtension(new Uri(url, UriKind.RelativeOrAbsolute).IsAbsoluteUri ? new Uri(url).AbsolutePath : url), bytes);
                 }
                 return bundle;
             }
