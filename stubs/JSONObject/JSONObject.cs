@@ -1,8 +1,10 @@
-// Stand-in for the JSONObject Unity asset's global JSONObject class: a small JSON tree, parser and printer.
+// Stand-in for the JSONObject Unity asset's global JSONObject class: a small JSON tree, read with System.Text.Json, and its printer.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 
 public class JSONObject
 {
@@ -48,11 +50,9 @@ public class JSONObject
         }
         try
         {
-            int pos = 0;
-            JSONObject parsed = Parse(text, ref pos);
-            Skip(text, ref pos);
-            if (pos == text.Length)
+            using (var document = JsonDocument.Parse(text))
             {
+                JSONObject parsed = Node(document.RootElement);
                 type = parsed.type;
                 n = parsed.n;
                 b = parsed.b;
@@ -61,7 +61,7 @@ public class JSONObject
                 keys = parsed.keys;
             }
         }
-        catch (FormatException)
+        catch (JsonException)
         {
         }
     }
@@ -202,154 +202,37 @@ public class JSONObject
 
     static void Quote(StringBuilder sb, string s)
     {
-        sb.Append('"');
-        foreach (char c in s ?? string.Empty)
-        {
-            int k = "\"\\\n\r\t".IndexOf(c);
-            if (k >= 0)
-            {
-                sb.Append('\\').Append("\"\\nrt"[k]);
-            }
-            else if (c < ' ')
-            {
-                sb.AppendFormat("\\u{0:x4}", (int)c);
-            }
-            else
-            {
-                sb.Append(c);
-            }
-        }
-        sb.Append('"');
+        sb.Append(JsonSerializer.Serialize(s ?? string.Empty, new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
     }
 
-    static void Skip(string s, ref int pos)
+    static JSONObject Node(JsonElement e)
     {
-        while (pos < s.Length && char.IsWhiteSpace(s[pos]))
+        switch (e.ValueKind)
         {
-            pos++;
-        }
-    }
-
-    static char Next(string s, ref int pos)
-    {
-        Skip(s, ref pos);
-        if (pos >= s.Length)
-        {
-            throw new FormatException();
-        }
-        return s[pos];
-    }
-
-    static JSONObject Parse(string s, ref int pos)
-    {
-        char c = Next(s, ref pos);
-        if (c == '{' || c == '[')
-        {
-            var node = new JSONObject(c == '{' ? Type.OBJECT : Type.ARRAY);
-            char close = c == '{' ? '}' : ']';
-            pos++;
-            if (Next(s, ref pos) == close)
-            {
-                pos++;
+            case JsonValueKind.Object:
+                var node = new JSONObject(Type.OBJECT);
+                foreach (var p in e.EnumerateObject())
+                {
+                    node.keys.Add(p.Name);
+                    node.list.Add(Node(p.Value));
+                }
                 return node;
-            }
-            while (true)
-            {
-                if (node.type == Type.OBJECT)
+            case JsonValueKind.Array:
+                var array = new JSONObject(Type.ARRAY);
+                foreach (var item in e.EnumerateArray())
                 {
-                    if (Next(s, ref pos) != '"')
-                    {
-                        throw new FormatException();
-                    }
-                    node.keys.Add(Text(s, ref pos));
-                    if (Next(s, ref pos) != ':')
-                    {
-                        throw new FormatException();
-                    }
-                    pos++;
+                    array.list.Add(Node(item));
                 }
-                node.list.Add(Parse(s, ref pos));
-                c = Next(s, ref pos);
-                pos++;
-                if (c == close)
-                {
-                    return node;
-                }
-                if (c != ',')
-                {
-                    throw new FormatException();
-                }
-            }
-        }
-        if (c == '"')
-        {
-            return new JSONObject { type = Type.STRING, str = Text(s, ref pos) };
-        }
-        int start = pos;
-        while (pos < s.Length && "{}[],:\" \t\r\n".IndexOf(s[pos]) < 0)
-        {
-            pos++;
-        }
-        string word = s.Substring(start, pos - start);
-        switch (word)
-        {
-            case "true":
-            case "false":
-                return new JSONObject { type = Type.BOOL, b = word == "true" };
-            case "null":
+                return array;
+            case JsonValueKind.String:
+                return new JSONObject { type = Type.STRING, str = e.GetString() };
+            case JsonValueKind.Number:
+                return new JSONObject { type = Type.NUMBER, n = e.GetSingle() };
+            case JsonValueKind.True:
+            case JsonValueKind.False:
+                return new JSONObject { type = Type.BOOL, b = e.GetBoolean() };
+            default:
                 return new JSONObject();
-        }
-        float value;
-        if (!float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-        {
-            throw new FormatException();
-        }
-        return new JSONObject { type = Type.NUMBER, n = value };
-    }
-
-    static string Text(string s, ref int pos)
-    {
-        var sb = new StringBuilder();
-        pos++;
-        while (true)
-        {
-            if (pos >= s.Length)
-            {
-                throw new FormatException();
-            }
-            char c = s[pos++];
-            if (c == '"')
-            {
-                return sb.ToString();
-            }
-            if (c != '\\')
-            {
-                sb.Append(c);
-                continue;
-            }
-            if (pos >= s.Length)
-            {
-                throw new FormatException();
-            }
-            c = s[pos++];
-            int k = "bfnrt".IndexOf(c);
-            if (k >= 0)
-            {
-                sb.Append("\b\f\n\r\t"[k]);
-            }
-            else if (c == 'u')
-            {
-                if (pos + 4 > s.Length)
-                {
-                    throw new FormatException();
-                }
-                sb.Append((char)int.Parse(s.Substring(pos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-                pos += 4;
-            }
-            else
-            {
-                sb.Append(c);
-            }
         }
     }
 }
