@@ -266,7 +266,7 @@ namespace TalriTec.Net
 				}
 				else
 				{
-					WaitForData();
+					CloseConnection();
 				}
 			}
 			catch (SocketException socketException)
