@@ -6,6 +6,7 @@ using Interlace.Amf;
 using TalriTec.Assets;
 using TalriTec.Commands;
 using TalriTec.EventModel;
+using TalriTec.FancyAmf;
 using TalriTec.FancyTools;
 using TalriTec.Managers;
 using TalriTec.Threading;
@@ -93,7 +94,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TableRowAndSettingsReadFromAmf3()
+        public void TableRowContextConfigAndSettingsReadFromAmf3()
         {
             var amf = new AmfArray();
             amf["id"] = 7;
@@ -104,6 +105,18 @@ namespace Game.Tests
             Assert.Equal("Gym", room.title);
             Assert.Equal(1.5, room.posX);
             Assert.False(room.impact.IsSet);
+
+            var file = new AmfArray();
+            file["mtime"] = 5.0;
+            file["size"] = 10;
+            var files = new AmfArray();
+            files["rooms.amf"] = file;
+            var config = new AmfArray();
+            config["path"] = "shared/web/ru/";
+            config["files"] = files;
+            var context = config.Serealize().Deserialize<ContextConfig>();
+            Assert.Equal("shared/web/ru/", context.path);
+            Assert.Equal(10, context.files["rooms.amf"].size);
 
             UnityPlayer.ResourcesFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
             var settings = Resources.Load<AmfAsset>(FancySettingsProvider.SettingsPath).Get<MhlSettings>();
