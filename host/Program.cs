@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
@@ -6,7 +8,9 @@ using UnityEngine;
 namespace Host
 {
     // Does Unity's part: starts the server stand-in on 127.0.0.1, builds the start scene
-    // (or, with the argument EditorRoom, the room editor's scene) and runs frames until Ctrl+C.
+    // (or, with the argument EditorRoom, the room editor's scene) and runs frames until Ctrl+C or the end of the input.
+    // The player's steps (see Steps) come from standard input; each is taken once the game is quiet (Settled), as a
+    // player waits for the screen before the next click.
     public static class Program
     {
         public static void Main(string[] args)
@@ -18,16 +22,66 @@ namespace Host
                 e.Cancel = true;
                 stop = true;
             };
+            var steps = new BlockingCollection<string>();
+            new Thread(() =>
+            {
+                string line;
+                while ((line = Console.ReadLine()) != null)
+                {
+                    steps.Add(line);
+                }
+                steps.CompleteAdding();
+            }) { IsBackground = true }.Start();
+
             using (GameServer.Start())
             {
+                Scenes.Register();
                 UnityPlayer.LoadScene(editor ? "EditorRoom" : "_SceneStart", editor ? (Action)Scenes.BuildEditorRoom : Scenes.BuildStart);
+                var lastStep = 0f;
                 while (!stop)
                 {
-                    UnityPlayer.RunFrame(1f / 60f);
-                    Thread.Sleep(16);
+                    Frame();
+                    var settled = Settled(lastStep);
+                    string step;
+                    if ((settled || Time.realtimeSinceStartup - lastStep > 10f) && steps.TryTake(out step))
+                    {
+                        Console.WriteLine("> " + step);
+                        Steps.Run(step, Console.Out);
+                        lastStep = Time.realtimeSinceStartup;
+                    }
+                    else if (steps.IsCompleted && settled)
+                    {
+                        stop = true;
+                    }
                 }
                 UnityPlayer.Quit();
             }
+        }
+
+        // One frame of the player, at 60 frames a second.
+        public static void Frame()
+        {
+            UnityPlayer.RunFrame(1f / 60f);
+            Thread.Sleep(16);
+        }
+
+        // The game is waiting for the player: nothing loads and nothing was logged for a second since the last step.
+        public static bool Settled(float lastStep)
+        {
+            var now = Time.realtimeSinceStartup;
+            return !UnityPlayer.Busy && now - UnityPlayer.LastLogTime > 1f && now - lastStep > 1f;
+        }
+
+        // Runs frames until the game has settled, or for at most the given seconds.
+        public static void Settle(float seconds)
+        {
+            var start = Time.realtimeSinceStartup;
+            var clock = Stopwatch.StartNew();
+            do
+            {
+                Frame();
+            }
+            while (!Settled(start) && clock.Elapsed.TotalSeconds < seconds);
         }
     }
 }

@@ -1,8 +1,11 @@
+using Services.GUIGenClass.Prefabs;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Zallanex;
 using Zallanex.Infrastructure;
 using Zallanex.Services;
+using Zallanex.ViewModels;
 
 namespace Host
 {
@@ -10,6 +13,15 @@ namespace Host
     // Components are listed in the game's script execution order: PrioritySetupService binds the kernel first.
     public static class Scenes
     {
+        // Every scene the code loads by name, built when it is loaded.
+        public static void Register()
+        {
+            UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Start, BuildStart);
+            UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Editorroom, BuildEditorRoom);
+            UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Empty, () => { });
+            UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Room, BuildRoom);
+        }
+
         public static void BuildStart()
         {
             var camera = new GameObject("Main Camera");
@@ -43,6 +55,42 @@ namespace Host
             env.AddComponent<SpriteManagerProxy>().sprites = new System.Collections.Generic.List<Sprite>();
             video.AddComponent<PlayFullScreenVideo>();
             audio.AddComponent<AudioManager>();
+        }
+
+        // The playfield's scene, loaded by Playfield on every switch: the GUI canvas (its TextPrefabLoader builds the
+        // windows), the camera that shows it, the event system, the scene input and the world projections layer.
+        public static void BuildRoom()
+        {
+            var guiCamera = new GameObject("uGUI Camera");
+            guiCamera.layer = 5;
+            var camera = guiCamera.AddComponent<Camera>();
+            camera.orthographic = true;
+            camera.cullingMask = 1 << 5;
+            camera.depth = 10;
+
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+
+            var gui = new GameObject("GUI Foreground");
+            gui.layer = 5;
+            gui.AddComponent<RectTransform>();
+            var canvas = gui.AddComponent<Canvas>();
+            canvas.renderMode = RenderMode.ScreenSpaceCamera;
+            canvas.worldCamera = camera;
+            gui.AddComponent<CanvasScaler>();
+            gui.AddComponent<GraphicRaycaster>();
+            Prefab<GenClass_sceneInput>(gui);
+            Prefab<GenClass_worldProjections>(gui);
+            gui.AddComponent<GuiForegroundViewModel>();
+            gui.AddComponent<TextPrefabLoader>().font = new Font();
+            gui.AddComponent<GUIForeground>();
+        }
+
+        static void Prefab<T>(GameObject parent) where T : GenClassTextPrefab, new()
+        {
+            var prefab = new T();
+            prefab.BuildInitial();
+            prefab.gameobject.transform.SetParent(parent.transform, false);
+            prefab.BuildHierarchy();
         }
 
         public static void BuildEditorRoom()

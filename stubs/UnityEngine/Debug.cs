@@ -88,6 +88,7 @@ namespace UnityEngine
         static void Write(LogType type, object message, string stack)
         {
             var text = message == null ? "Null" : message.ToString();
+            UnityPlayer.LastLogTime = Time.realtimeSinceStartup;
             var prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
             Console.WriteLine(prefix + text + (type == LogType.Exception && !string.IsNullOrEmpty(stack) ? "\n" + stack : ""));
             Application.LogCallback[] main, any;

@@ -18,6 +18,7 @@ namespace UnityEngine
         internal static List<AsyncOperation> pending = new List<AsyncOperation>();
         static List<KeyValuePair<Object, float>> doomed = new List<KeyValuePair<Object, float>>();
         static Dictionary<Type, Msgs> msgs = new Dictionary<Type, Msgs>();
+        static Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static string run, resources;
         static bool loading;
         static int mainThread = Thread.CurrentThread.ManagedThreadId;
@@ -104,6 +105,21 @@ namespace UnityEngine
             }
         }
 
+        // Something is still loading: a level or a download that a frame will finish.
+        public static bool Busy
+        {
+            get { return pending.Count > 0 || WWW.InFlight > 0; }
+        }
+
+        // The game time of the last line the game logged: a game that logs nothing for a while is waiting for the player.
+        public static float LastLogTime { get; internal set; }
+
+        // The host's builder of a scene's root objects, called when the code loads that level by name.
+        public static void RegisterScene(string name, Action build)
+        {
+            builders[name] = build;
+        }
+
         public static void Pause(bool paused)
         {
             Broadcast(m => m.OnApplicationPause, paused);
@@ -133,6 +149,7 @@ namespace UnityEngine
             Debug.Reset();
             Application.ResetLevel();
             Time.Reset();
+            LastLogTime = 0f;
         }
 
         sealed class Msgs
@@ -367,7 +384,12 @@ namespace UnityEngine
                 }
             }
             var roots = AssetBundle.SceneRoots(Application.loadedLevelName);
-            if (roots != null)
+            Action build;
+            if (builders.TryGetValue(Application.loadedLevelName, out build))
+            {
+                LoadScene(Application.loadedLevelName, build);
+            }
+            else if (roots != null)
             {
                 LoadScene(Application.loadedLevelName, () => Resources.Build(roots, false));
             }

@@ -42,6 +42,7 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
+            Interlocked.Increment(ref InFlight);
             Task.Run(() => Fetch(postData, headers ?? new Dictionary<string, string>()));
         }
 
@@ -91,7 +92,10 @@ namespace UnityEngine
                 err = e is OperationCanceledException ? "Aborted" : e.GetBaseException().Message;
             }
             done = true;
+            Interlocked.Decrement(ref InFlight);
         }
+
+        internal static int InFlight;
 
         public string url { get; private set; }
 
