@@ -1,4 +1,4 @@
-using Services.GUIGenClass.Prefabs;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -54,43 +54,46 @@ namespace Host
             env.AddComponent<NeverDestroy>();
             env.AddComponent<SpriteManagerProxy>().sprites = new System.Collections.Generic.List<Sprite>();
             video.AddComponent<PlayFullScreenVideo>();
-            audio.AddComponent<AudioManager>();
+            // The sound packer's clips (Audioclips) as blank placeholders; the music plays through a second source.
+            audio.AddComponent<AudioSource>();
+            var manager = audio.AddComponent<AudioManager>();
+            manager.sounds = typeof(Audioclips).GetFields().Select(f => new AudioClip { name = (string)f.GetValue(null) }).ToList();
+            manager.m_musicSource = Child(audio, "music").AddComponent<AudioSource>();
         }
 
-        // The playfield's scene, loaded by Playfield on every switch: the GUI canvas (its TextPrefabLoader builds the
-        // windows), the camera that shows it, the event system, the scene input and the world projections layer.
+        // The playfield's scene, loaded by Playfield on every switch once the data is ready: the event system and the
+        // GUI. The GUI's root holds the camera that shows it and the canvas "GUI Foreground", whose TextPrefabLoader
+        // builds every window, with the instances of the prefabs _sceneInput (the scene's clicks under the windows)
+        // and _worldProjections (icons over the world). GuiViewModel's DontDestroyOnLoad does not keep a child object,
+        // so the GUI is built anew with the scene.
         public static void BuildRoom()
         {
-            var guiCamera = new GameObject("uGUI Camera");
+            new GameObject("EventSystem").AddComponent<EventSystem>();
+            var root = new GameObject("GUI");
+            root.layer = 5;
+            var gui = Child(root, "GUI Foreground");
+            gui.layer = 5;
+            gui.AddComponent<RectTransform>();
+            var guiCamera = Child(root, "uGUI Camera");
             guiCamera.layer = 5;
             var camera = guiCamera.AddComponent<Camera>();
             camera.orthographic = true;
             camera.cullingMask = 1 << 5;
             camera.depth = 10;
-
-            new GameObject("EventSystem").AddComponent<EventSystem>();
-
-            var gui = new GameObject("GUI Foreground");
-            gui.layer = 5;
-            gui.AddComponent<RectTransform>();
             var canvas = gui.AddComponent<Canvas>();
             canvas.renderMode = RenderMode.ScreenSpaceCamera;
             canvas.worldCamera = camera;
             gui.AddComponent<CanvasScaler>();
             gui.AddComponent<GraphicRaycaster>();
-            Prefab<GenClass_sceneInput>(gui);
-            Prefab<GenClass_worldProjections>(gui);
+            var input = Child(gui, "_sceneInput");
+            input.AddComponent<RectTransform>();
+            input.AddComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
+            input.AddComponent<SceneInputProxy>();
+            Child(gui, "_worldProjections").AddComponent<RectTransform>().gameObject.AddComponent<WorldProjectionsViewModel>();
+            gui.AddComponent<GuiViewModel>();
             gui.AddComponent<GuiForegroundViewModel>();
             gui.AddComponent<TextPrefabLoader>().font = new Font();
             gui.AddComponent<GUIForeground>();
-        }
-
-        static void Prefab<T>(GameObject parent) where T : GenClassTextPrefab, new()
-        {
-            var prefab = new T();
-            prefab.BuildInitial();
-            prefab.gameobject.transform.SetParent(parent.transform, false);
-            prefab.BuildHierarchy();
         }
 
         public static void BuildEditorRoom()

@@ -1,17 +1,87 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
 namespace Game.Tests
 {
-    // The player's screen (issue 9): the GUI of SceneRoom and the host's clicks.
+    // The player's screen (issue 9): the GUI of SceneRoom, clicked through the host on the server stand-in's content.
     public class ScreenTests
     {
-        [Fact]
-        public void SmartphoneButtonOpensThePhoneWithTheAppsOfTheData()
+        const string Gui = "GUI/GUI Foreground/";
+        const string Phone = Gui + "smartphone/content/";
+
+        static List<string> Tree(GamePlay game, int n)
         {
-            var game = new GamePlay().Play("click GUI Foreground/smartphoneButton/content", "tree");
-            Assert.DoesNotContain(GamePlay.Paths(game.After("tree")), p => p.StartsWith("GUI Foreground/smartphone/content"));
-            Assert.Contains("GUI Foreground/smartphone/content/applications/[1] Карта/applicationName \"Карта\"", GamePlay.Paths(game.After("tree", 2)));
+            return GamePlay.Paths(game.After("tree", n));
+        }
+
+        [Fact]
+        public void HudShowsTheStatsAndAResourceClickOpensItsPopup()
+        {
+            var game = new GamePlay().Play("click " + Gui + "resources/grid/pucks", "tree");
+            var hud = Tree(game, 1);
+            Assert.Contains(Gui + "donate/coin/value \"150\"", hud);
+            Assert.Contains(Gui + "resources/grid/energy/value \"10/0\"", hud);
+            Assert.DoesNotContain(hud, p => p.StartsWith(Gui + "statPopup/content"));
+            Assert.Contains(Gui + "statPopup/content/windowContent/topPanel/rightPanel/statTitle \"Шайбы\"", Tree(game, 2));
+        }
+
+        [Fact]
+        public void TutorialArrowLeadsToThePhoneThenToTheMapAppAndAliceCalls()
+        {
+            var game = new GamePlay().Play(
+                "click " + Gui + "smartphoneButton/content", "tree",
+                "click " + Phone + "applications/[1] Карта", "click " + Gui + "_sceneInput", "tree",
+                "click " + Gui + "smartphoneButton/content", "tree");
+            Assert.Contains(Gui + "smartphoneButton/_smh/content/text \"Достань телефон\"", Tree(game, 1));
+            var phone = Tree(game, 2);
+            Assert.Contains(Phone + "applications/[1] Карта/_smh/content/text \"Карта\"", phone);
+            Assert.Contains(Gui + "questJournal/content/quest/content/questPanel/title \"Карта\"", phone);
+            var called = Tree(game, 3);
+            Assert.DoesNotContain(called, p => p.Contains("_smh/content"));
+            Assert.DoesNotContain(called, p => p.EndsWith("title \"Карта\""));
+            Assert.Contains(Gui + "smartphoneButton/content/background/iconCall", called);
+            Assert.Contains(Gui + "dialogController/dialog", Tree(game, 4));
+            Assert.Contains("applySteps count = 1, elements 2", game.Output);
+        }
+
+        [Fact]
+        public void PhoneListsItsAppsAndContactsAndATapInTheSceneClosesIt()
+        {
+            var game = new GamePlay().Play(
+                "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[4] Контакты", "tree",
+                "click " + Gui + "_sceneInput", "tree");
+            var contacts = Tree(game, 2);
+            Assert.Contains(contacts, p => p.StartsWith(Phone + "contactsList/contacts/contactBase(Clone)/name \"Алиса\""));
+            Assert.DoesNotContain(contacts, p => p.StartsWith(Phone + "applications"));
+            Assert.DoesNotContain(Tree(game, 3), p => p.StartsWith(Phone));
+        }
+
+        [Fact]
+        public void SoundSwitchInTheSettingsIsKeptInTheSaveAcrossARestart()
+        {
+            var first = new GamePlay().Play(
+                "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[5] Настройки", "tree",
+                "click " + Phone + "appSettings/soundButton", "tree");
+            Assert.Contains(Phone + "appSettings/soundButton/soundIcon", Tree(first, 2));
+            Assert.DoesNotContain(Phone + "appSettings/soundButton/soundIcon", Tree(first, 3));
+
+            var again = new GamePlay(first.Folder).Play(
+                "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[5] Настройки", "tree");
+            Assert.Contains(Phone + "appSettings/soundButton", Tree(again, 2));
+            Assert.DoesNotContain(Phone + "appSettings/soundButton/soundIcon", Tree(again, 2));
+        }
+
+        [Fact]
+        public void SaveDialogOpensFromThePhoneWithoutItsDebugSavesAndItsResetStartsANewSave()
+        {
+            var game = new GamePlay().Play(
+                "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[6] Сохранения", "tree",
+                "click " + Gui + "SaveLoadDlg/content/content/resetBtn");
+            var dialog = Tree(game, 2);
+            Assert.Contains(Gui + "SaveLoadDlg/content/content/resetBtn/Text \"Начать с начала\"", dialog);
+            Assert.DoesNotContain(dialog, p => p.Contains("DebugSaves"));
+            Assert.Contains("New game started", game.After("click " + Gui + "SaveLoadDlg/content/content/resetBtn"));
         }
     }
 }
