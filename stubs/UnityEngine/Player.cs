@@ -527,7 +527,12 @@ namespace UnityEngine
                 }
                 return true;
             }
-            if (v is Events.UnityEventBase || v is Delegate)
+            if (v is Events.UnityEventBase)
+            {
+                result = ((Events.UnityEventBase)v).CopyPersistent(map);
+                return true;
+            }
+            if (v is Delegate)
             {
                 return false;
             }

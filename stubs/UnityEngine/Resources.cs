@@ -91,6 +91,12 @@ namespace UnityEngine
                         {
                             var field = type.GetField(value.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                             var json2 = value.Value;
+                            if (field == null)
+                            {
+                                var property = type.GetProperty(value.Name);
+                                fields.Add(() => property.SetValue(component, Value(json2, property.PropertyType, go)));
+                                continue;
+                            }
                             fields.Add(() => field.SetValue(component, Value(json2, field.FieldType, go)));
                         }
                     }
@@ -106,9 +112,42 @@ namespace UnityEngine
             return go;
         }
 
+        // A field's value: a field may also be a property ("text", "localPosition"), a list of values or of objects, or a
+        // UnityEvent's persistent calls.
         static object Value(JsonElement json, Type type, GameObject owner)
         {
             JsonElement path;
+            if (json.ValueKind == JsonValueKind.Array && typeof(Events.UnityEventBase).IsAssignableFrom(type))
+            {
+                // Persistent calls: [{"$ref": "child/path", "method": name}], the method of a component of that object.
+                var e = (Events.UnityEventBase)Activator.CreateInstance(type, true);
+                foreach (var call in json.EnumerateArray())
+                {
+                    var method = call.GetProperty("method").GetString();
+                    var target = ((GameObject)Value(call, typeof(GameObject), owner)).GetComponents<Component>().First(c => c.GetType().GetMethod(method) != null);
+                    e.AddPersistent(target, method);
+                }
+                return e;
+            }
+            if (json.ValueKind == JsonValueKind.Array && (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
+            {
+                var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+                var items = json.EnumerateArray().Select(j => Value(j, element, owner)).ToArray();
+                var array = Array.CreateInstance(element, items.Length);
+                Array.Copy(items, array, items.Length);
+                return type.IsArray ? array : Activator.CreateInstance(type, array);
+            }
+            if (json.ValueKind == JsonValueKind.Object && !json.TryGetProperty("$ref", out path) && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false))
+            {
+                // A [Serializable] class of the game's: its fields, which may name objects of the tree.
+                var o = Activator.CreateInstance(type, true);
+                foreach (var value in json.EnumerateObject())
+                {
+                    var field = type.GetField(value.Name);
+                    field.SetValue(o, Value(value.Value, field.FieldType, owner));
+                }
+                return o;
+            }
             if (json.ValueKind == JsonValueKind.Object && json.TryGetProperty("$ref", out path))
             {
                 var root = owner.transform;
@@ -119,8 +158,11 @@ namespace UnityEngine
                 var target = path.GetString() == "" ? root : root.Find(path.GetString());
                 return type == typeof(GameObject) ? (object)target.gameObject : target.GetComponent(type);
             }
-            return JsonSerializer.Deserialize(json.GetRawText(), type);
+            return JsonSerializer.Deserialize(json.GetRawText(), type, Fields);
         }
+
+        // Unity serializes a class's public fields.
+        static readonly JsonSerializerOptions Fields = new JsonSerializerOptions { IncludeFields = true };
 
         internal static Object Placeholder(Type type, string name)
         {

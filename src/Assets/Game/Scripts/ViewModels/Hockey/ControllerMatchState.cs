@@ -31,7 +31,7 @@ namespace Zallanex.ViewModels
 
 		public void Initialize(MatchData matchData, MatchStateViewModel msvm)
 		{
-			subscriptionToken_ = eventAggregator_.GetEvent<ControllerMatchStateNextEvent>().Subscribe(() => NextState((Owner)(GetRandom() ? 2 : 1)));
+			subscriptionToken_ = eventAggregator_.GetEvent<ControllerMatchStateNextEvent>().Subscribe(() => NextState(GetRandom() ? Owner.Bot : Owner.Player));
 
 			matchData_ = matchData;
             matchStateViewModel_ = msvm;
@@ -49,7 +49,7 @@ namespace Zallanex.ViewModels
 
                 Dispatcher.Current.PostTask(() =>
                 {
-                    NextState((Owner)(GetRandom() ? 2 : 1));
+                    NextState(GetRandom() ? Owner.Bot : Owner.Player);
 
                     // update message hockey
                     msvm.UpdateHockeyDisplay(matchData_.PlayerGoal, matchData_.EnemyGoal);

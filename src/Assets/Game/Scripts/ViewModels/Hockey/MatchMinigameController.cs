@@ -96,7 +96,7 @@ namespace Zallanex.ViewModels
             transitions_.Add(new StateTransition(
                 (int)MatchMinigmaStates.MatchBreak,
                 (int)MatchMinigmaStates.CheerleaderStart,
-                (int)MatchMinigameCommands.Next,
+                (int)MatchMinigameCommands.Cheerleader,
                 () => {
                     EventAggregator.GetEvent<ToggleTopBarEvent>().Publish(false);
                     action(Prefabs.GuiCheerleaderCheerleader);
