@@ -7,15 +7,15 @@ using UnityEngine;
 
 namespace Host
 {
-    // Does Unity's part: starts the server stand-in on 127.0.0.1, builds the start scene
-    // (or, with the argument EditorRoom, the room editor's scene) and runs frames until Ctrl+C or the end of the input.
+    // Does Unity's part: starts the server stand-in on 127.0.0.1, builds the start scene (or the scene the argument
+    // names: EditorRoom, DebugScenes/SaveGameTests, AdminkaExample) and runs frames until Ctrl+C or the end of the input.
     // The player's steps (see Steps) come from standard input; each is taken once the game is quiet (Settled), as a
     // player waits for the screen before the next click.
     public static class Program
     {
         public static void Main(string[] args)
         {
-            var editor = args.Length > 0 && args[0] == "EditorRoom";
+            var scene = args.Length > 0 ? args[0] : Zallanex.Infrastructure.Scenes.Start;
             var stop = false;
             Console.CancelKeyPress += (sender, e) =>
             {
@@ -36,7 +36,7 @@ namespace Host
             using (GameServer.Start())
             {
                 Scenes.Register();
-                UnityPlayer.LoadScene(editor ? "EditorRoom" : "_SceneStart", editor ? (Action)Scenes.BuildEditorRoom : Scenes.BuildStart);
+                UnityPlayer.LoadScene(scene);
                 var lastStep = 0f;
                 while (!stop)
                 {

@@ -1,4 +1,6 @@
 using Services.GUIGenClass.Prefabs;
+using TalriTec.FancyAmf;
+using TalriTec.FancyTools;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -20,6 +22,8 @@ namespace Host
             UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Editorroom, BuildEditorRoom);
             UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Empty, () => { });
             UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Room, BuildRoom);
+            UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.DebugsSavegametests, BuildSaveGameTests);
+            UnityPlayer.RegisterScene(Zallanex.Infrastructure.Scenes.Adminkaexample, BuildAdminkaExample);
         }
 
         public static void BuildStart()
@@ -93,26 +97,131 @@ namespace Host
             prefab.BuildHierarchy();
         }
 
+        // The room editor's scene: the kernel and downloads (_GlobalEnv), and the editor's canvas: its panel of controls
+        // (RoomEditorGUI finds each by its ActiveGUIControl), the login panel, the room list and the job pointer.
         public static void BuildEditorRoom()
         {
             var env = new GameObject("_GlobalEnv");
             var editor = new GameObject("RoomEditor");
+            editor.AddComponent<RectTransform>();
+            editor.AddComponent<Canvas>();
             var controls = Child(editor, "controls").AddComponent<RectTransform>();
-            var login = Child(editor, "loginPanel");
+            var panel = controls.gameObject;
+            Control(panel, "title", ActiveGUIControlType.Title, ActiveGUIControlValue.None);
+            Control(panel, "cell", ActiveGUIControlType.Title, ActiveGUIControlValue.Position, ActiveGUIControlAction.None, 0);
+            Control(panel, "world", ActiveGUIControlType.Title, ActiveGUIControlValue.Position, ActiveGUIControlAction.None, 1);
+            Control(panel, "conflicts", ActiveGUIControlType.Title, ActiveGUIControlValue.Conflict);
+            Control(panel, "firstConflict", ActiveGUIControlType.Button, ActiveGUIControlValue.Conflict);
+            Control(panel, "x", ActiveGUIControlType.Input, ActiveGUIControlValue.X);
+            Control(panel, "y", ActiveGUIControlType.Input, ActiveGUIControlValue.Y);
+            Control(panel, "zTitle", ActiveGUIControlType.Title, ActiveGUIControlValue.EditorState, ActiveGUIControlAction.None, 2);
+            Control(panel, "z", ActiveGUIControlType.Input, ActiveGUIControlValue.Z);
+            Control(panel, "rotateTitle", ActiveGUIControlType.Title, ActiveGUIControlValue.EditorState, ActiveGUIControlAction.None, 3);
+            Control(panel, "rotate", ActiveGUIControlType.Input, ActiveGUIControlValue.Rotation, ActiveGUIControlAction.Change);
+            Control(panel, "flipX", ActiveGUIControlType.Button, ActiveGUIControlValue.X, ActiveGUIControlAction.Flip);
+            Control(panel, "flipY", ActiveGUIControlType.Button, ActiveGUIControlValue.Y, ActiveGUIControlAction.Flip);
+            Control(panel, "object", ActiveGUIControlType.Button, ActiveGUIControlValue.Z, ActiveGUIControlAction.None, 0);
+            Control(panel, "floor", ActiveGUIControlType.Button, ActiveGUIControlValue.Z, ActiveGUIControlAction.None, 1);
+            Control(panel, "wall", ActiveGUIControlType.Button, ActiveGUIControlValue.Z, ActiveGUIControlAction.None, 2);
+            Control(panel, "zUp", ActiveGUIControlType.Button, ActiveGUIControlValue.Z, ActiveGUIControlAction.Increase, -1);
+            Control(panel, "zDown", ActiveGUIControlType.Button, ActiveGUIControlValue.Z, ActiveGUIControlAction.Decrease, -1);
+            Control(panel, "restore", ActiveGUIControlType.Button, ActiveGUIControlValue.ID, ActiveGUIControlAction.Restore);
+            Control(panel, "save", ActiveGUIControlType.Button, ActiveGUIControlValue.None, ActiveGUIControlAction.Save);
+            Control(panel, "snap", ActiveGUIControlType.Toggle, ActiveGUIControlValue.Snap, ActiveGUIControlAction.Change);
+            Control(panel, "moveCamera", ActiveGUIControlType.Toggle, ActiveGUIControlValue.Control);
+            foreach (EditorModeIndex mode in System.Enum.GetValues(typeof(EditorModeIndex)))
+            {
+                Control(panel, mode + "Mode", ActiveGUIControlType.Toggle, ActiveGUIControlValue.EditorState, ActiveGUIControlAction.None, (int)mode);
+            }
+            for (int direction = 0; direction < 4; direction++)
+            {
+                Control(panel, "direction" + direction, ActiveGUIControlType.Button, ActiveGUIControlValue.Direction, ActiveGUIControlAction.None, direction);
+            }
+            Control(panel, "loginBlock", ActiveGUIControlType.Image, ActiveGUIControlValue.Login, ActiveGUIControlAction.Block);
+            var login = Child(panel, "loginPanel");
+            Control(login, "login", ActiveGUIControlType.Input, ActiveGUIControlValue.Login);
+            Control(login, "password", ActiveGUIControlType.Input, ActiveGUIControlValue.Password);
+            Control(login, "enter", ActiveGUIControlType.Button, ActiveGUIControlValue.Password);
+            Control(login, "status", ActiveGUIControlType.Title, ActiveGUIControlValue.Password);
+            var room = Control(panel, "room", ActiveGUIControlType.Title, ActiveGUIControlValue.ID);
+            Control(room, "id", ActiveGUIControlType.Input, ActiveGUIControlValue.ID);
+            Control(room, "load", ActiveGUIControlType.Button, ActiveGUIControlValue.ID, ActiveGUIControlAction.Save);
+
             var rooms = Child(editor, "roomPanel");
             Child(rooms, "Rooms").AddComponent<GridLayoutGroup>();
-            Child(rooms, "Button").AddComponent<Button>();
+            var roomButton = Child(rooms, "Button");
+            roomButton.AddComponent<Button>();
+            Child(roomButton, "Text").AddComponent<Text>();
             var jobPointer = Child(editor, "jobPointer");
             jobPointer.SetActive(false);
 
             env.AddComponent<PrioritySetupServiceEditor>();
+            env.AddComponent<EditorDataServer>();
             env.AddComponent<DownloadService>();
             var main = editor.AddComponent<RoomEditorMain>();
             main.controls = controls;
             main.loginPanel = login;
             main.roomPanel = rooms;
             main.jobPointerPrefab = jobPointer;
-            main.blockedCell = main.freeCell = main.dot = main.caracter = main.playerJobFront = main.playerJobBack = new Texture2D(1, 1);
+            main.blockedCell = main.freeCell = main.dot = main.playerJobFront = main.playerJobBack = new Texture2D(1, 1);
+            main.caracter = new Texture2D(64, 128);
+        }
+
+        // The editor's data server and admin panel are those of the settings the game reads (fancySettings.amf): set
+        // once the kernel is bound, before the editor's Start loads its data.
+        sealed class EditorDataServer : MonoBehaviour
+        {
+            void Awake()
+            {
+                var dataUrl = FancySettingsProvider.Settings.DataUrl.Value;
+                MhlSettings.DataUrls.ReleaseCandidate = dataUrl;
+                NiftyInsert.Get<IEditorConfig>();
+                GlobalCommands.SetDataUrl.Execute("http://" + dataUrl + "/");
+            }
+        }
+
+        // A control of the editor's panel: its uGUI component and the ActiveGUIControl the editor reads.
+        static GameObject Control(GameObject parent, string name, ActiveGUIControlType type, ActiveGUIControlValue value,
+            ActiveGUIControlAction action = ActiveGUIControlAction.None, int identifier = 0)
+        {
+            var control = Child(parent, name);
+            control.AddComponent<RectTransform>();
+            switch (type)
+            {
+                case ActiveGUIControlType.Title:
+                    control.AddComponent<Text>();
+                    break;
+                case ActiveGUIControlType.Image:
+                    control.AddComponent<Image>();
+                    break;
+                case ActiveGUIControlType.Input:
+                    control.AddComponent<InputField>();
+                    break;
+                case ActiveGUIControlType.Button:
+                    control.AddComponent<Button>();
+                    break;
+                case ActiveGUIControlType.Toggle:
+                    control.AddComponent<Toggle>();
+                    break;
+            }
+            var active = control.AddComponent<ActiveGUIControl>();
+            active.type = type;
+            active.value = value;
+            active.action = action;
+            active.identifier = identifier;
+            return control;
+        }
+
+        // The scene that logs the save's network data (SaveGameTest reads the save in Start).
+        public static void BuildSaveGameTests()
+        {
+            new GameObject("SaveGameTest").AddComponent<SaveGameTest>();
+        }
+
+        // The admin panel's example (AdminkaToolsExample logs into the host it names and edits a value).
+        public static void BuildAdminkaExample()
+        {
+            new GameObject("AdminkaToolsExample").AddComponent<AdminkaToolsExample>();
         }
 
         static GameObject Child(GameObject parent, string name)

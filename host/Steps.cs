@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -13,6 +14,11 @@ namespace Host
     //   click <path>    a click as the EventSystem delivers it: pointer down, up and click to the first handler on the
     //                   object or its parents; an object in the world (no Canvas above it) is clicked through
     //                   `_sceneInput` at its screen point under the camera that shows it
+    //   type <path> <text>  the text typed into the InputField at the path: its value changes, then its edit ends
+    //   point <x> <y>   the pointer moves to a point of the screen (pixels from the bottom left; Input.mousePosition)
+    //   press / release the left button goes down / up, felt for one frame (Input.GetMouseButtonDown / Up)
+    //   key <KeyCode>   a key goes down and, a frame later, up (Input.GetKeyDown, then GetKeyUp)
+    // `tree` shows the text of a Text or InputField in quotes.
     public static class Steps
     {
         public static void Run(string line, TextWriter output)
@@ -34,6 +40,35 @@ namespace Host
                         break;
                     }
                     Click(target);
+                    break;
+                case "type":
+                    Type(rest, output);
+                    break;
+                case "point":
+                    float x, y;
+                    var xy = rest.Split(' ');
+                    if (xy.Length != 2 || !float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+                        || !float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                    {
+                        output.WriteLine("point takes <x> <y>");
+                        break;
+                    }
+                    Input.StandInPoint(x, y);
+                    break;
+                case "press":
+                case "release":
+                    Input.StandInKey(KeyCode.Mouse0, parts[0] == "press");
+                    break;
+                case "key":
+                    KeyCode key;
+                    if (!Enum.TryParse(rest, out key))
+                    {
+                        output.WriteLine("no key " + rest);
+                        break;
+                    }
+                    Input.StandInKey(key, true);
+                    Program.Frame();
+                    Input.StandInKey(key, false);
                     break;
                 default:
                     output.WriteLine("unknown step: " + line);
@@ -68,11 +103,12 @@ namespace Host
         static void Tree(Transform t, int depth, TextWriter output)
         {
             var line = new string(' ', depth * 2) + t.name;
-            foreach (var text in t.GetComponents<Text>())
+            var texts = t.GetComponents<Text>().Select(c => c.text).Concat(t.GetComponents<InputField>().Select(c => c.text));
+            foreach (var text in texts)
             {
-                if (!string.IsNullOrEmpty(text.text))
+                if (!string.IsNullOrEmpty(text))
                 {
-                    line += " \"" + text.text.Replace("\n", "\\n") + "\"";
+                    line += " \"" + text.Replace("\n", "\\n") + "\"";
                 }
             }
             output.WriteLine(line);
@@ -80,6 +116,25 @@ namespace Host
             {
                 Tree(child, depth + 1, output);
             }
+        }
+
+        // Types into the InputField at the longest path that names one; the rest of the line is the text.
+        static void Type(string line, TextWriter output)
+        {
+            var words = line.Split(' ');
+            for (int n = words.Length; n > 0; n--)
+            {
+                var target = Find(string.Join(" ", words.Take(n)));
+                var input = target == null ? null : target.GetComponent<InputField>();
+                if (input != null)
+                {
+                    var text = string.Join(" ", words.Skip(n));
+                    input.text = text;
+                    input.onEndEdit.Invoke(text);
+                    return;
+                }
+            }
+            output.WriteLine("no input field at " + line);
         }
 
         // An active object by its path of names from a root, as `tree` shows it.

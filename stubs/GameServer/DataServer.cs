@@ -8,7 +8,8 @@ using System.Web;
 
 namespace GameServerStandIn
 {
-    // The data server ("adminka") over HTTP: auth.php, the files of the data path and the asset files, payment.php.
+    // The data server ("adminka") over HTTP: auth.php, the files of the data paths and the asset files, payment.php, the
+    // admin panel admin/, and its root (the room editor checks the server is reachable).
     sealed class DataServer : IDisposable
     {
         const long PaymentInvalid = 3; // PaymentStatus.INVALID: no store exists, so no receipt is valid
@@ -18,6 +19,7 @@ namespace GameServerStandIn
         readonly Content content;
         readonly Users users;
         readonly GameServer owner;
+        readonly AdminPanel admin;
         Thread thread;
 
         public DataServer(int httpPort, int tcpPort, Content content, Users users, GameServer owner)
@@ -26,6 +28,7 @@ namespace GameServerStandIn
             this.content = content;
             this.users = users;
             this.owner = owner;
+            admin = new AdminPanel(content);
             listener.Prefixes.Add("http://127.0.0.1:" + httpPort + "/");
         }
 
@@ -67,7 +70,7 @@ namespace GameServerStandIn
             var response = context.Response;
             try
             {
-                var body = Answer_(context.Request);
+                var body = Answer_(context.Request, response);
                 if (body == null)
                 {
                     response.StatusCode = 404;
@@ -90,9 +93,13 @@ namespace GameServerStandIn
             }
         }
 
-        byte[] Answer_(HttpListenerRequest request)
+        byte[] Answer_(HttpListenerRequest request, HttpListenerResponse response)
         {
             var path = request.Url.AbsolutePath.TrimStart('/');
+            if (path == "admin/" && request.HttpMethod == "POST")
+            {
+                return admin.Answer(request, response);
+            }
             if (path == "auth.php" && request.HttpMethod == "GET")
             {
                 return AMF3.Encode(GameLogin_(request.QueryString));
@@ -113,11 +120,14 @@ namespace GameServerStandIn
             {
                 return null;
             }
-            if (path.StartsWith(Content.DataPath, StringComparison.Ordinal))
+            foreach (var dataPath in new[] { Content.DataPath, Content.EditorDataPath })
             {
-                return content.DataFile(path.Substring(Content.DataPath.Length));
+                if (path.StartsWith(dataPath, StringComparison.Ordinal))
+                {
+                    return content.DataFile(path.Substring(dataPath.Length));
+                }
             }
-            return content.AssetFile(path);
+            return path.Length == 0 ? new byte[0] : content.AssetFile(path);
         }
 
         // auth.php?action=gameLogin: a guest login. The client keeps setCookie[...] keys as cookies and sends them back,

@@ -1,5 +1,5 @@
 // Stand-in for the game's servers (no real servers; see README): the data server (auth.php, the data path's
-// files, payment.php) over HTTP and the game server (framed AMF3 commands) over TCP, both on 127.0.0.1 only.
+// files, payment.php, the admin panel) over HTTP and the game server (framed AMF3 commands) over TCP, both on 127.0.0.1 only.
 using System;
 using System.IO;
 
@@ -14,7 +14,7 @@ namespace GameServerStandIn
 
         GameServer(int httpPort, int tcpPort)
         {
-            content = Content.Load(Path.Combine(AppContext.BaseDirectory, "content"), httpPort);
+            content = Content.Load(Path.Combine(AppContext.BaseDirectory, "content"), Path.Combine(Environment.CurrentDirectory, "run", "server"), httpPort);
             users = new Users(content.Tickets);
             game = new GameSocketServer(tcpPort, users);
             data = new DataServer(httpPort, tcpPort, content, users, this);

@@ -238,7 +238,9 @@ namespace UnityEngine
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = type.ToString() };
+            // The unit primitives' extents: a quad is flat in XY, the others fill a unit box.
+            var size = type == PrimitiveType.Quad ? new Vector3(1f, 1f, 0f) : Vector3.one;
+            go.AddComponent<MeshFilter>().sharedMesh = new Mesh { name = type.ToString(), bounds = new Bounds(Vector3.zero, size) };
             go.AddComponent<MeshRenderer>();
             if (type == PrimitiveType.Cube)
             {

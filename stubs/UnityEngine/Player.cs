@@ -105,6 +105,12 @@ namespace UnityEngine
             }
         }
 
+        // Builds the scene registered under a name, as the player builds its first scene.
+        public static void LoadScene(string name)
+        {
+            LoadScene(name, builders[name]);
+        }
+
         // Something is still loading: a level or a download that a frame will finish.
         public static bool Busy
         {

@@ -22,6 +22,9 @@ namespace Game.Tests
             Directory.CreateDirectory(Folder);
         }
 
+        // The scene the host starts, its argument (EditorRoom...); none: the start scene.
+        public string Scene { get; set; }
+
         public string RunFolder
         {
             get { return Path.Combine(Folder, "run"); }
@@ -31,7 +34,7 @@ namespace Game.Tests
         public GamePlay Play(params string[] steps)
         {
             var host = typeof(Host.Program).Assembly.Location;
-            var start = new ProcessStartInfo("dotnet", "\"" + host + "\"")
+            var start = new ProcessStartInfo("dotnet", "\"" + host + "\"" + (Scene == null ? "" : " " + Scene))
             {
                 WorkingDirectory = Folder,
                 RedirectStandardInput = true,
