@@ -129,8 +129,15 @@ namespace Host
                 if (input != null)
                 {
                     var text = string.Join(" ", words.Skip(n));
-                    input.text = text;
-                    input.onEndEdit.Invoke(text);
+                    try
+                    {
+                        input.text = text;
+                        input.onEndEdit.Invoke(text);
+                    }
+                    catch (Exception e)
+                    {
+                        Debug.LogException(e); // as the EventSystem logs what a control's listener throws
+                    }
                     return;
                 }
             }
