@@ -18,6 +18,7 @@ namespace Zallanex.Controllers
         protected override void OnAwake()
         {
             EventAggregator.GetEvent<QuizGameStartEvent>().Subscribe(QuizGameStartEventHandler_);
+            EventAggregator.GetEvent<QuizGameFinishEvent>().Subscribe(QuizGameFinishEventHandler_);
         }
 
         private void QuizGameStartEventHandler_(Quizzes obj)

@@ -25,9 +25,15 @@ namespace TalriTec.EventModel
             List<Action<object[]>> strategies = new List<Action<object[]>>();
             lock (subscriptions_)
             {
-                foreach (IEventSubscription subscription in subscriptions_)
+                foreach (IEventSubscription subscription in subscriptions_.ToArray())
                 {
-                    strategies.Add(subscription.GetExecutionStrategy());
+                    Action<object[]> strategy = subscription.GetExecutionStrategy();
+                    if (strategy == null)
+                    {
+                        subscriptions_.Remove(subscription);
+                        continue;
+                    }
+                    strategies.Add(strategy);
                 }
             }
             foreach (Action<object[]> strategy in strategies)
@@ -97,8 +103,14 @@ namespace TalriTec.EventModel
 
         public SubscriptionToken SubscriptionToken { get; set; }
 
+        // None when the subscriber is a script whose object is destroyed: the subscription is dead and is dropped.
         public Action<object[]> GetExecutionStrategy()
         {
+            UnityEngine.Object subscriber = Action.Target as UnityEngine.Object;
+            if (!ReferenceEquals(subscriber, null) && subscriber == null)
+            {
+                return null;
+            }
             return arguments =>
             {
                 if (filter_ != null && !filter_(arguments))

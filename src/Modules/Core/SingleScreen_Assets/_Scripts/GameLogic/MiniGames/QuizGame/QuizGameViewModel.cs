@@ -44,7 +44,7 @@ public class QuizGameViewModel : TalriTec.Mvvm.ViewModelBase, IResourceOrigin
         }
     }
 
-    protected override void OnAwake()
+    protected override void OnPostAwake()
     {   
         rightButton.onClick.AddListener(() => {  HandleOnClickUIItem_(rightButton); });  
         leftButton.onClick.AddListener(() => { HandleOnClickUIItem_(leftButton); });
