@@ -137,7 +137,8 @@ namespace UnityEngine
                 Array.Copy(items, array, items.Length);
                 return type.IsArray ? array : Activator.CreateInstance(type, array);
             }
-            if (json.ValueKind == JsonValueKind.Object && !json.TryGetProperty("$ref", out path) && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false))
+            if (json.ValueKind == JsonValueKind.Object && !json.TryGetProperty("$ref", out path) && type.IsClass && type.IsDefined(typeof(SerializableAttribute), false)
+                && !(type.Namespace ?? "").StartsWith("System"))
             {
                 // A [Serializable] class of the game's: its fields, which may name objects of the tree.
                 var o = Activator.CreateInstance(type, true);

@@ -86,7 +86,7 @@ namespace Game.Tests
                 "click " + Gui + "smartphoneButton/content", App("[3] Хоккей"), "click " + Entry + "bottomBar/startButton", "tree",
                 "click " + Match + "matchBreak(Clone)/close", "tree", "click " + Match + "matchBreak(Clone)/popup/cheer",
                 "click " + Match + "cheerleader(Clone)/controls/up", "tree", "click " + Match + "cheerleader(Clone)/controls/left",
-                "tree", "click " + Match + "matchWin(Clone)/close", "tree");
+                "tree", "click " + Match + "matchWin(Clone)/close", "tree", "click " + Gui + "smartphoneButton/content", App("[3] Хоккей"), "tree");
             var pause = Tree(game, 2);
             Assert.Contains(Match + "matchBreak(Clone)/rightName \"Волки\"", pause);
             Assert.Contains(pause, p => p.StartsWith(Match + "matchBreak(Clone)/traumas/trauma(Clone)/type \""));
@@ -112,6 +112,9 @@ namespace Game.Tests
             Assert.DoesNotContain(back, p => p.StartsWith(Match + "match"));
             Assert.Contains(Gui + "resources/grid/energy/value \"8/0\"", back);
             Hud(back, "170", "3", "0");
+            var entry = Tree(game, 7);
+            var speed = entry.IndexOf(Entry + "body/leftBlock/leftBlockLayout/leftSmallStat/panel/characteristicName \"Скорость\"");
+            Assert.True(speed >= 0 && int.Parse(entry[speed + 1].Split('"')[1]) < 0, "the match's trauma, a buff now, slows the player");
         }
 
         [Fact]
