@@ -1,4 +1,5 @@
 using Services.GUIGenClass.Prefabs;
+using TalriTec.EventModelUtils;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -30,6 +31,10 @@ namespace Host
             camera.AddComponent<AudioListener>();
 
             var audio = new GameObject("_AudioManager");
+            audio.AddComponent<AudioSource>();
+            var music = new GameObject("music");
+            music.transform.SetParent(audio.transform, false);
+            music.AddComponent<AudioSource>();
 
             var env = new GameObject("_GlobalEnv");
             var splash = new GameObject("splashScreenCanvas");
@@ -53,8 +58,16 @@ namespace Host
             env.AddComponent<DownloadService>();
             env.AddComponent<NeverDestroy>();
             env.AddComponent<SpriteManagerProxy>().sprites = new System.Collections.Generic.List<Sprite>();
+            var analytics = new GameObject("GAv3");
+            analytics.transform.SetParent(env.transform, false);
+            env.AddComponent<MarketingSDKProxy>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
+            env.AddComponent<GICenterProxy>();
+            env.AddComponent<GameLocalNotifications>();
+            env.AddComponent<GameRemoteNotifications>();
+            env.AddComponent<UnityEventsPublisher>();
             video.AddComponent<PlayFullScreenVideo>();
-            audio.AddComponent<AudioManager>();
+            audio.AddComponent<NeverDestroy>();
+            audio.AddComponent<AudioManager>().m_musicSource = music.GetComponent<AudioSource>();
         }
 
         // The playfield's scene, loaded by Playfield on every switch: the GUI canvas (its TextPrefabLoader builds the

@@ -13,6 +13,9 @@ namespace Host
     //   click <path>    a click as the EventSystem delivers it: pointer down, up and click to the first handler on the
     //                   object or its parents; an object in the world (no Canvas above it) is clicked through
     //                   `_sceneInput` at its screen point under the camera that shows it
+    //   listen          what the player hears: each playing AudioSource with its clip and volume
+    //   pause <seconds> the player leaves the game (home button) and comes back <seconds> later by the servers'
+    //                   clock; the device's clock is this machine's and stays, as if set back by as much
     public static class Steps
     {
         public static void Run(string line, TextWriter output)
@@ -34,6 +37,19 @@ namespace Host
                         break;
                     }
                     Click(target);
+                    break;
+                case "listen":
+                    foreach (var source in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying))
+                    {
+                        output.WriteLine(PathOf(source.transform) + " plays " + source.clip.name + (source.loop ? ", looped" : "") + ", volume " + AudioListener.volume * source.volume);
+                    }
+                    break;
+                case "pause":
+                    double seconds;
+                    double.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds);
+                    UnityPlayer.Pause(true);
+                    GameServerStandIn.GameServer.MoveClock(seconds);
+                    UnityPlayer.Pause(false);
                     break;
                 default:
                     output.WriteLine("unknown step: " + line);
@@ -80,6 +96,11 @@ namespace Host
             {
                 Tree(child, depth + 1, output);
             }
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         // An active object by its path of names from a root, as `tree` shows it.

@@ -22,6 +22,9 @@ namespace GameServerStandIn
 
         public TypedList Tickets { get; private set; }
 
+        // settings.timeCheatThreshold: how far (seconds) a client's clock may move against the server's between commands.
+        public double TimeCheatThreshold { get; private set; }
+
         public static Content Load(string folder, int httpPort)
         {
             var content = new Content();
@@ -70,6 +73,8 @@ namespace GameServerStandIn
             }
             content.files[ContextConfig] = encoded;
 
+            var settings = Path.Combine(folder, "settings.json");
+            content.TimeCheatThreshold = File.Exists(settings) ? ReadJson(settings)["timeCheatThreshold"].Double : 0;
             var tickets = Path.Combine(folder, "server", "tickets.json");
             content.Tickets = File.Exists(tickets) ? ReadJson(tickets).List : new TypedList();
             return content;

@@ -16,7 +16,7 @@ namespace GameServerStandIn
         {
             content = Content.Load(Path.Combine(AppContext.BaseDirectory, "content"), httpPort);
             users = new Users(content.Tickets);
-            game = new GameSocketServer(tcpPort, users);
+            game = new GameSocketServer(tcpPort, users, content.TimeCheatThreshold);
             data = new DataServer(httpPort, tcpPort, content, users, this);
         }
 
@@ -34,6 +34,13 @@ namespace GameServerStandIn
                 throw;
             }
             return server;
+        }
+
+        // The servers' clock moves on by the given seconds while the device's clock stays: to the game server the
+        // device's clock was set back by as much.
+        public static void MoveClock(double seconds)
+        {
+            Users.Shift += seconds;
         }
 
         // For a test: auth.php refuses every login the way the real server does (status false and an error).

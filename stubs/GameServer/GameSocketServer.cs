@@ -9,18 +9,23 @@ namespace GameServerStandIn
 {
     // The game server over TCP: frames of a 4-byte big-endian length and an AMF3 body (length 0 is a keep-alive).
     // A request is a map with cmd and seq; the reply carries the same seq, status, the server time and, for enter,
-    // the updates that create the user's node in the client's luasrv tree.
+    // the updates that create the user's node in the client's luasrv tree. Each command handled is logged, with what
+    // the server kept of it. A client whose clock moved against the server's by more than the content's
+    // settings.timeCheatThreshold since its last command is counted a time cheat: events.timeCheatCounter is pushed
+    // after the reply, as a message of its own (no seq).
     sealed class GameSocketServer : IDisposable
     {
         readonly TcpListener listener;
         readonly Users users;
+        readonly double timeCheatThreshold;
         readonly List<TcpClient> clients = new List<TcpClient>();
         Thread thread;
 
-        public GameSocketServer(int tcpPort, Users users)
+        public GameSocketServer(int tcpPort, Users users, double timeCheatThreshold)
         {
             listener = new TcpListener(IPAddress.Loopback, tcpPort);
             this.users = users;
+            this.timeCheatThreshold = timeCheatThreshold;
         }
 
         public void Start()
@@ -84,14 +89,12 @@ namespace GameServerStandIn
                     {
                         continue;
                     }
-                    var body = AMF3.Encode(Answer_(request, ref user));
-                    var data = new byte[body.Length + 4];
-                    data[0] = (byte)(body.Length >> 24);
-                    data[1] = (byte)(body.Length >> 16);
-                    data[2] = (byte)(body.Length >> 8);
-                    data[3] = (byte)body.Length;
-                    Buffer.BlockCopy(body, 0, data, 4, body.Length);
-                    stream.Write(data, 0, data.Length);
+                    var pushes = new List<TypedMap>();
+                    WriteFrame_(stream, Answer_(request, ref user, pushes));
+                    foreach (var push in pushes)
+                    {
+                        WriteFrame_(stream, push);
+                    }
                 }
             }
             catch (Exception e)
@@ -109,6 +112,18 @@ namespace GameServerStandIn
                 }
                 client.Close();
             }
+        }
+
+        static void WriteFrame_(Stream stream, TypedMap message)
+        {
+            var body = AMF3.Encode(message);
+            var data = new byte[body.Length + 4];
+            data[0] = (byte)(body.Length >> 24);
+            data[1] = (byte)(body.Length >> 16);
+            data[2] = (byte)(body.Length >> 8);
+            data[3] = (byte)body.Length;
+            Buffer.BlockCopy(body, 0, data, 4, body.Length);
+            stream.Write(data, 0, data.Length);
         }
 
         static byte[] ReadFrame_(Stream stream)
@@ -141,7 +156,7 @@ namespace GameServerStandIn
             return buffer;
         }
 
-        TypedMap Answer_(TypedMap request, ref User user)
+        TypedMap Answer_(TypedMap request, ref User user, List<TypedMap> pushes)
         {
             TypedValue cmd, seq;
             request.TryGetValue("cmd", out cmd);
@@ -160,7 +175,9 @@ namespace GameServerStandIn
                 lock (user)
                 {
                     value["ticketsCL"] = Copy_(user.Tickets);
+                    user.ClockOffset = null;
                 }
+                Log_(user, "enter, tickets [" + string.Join(",", value["ticketsCL"].Map.Keys) + "]");
                 var path = new TypedList();
                 path.Add("user");
                 var update = new TypedMap();
@@ -183,6 +200,7 @@ namespace GameServerStandIn
             }
             lock (user)
             {
+                CheckClock_(user, request.Get("clientTime"), pushes);
                 switch (cmd.String)
                 {
                     case "saveProfile":
@@ -192,6 +210,7 @@ namespace GameServerStandIn
                         profile["meta"] = request.Get("meta");
                         profile["saveTime"] = Users.Now;
                         user.Profiles[profile["id"].String] = profile;
+                        Log_(user, "saveProfile '" + profile["id"].String + "', " + (profile["data"].String ?? "").Length + " chars");
                         break;
                     case "getProfile":
                         TypedMap saved;
@@ -203,11 +222,13 @@ namespace GameServerStandIn
                         {
                             reply[pair.Key] = pair.Value;
                         }
+                        Log_(user, "getProfile '" + saved["id"].String + "'");
                         break;
                     case "applyMetrics":
                         foreach (var metric in Items_(request.Get("metrics")))
                         {
                             user.Metrics.Add(metric.Map);
+                            Log_(user, "applyMetrics " + metric["code"].String + " " + metric["value"].Integer + " object " + metric["objectId"].Integer);
                         }
                         break;
                     case "applySteps":
@@ -220,16 +241,19 @@ namespace GameServerStandIn
                                 if (long.TryParse(step.String, out id))
                                 {
                                     user.Steps.Add(id);
+                                    Log_(user, "applySteps " + id);
                                 }
                             }
                         }
                         break;
                     case "resolveTicket":
                         user.Tickets.Remove(request.Get("id").Integer.ToString());
+                        Log_(user, "resolveTicket " + request.Get("id").Integer + (string.IsNullOrEmpty(request.Get("errorMessage").String) ? "" : ", error: " + request.Get("errorMessage").String));
                         break;
                     case "setBlockTime":
                         user.BlockedUntil = Users.Now + request.Get("timeLeft").Double;
                         user.BlockReason = request.Get("reason").Integer;
+                        Log_(user, "setBlockTime " + request.Get("timeLeft").Integer + " s, reason " + user.BlockReason);
                         break;
                     default:
                         return Fail_(reply, "Unknown command " + cmd.String);
@@ -237,6 +261,43 @@ namespace GameServerStandIn
             }
             reply["status"] = true;
             return reply;
+        }
+
+        // The client's clock against the server's: a jump of more than the threshold since the last command counts.
+        void CheckClock_(User user, TypedValue clientTime, List<TypedMap> pushes)
+        {
+            if (clientTime.Type != TypedValue.ValueType.Double && clientTime.Type != TypedValue.ValueType.Integer)
+            {
+                return;
+            }
+            var offset = clientTime.Double - Users.Now;
+            var jump = offset - (user.ClockOffset ?? offset);
+            user.ClockOffset = offset;
+            if (timeCheatThreshold <= 0 || Math.Abs(jump) <= timeCheatThreshold)
+            {
+                return;
+            }
+            user.TimeCheatCounter++;
+            Log_(user, "time cheat: the client's clock moved " + (long)jump + " s, timeCheatCounter " + user.TimeCheatCounter);
+            var path = new TypedList();
+            path.Add("events");
+            path.Add("timeCheatCounter");
+            var value = new TypedMap();
+            value["timeCheatCounter"] = user.TimeCheatCounter;
+            var update = new TypedMap();
+            update["path"] = path;
+            update["value"] = value;
+            var updates = new TypedList();
+            updates.Add(update);
+            var push = new TypedMap();
+            push["time"] = Users.Now;
+            push["updates"] = updates;
+            pushes.Add(push);
+        }
+
+        static void Log_(User user, string what)
+        {
+            Console.WriteLine("[GameServer] user " + user.Id + ": " + what);
         }
 
         static TypedMap Fail_(TypedMap reply, string error)

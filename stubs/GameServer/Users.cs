@@ -15,6 +15,8 @@ namespace GameServerStandIn
         public readonly List<TypedMap> Metrics = new List<TypedMap>();
         public double BlockedUntil;
         public long BlockReason;
+        public long TimeCheatCounter;
+        public double? ClockOffset;
     }
 
     sealed class Users
@@ -29,10 +31,13 @@ namespace GameServerStandIn
             this.tickets = tickets;
         }
 
+        // The servers' clock: this machine's, moved on by what the host moved it (GameServer.MoveClock).
         public static double Now
         {
-            get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0; }
+            get { return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 + Shift; }
         }
+
+        public static double Shift;
 
         // gameLogin: the user of the cookies if they match, else the guest of this device, else a new guest.
         public User SignIn(string userId, string account, string deviceId)

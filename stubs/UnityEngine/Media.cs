@@ -157,13 +157,18 @@ namespace UnityEngine
         public AudioRolloffMode rolloffMode { get; set; }
         public AudioVelocityUpdateMode velocityUpdateMode { get; set; }
 
+        // Plays nothing: keeps whether the clip would be playing.
+        public bool isPlaying { get; private set; }
+
         public void Play()
         {
             time = 0f;
+            isPlaying = clip != null;
         }
 
         public void Stop()
         {
+            isPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip)

@@ -81,7 +81,8 @@ namespace Zallanex.Services
 
 		private void OnDownloadClientSettingsComplete_(AmfArray amf)
 		{
-			if (CheckoutVersion_(new ClientSettings(amf)))
+			ClientSettings = new ClientSettings(amf);
+			if (CheckoutVersion_(ClientSettings))
 			{
 				DownloadDataAsync_("contextConfig.amf", OnDownloadContextConfigComplete_);
 			}
