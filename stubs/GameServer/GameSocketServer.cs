@@ -19,6 +19,7 @@ namespace GameServerStandIn
         readonly Users users;
         readonly double timeCheatThreshold;
         readonly List<TcpClient> clients = new List<TcpClient>();
+        readonly List<Thread> readers = new List<Thread>();
         Thread thread;
 
         public GameSocketServer(int tcpPort, Users users, double timeCheatThreshold)
@@ -35,9 +36,20 @@ namespace GameServerStandIn
             thread.Start();
         }
 
+        // Stops taking connections; a client that has closed its end is read to the end (for at most a second).
         public void Dispose()
         {
             listener.Stop();
+            var deadline = DateTime.UtcNow.AddSeconds(1);
+            Thread[] all;
+            lock (clients)
+            {
+                all = readers.ToArray();
+            }
+            foreach (var reader in all)
+            {
+                reader.Join(TimeSpan.FromTicks(Math.Max(0, (deadline - DateTime.UtcNow).Ticks)));
+            }
             lock (clients)
             {
                 foreach (var client in clients)
@@ -65,7 +77,12 @@ namespace GameServerStandIn
                 {
                     clients.Add(client);
                 }
-                new Thread(() => Serve_(client)) { IsBackground = true, Name = "GameServer client" }.Start();
+                var reader = new Thread(() => Serve_(client)) { IsBackground = true, Name = "GameServer client" };
+                lock (clients)
+                {
+                    readers.Add(reader);
+                }
+                reader.Start();
             }
         }
 

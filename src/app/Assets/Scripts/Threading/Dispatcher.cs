@@ -108,8 +108,10 @@ namespace TalriTec.Threading
             }
         }
 
+        // What was already posted runs once more (the save's upload at quit), then nothing does.
         public void Dispose()
         {
+            Update();
             disposed_ = true;
             lock (tasks_)
             {
