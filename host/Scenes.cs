@@ -1,4 +1,5 @@
 using System.Linq;
+using TalriTec.EventModelUtils;
 using TalriTec.FancyAmf;
 using TalriTec.FancyTools;
 using UnityEngine;
@@ -34,6 +35,10 @@ namespace Host
             camera.AddComponent<AudioListener>();
 
             var audio = new GameObject("_AudioManager");
+            audio.AddComponent<AudioSource>();
+            var music = new GameObject("music");
+            music.transform.SetParent(audio.transform, false);
+            music.AddComponent<AudioSource>();
 
             var env = new GameObject("_GlobalEnv");
             var splash = new GameObject("splashScreenCanvas");
@@ -57,12 +62,19 @@ namespace Host
             env.AddComponent<DownloadService>();
             env.AddComponent<NeverDestroy>();
             env.AddComponent<SpriteManagerProxy>().sprites = new System.Collections.Generic.List<Sprite>();
+            var analytics = new GameObject("GAv3");
+            analytics.transform.SetParent(env.transform, false);
+            env.AddComponent<MarketingSDKProxy>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
+            env.AddComponent<GICenterProxy>();
+            env.AddComponent<GameLocalNotifications>();
+            env.AddComponent<GameRemoteNotifications>();
+            env.AddComponent<UnityEventsPublisher>();
             video.AddComponent<PlayFullScreenVideo>();
             // The sound packer's clips (Audioclips) as blank placeholders; the music plays through a second source.
-            audio.AddComponent<AudioSource>();
+            audio.AddComponent<NeverDestroy>();
             var manager = audio.AddComponent<AudioManager>();
             manager.sounds = typeof(Audioclips).GetFields().Select(f => new AudioClip { name = (string)f.GetValue(null) }).ToList();
-            manager.m_musicSource = Child(audio, "music").AddComponent<AudioSource>();
+            manager.m_musicSource = music.GetComponent<AudioSource>();
         }
 
         // The playfield's scene, loaded by Playfield on every switch once the data is ready: the event system and the

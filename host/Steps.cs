@@ -18,6 +18,9 @@ namespace Host
     //   point <x> <y>   the pointer moves to a point of the screen (pixels from the bottom left; Input.mousePosition)
     //   press / release the left button goes down / up, felt for one frame (Input.GetMouseButtonDown / Up)
     //   key <KeyCode>   a key goes down and, a frame later, up (Input.GetKeyDown, then GetKeyUp)
+    //   listen          what the player hears: each playing AudioSource with its clip and volume
+    //   pause <seconds> the player leaves the game (home button) and comes back <seconds> later by the servers'
+    //                   clock; the device's clock is this machine's and stays, as if set back by as much
     // `tree` shows the text of a Text or InputField in quotes.
     public static class Steps
     {
@@ -69,6 +72,19 @@ namespace Host
                     Input.StandInKey(key, true);
                     Program.Frame();
                     Input.StandInKey(key, false);
+                    break;
+                case "listen":
+                    foreach (var source in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying))
+                    {
+                        output.WriteLine(PathOf(source.transform) + " plays " + source.clip.name + (source.loop ? ", looped" : "") + ", volume " + AudioListener.volume * source.volume);
+                    }
+                    break;
+                case "pause":
+                    double seconds;
+                    double.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds);
+                    UnityPlayer.Pause(true);
+                    GameServerStandIn.GameServer.MoveClock(seconds);
+                    UnityPlayer.Pause(false);
                     break;
                 default:
                     output.WriteLine("unknown step: " + line);
@@ -142,6 +158,11 @@ namespace Host
                 }
             }
             output.WriteLine("no input field at " + line);
+        }
+
+        static string PathOf(Transform t)
+        {
+            return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
         }
 
         // An active object by its path of names from a root, as `tree` shows it.

@@ -29,6 +29,9 @@ namespace GameServerStandIn
         public TypedList Tickets { get; private set; }
         public TypedMap AdminAccount { get; private set; }
 
+        // settings.timeCheatThreshold: how far (seconds) a client's clock may move against the server's between commands.
+        public double TimeCheatThreshold { get; private set; }
+
         Content(string folder, string saved, int httpPort)
         {
             this.folder = folder;
@@ -98,6 +101,8 @@ namespace GameServerStandIn
             var tickets = Path.Combine(folder, "server", "tickets.json");
             Tickets = File.Exists(tickets) ? ReadJson(tickets).List : new TypedList();
             AdminAccount = ReadJson(Path.Combine(folder, "server", "admin.json")).Map;
+            var settings = Path.Combine(folder, "settings.json");
+            TimeCheatThreshold = File.Exists(settings) ? ReadJson(settings)["timeCheatThreshold"].Double : 0;
         }
 
         // A table's file: the saved one if the admin panel saved it, else the shipped one.
