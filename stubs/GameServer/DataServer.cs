@@ -12,8 +12,6 @@ namespace GameServerStandIn
     // admin panel admin/, and its root (the room editor checks the server is reachable).
     sealed class DataServer : IDisposable
     {
-        const long PaymentInvalid = 3; // PaymentStatus.INVALID: no store exists, so no receipt is valid
-
         readonly HttpListener listener = new HttpListener();
         readonly int tcpPort;
         readonly Content content;
@@ -112,7 +110,7 @@ namespace GameServerStandIn
                     form = reader.ReadToEnd();
                 }
                 var reply = new TypedMap();
-                reply["status"] = PaymentInvalid;
+                reply["status"] = owner.PaymentStatus;
                 reply["seq"] = HttpUtility.ParseQueryString(form)["seq"] ?? string.Empty;
                 return AMF3.Encode(reply);
             }

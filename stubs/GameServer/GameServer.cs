@@ -46,6 +46,10 @@ namespace GameServerStandIn
         // For a test: auth.php refuses every login the way the real server does (status false and an error).
         public bool RefuseSignIn { get; set; }
 
+        // What payment.php answers (PaymentStatus): no store exists, so a receipt is never validated and stays to be
+        // tried later (0, TRY_LATER); only a test sets another answer (1 OK, 2 ALREADY_PROCESSED, 3 INVALID).
+        public long PaymentStatus { get; set; }
+
         public void Dispose()
         {
             data.Dispose();

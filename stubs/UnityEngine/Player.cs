@@ -388,6 +388,7 @@ namespace UnityEngine
                         DestroyNow(go);
                     }
                 }
+                Resources.UnloadUnusedAssets();
             }
             var roots = AssetBundle.SceneRoots(Application.loadedLevelName);
             Action build;

@@ -139,8 +139,11 @@ namespace UnityEngine
         {
         }
 
+        // Unity collects the managed garbage when it unloads unused assets (and when a level replaces the scene).
         public static AsyncOperation UnloadUnusedAssets()
         {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             return new AsyncOperation { done = true };
         }
     }

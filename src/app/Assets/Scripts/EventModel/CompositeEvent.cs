@@ -43,9 +43,10 @@ namespace TalriTec.EventModel
             {
                 throw new ArgumentNullException("action");
             }
-            return InternalSubscribe(new EventSubscription(action, threadOption,
-                filter == null ? (Func<object[], bool>)null : args => filter((TPayload)args[0]),
-                args => action((TPayload)args[0])));
+            return InternalSubscribe(new EventSubscription(new DelegateReference(action, keepSubscriberReferenceAlive), threadOption,
+                filter == null ? null : new DelegateReference(filter, keepSubscriberReferenceAlive),
+                (a, args) => ((Action<TPayload>)a)((TPayload)args[0]),
+                (f, args) => ((Predicate<TPayload>)f)((TPayload)args[0])));
         }
 
         public virtual void Publish(TPayload payload)
@@ -89,7 +90,8 @@ namespace TalriTec.EventModel
             {
                 throw new ArgumentNullException("action");
             }
-            return InternalSubscribe(new EventSubscription(action, threadOption, null, args => action()));
+            return InternalSubscribe(new EventSubscription(new DelegateReference(action, keepSubscriberReferenceAlive), threadOption, null,
+                (a, args) => ((Action)a)(), null));
         }
 
         public virtual void Publish()

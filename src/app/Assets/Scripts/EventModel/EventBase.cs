@@ -25,9 +25,18 @@ namespace TalriTec.EventModel
             List<Action<object[]>> strategies = new List<Action<object[]>>();
             lock (subscriptions_)
             {
-                foreach (IEventSubscription subscription in subscriptions_)
+                // a subscription whose subscriber was collected gives no strategy and ends
+                for (int i = subscriptions_.Count - 1; i >= 0; i--)
                 {
-                    strategies.Add(subscription.GetExecutionStrategy());
+                    Action<object[]> strategy = subscriptions_[i].GetExecutionStrategy();
+                    if (strategy == null)
+                    {
+                        subscriptions_.RemoveAt(i);
+                    }
+                    else
+                    {
+                        strategies.Insert(0, strategy);
+                    }
                 }
             }
             foreach (Action<object[]> strategy in strategies)
@@ -81,47 +90,60 @@ namespace TalriTec.EventModel
     }
 
     /// <summary>
-    /// A subscriber's action with its filter, run on the thread its option names.
+    /// A subscriber's action with its filter, run on the thread its option names; none once the subscriber is gone.
     /// </summary>
     internal class EventSubscription : IEventSubscription
     {
-        public EventSubscription(Delegate action, ThreadOption threadOption, Func<object[], bool> filter, Action<object[]> invoke)
+        public EventSubscription(IDelegateReference action, ThreadOption threadOption, IDelegateReference filter,
+            Action<Delegate, object[]> invoke, Func<Delegate, object[], bool> check)
         {
-            Action = action;
+            action_ = action;
             threadOption_ = threadOption;
             filter_ = filter;
             invoke_ = invoke;
+            check_ = check;
         }
 
-        public Delegate Action { get; private set; }
+        public Delegate Action
+        {
+            get { return action_.Target; }
+        }
 
         public SubscriptionToken SubscriptionToken { get; set; }
 
         public Action<object[]> GetExecutionStrategy()
         {
+            Delegate action = action_.Target;
+            Delegate filter = filter_ == null ? null : filter_.Target;
+            if (action == null || (filter_ != null && filter == null))
+            {
+                return null;
+            }
             return arguments =>
             {
-                if (filter_ != null && !filter_(arguments))
+                if (filter != null && !check_(filter, arguments))
                 {
                     return;
                 }
                 switch (threadOption_)
                 {
                     case ThreadOption.UIThread:
-                        Threading.Dispatcher.Current.InvokeOnMainThread(() => invoke_(arguments));
+                        Threading.Dispatcher.Current.InvokeOnMainThread(() => invoke_(action, arguments));
                         break;
                     case ThreadOption.BackgroundThread:
-                        Threading.Dispatcher.Current.PostBackgroundTask(() => invoke_(arguments));
+                        Threading.Dispatcher.Current.PostBackgroundTask(() => invoke_(action, arguments));
                         break;
                     default:
-                        invoke_(arguments);
+                        invoke_(action, arguments);
                         break;
                 }
             };
         }
 
+        private readonly IDelegateReference action_;
         private readonly ThreadOption threadOption_;
-        private readonly Func<object[], bool> filter_;
-        private readonly Action<object[]> invoke_;
+        private readonly IDelegateReference filter_;
+        private readonly Action<Delegate, object[]> invoke_;
+        private readonly Func<Delegate, object[], bool> check_;
     }
 }

@@ -62,6 +62,7 @@ public class telbezoContentViewModel : GuiWidgetViewModel
 		EventAggregator.GetEvent<LoadSceneTriggerDataReadyEvent>().Subscribe(OnDataReady_);
 			
 		m_showTextViewerEvent = NiftyInsert.Get<IEventAggregator>().GetEvent<ShowTextViewerEvent>();
+		AddSubscription(EventAggregator.GetEvent<Zallanex.Events.ToggleTelbezoContentEvent>().Subscribe(OnToggleTelbezoContent));
 
 		m_videoButton.onClick.AddListener (OnVideoButton);
 		
