@@ -4,8 +4,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Zallanex;
 using Zallanex.Infrastructure;
+using Zallanex.Managers;
 using Zallanex.Services;
 using Zallanex.ViewModels;
+using Zallanex.ViewModels.World.IsometricRoom;
 
 namespace Host
 {
@@ -83,6 +85,49 @@ namespace Host
             gui.AddComponent<GuiForegroundViewModel>();
             gui.AddComponent<TextPrefabLoader>().font = new Font();
             gui.AddComponent<GUIForeground>();
+
+            // The object pool with the prefabs the rooms are made of: an isometric object (its sprite), a room part (its
+            // camera with the scene's raycaster, the floor's batcher, the actor prefab) and the map's settings.
+            var pool = new GameObject("ObjectPoolManager").AddComponent<ObjectPoolManager>();
+            var mapSettings = new GameObject("mapSettings");
+            Child(mapSettings, "Bounds").AddComponent<MeshCollider>();
+            pool.mapSettings = UnityPlayer.Prefab(mapSettings);
+
+            var isometricObject = new GameObject("isometricObject");
+            var sprite = isometricObject.AddComponent<tk2dSprite>();
+            pool.isometricObjectPrefab = isometricObject.AddComponent<IsometricObject>();
+            pool.isometricObjectPrefab.sprite = sprite;
+            UnityPlayer.Prefab(isometricObject);
+
+            var room = new GameObject("isometricRoom");
+            pool.isometricRoomPartPrefab = room.AddComponent<IsometricRoomViewModel>();
+            var roomCamera = Child(room, "camera");
+            var lens = roomCamera.AddComponent<Camera>();
+            lens.orthographic = true;
+            lens.nearClipPlane = -1000f;
+            lens.farClipPlane = 1000f;
+            pool.isometricRoomPartPrefab.isometricCamera = roomCamera.AddComponent<tk2dCamera>();
+            pool.isometricRoomPartPrefab.sceneRaycaster = roomCamera.AddComponent<PhysicsRaycaster>();
+            pool.isometricRoomPartPrefab.backgroundBatcher = Child(room, "background").AddComponent<tk2dStaticSpriteBatcher>();
+            pool.isometricRoomPartPrefab.actorPrefab = ActorPrefab();
+            UnityPlayer.Prefab(room);
+        }
+
+        // An actor of a room: its skeleton's renderer, the loader that dresses it, the collider a click hits, its voice.
+        static IsometricActor ActorPrefab()
+        {
+            var go = new GameObject("isometricActor");
+            var actor = go.AddComponent<IsometricActor>();
+            actor.isometricActorLoader = go.AddComponent<IsometricActorLoader>();
+            actor.actorRenderer = actor.isometricActorLoader.actorRenderer = go.AddComponent<ActorRenderer>();
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            var collider = go.AddComponent<BoxCollider>();
+            collider.center = new Vector3(-27f, 191f, 0f);
+            collider.size = new Vector3(151f, 369f, 0f);
+            go.AddComponent<AudioSource>();
+            UnityPlayer.Prefab(go);
+            return actor;
         }
 
         static void Prefab<T>(GameObject parent) where T : GenClassTextPrefab, new()

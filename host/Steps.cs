@@ -116,7 +116,7 @@ namespace Host
             if (target.GetComponentInParent<Canvas>() == null)
             {
                 Camera camera;
-                data.position = ScreenPoint(target, out camera);
+                data.position = UnityPlayer.Pointer = ScreenPoint(target, out camera);
                 target = GameObject.Find("_sceneInput");
                 if (target == null)
                 {
@@ -148,7 +148,7 @@ namespace Host
             var collider = target.GetComponent<Collider>() ?? target.GetComponentInChildren<Collider>();
             var point = collider != null ? collider.bounds.center : target.transform.position;
             shownBy = Camera.allCameras
-                .Where(c => (c.cullingMask & (1 << target.layer)) != 0 && c.WorldToViewportPoint(point).z > 0f)
+                .Where(c => (c.cullingMask & (1 << target.layer)) != 0 && c.WorldToViewportPoint(point).z > (c.orthographic ? c.nearClipPlane : 0f))
                 .OrderByDescending(c => c.depth).FirstOrDefault();
             return shownBy == null ? Vector2.zero : (Vector2)shownBy.WorldToScreenPoint(point);
         }

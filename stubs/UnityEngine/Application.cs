@@ -1,6 +1,8 @@
-// Stand-in for Unity's UnityEngine.Application, Screen, SystemInfo, Security and Handheld (no engine; see README).
+// Stand-in for Unity's UnityEngine.Application, Screen, SystemInfo, Security and Handheld (no engine; see README). The player's
+// folders are under UnityPlayer.RunFolder; StreamingAssets ships beside the build (src/StreamingAssets), as in a Unity build.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
 
 namespace UnityEngine
@@ -39,7 +41,7 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return UnityPlayer.Folder("persistent"); } }
         public static string temporaryCachePath { get { return UnityPlayer.Folder("cache"); } }
-        public static string streamingAssetsPath { get { return UnityPlayer.Folder("StreamingAssets"); } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string dataPath { get { return UnityPlayer.Folder("data"); } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Input, KeyCode, Touch and Event (no engine; see README): there is no input device, so nothing is ever pressed.
+// Stand-in for Unity's UnityEngine.Input, KeyCode, Touch and Event (no engine; see README): there is no input device, so nothing is ever
+// pressed; the mouse stands where the host's last click put it (UnityPlayer.Pointer).
 namespace UnityEngine
 {
     public enum KeyCode
@@ -21,7 +22,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static Vector3 mousePosition { get { return UnityPlayer.Pointer; } }
         public static int touchCount { get { return 0; } }
         public static string inputString { get { return ""; } }
 

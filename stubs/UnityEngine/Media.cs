@@ -179,4 +179,8 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
     }
+
+    public sealed class ParticleSystemRenderer : Renderer
+    {
+    }
 }

@@ -105,6 +105,22 @@ namespace UnityEngine
             }
         }
 
+        // Makes a tree the host built while building a scene (nothing in it woke yet) into a prefab asset, as a scene's
+        // serialized field refers to one: outside the scene, never awake itself, copied into the scene by Instantiate.
+        public static GameObject Prefab(GameObject root)
+        {
+            foreach (var t in root.GetComponentsInChildren<Transform>(true))
+            {
+                objects.Remove(t.go);
+                behaviours.RemoveAll(b => ReferenceEquals(b.go, t.go));
+                t.go.asset = true;
+            }
+            return root;
+        }
+
+        // Where the player's pointer is on the screen: the host's click moves it there, as a hand moves the mouse.
+        public static Vector2 Pointer { get; set; }
+
         // Something is still loading: a level or a download that a frame will finish.
         public static bool Busy
         {

@@ -2,7 +2,8 @@
 // Resources.Load reads UnityPlayer.ResourcesFolder: a file becomes a TextAsset; a "<path>.prefab" file (JSON: name,
 // components [{type, fields}], children; a field {"$ref": "child/path"} names an object of the same tree) becomes a prefab;
 // a ScriptableObject asset gets the file's bytes in its byte[] field. An asset bundle's bytes are JSON too:
-// {"mainAsset": name, "assets": {name: prefab}, "scenes": {name: [root prefabs]}}; a bundle that is not JSON is blank.
+// {"mainAsset": name, "assets": {name: prefab}, "scenes": {name: [root prefabs]}}; a bundle that is not JSON is blank. An asset that
+// is no prefab names its Unity type ({"type": "UnityEngine.Texture2D"}) and is a blank one; fields are read as Unity serializes them.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -119,8 +120,11 @@ namespace UnityEngine
                 var target = path.GetString() == "" ? root : root.Find(path.GetString());
                 return type == typeof(GameObject) ? (object)target.gameObject : target.GetComponent(type);
             }
-            return JsonSerializer.Deserialize(json.GetRawText(), type);
+            return JsonSerializer.Deserialize(json.GetRawText(), type, Fields);
         }
+
+        // Unity serializes a class's public fields.
+        static readonly JsonSerializerOptions Fields = new JsonSerializerOptions { IncludeFields = true };
 
         internal static Object Placeholder(Type type, string name)
         {
@@ -232,9 +236,22 @@ namespace UnityEngine
         {
             get
             {
-                JsonElement main;
-                return Load(content.ValueKind == JsonValueKind.Object && content.TryGetProperty("mainAsset", out main) ? main.GetString() : name, typeof(GameObject));
+                JsonElement main, assets, asset = default(JsonElement);
+                var mainName = content.ValueKind == JsonValueKind.Object && content.TryGetProperty("mainAsset", out main) ? main.GetString() : name;
+                var found = content.ValueKind == JsonValueKind.Object && content.TryGetProperty("assets", out assets) && assets.TryGetProperty(mainName, out asset);
+                return Load(mainName, found ? AssetType(asset) : typeof(GameObject));
             }
+        }
+
+        static bool Prefabbed(Type type)
+        {
+            return type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type);
+        }
+
+        static Type AssetType(JsonElement asset)
+        {
+            JsonElement type;
+            return asset.TryGetProperty("type", out type) ? typeof(Object).Assembly.GetType(type.GetString()) : typeof(GameObject);
         }
 
         public Object Load(string name, Type type)
@@ -242,12 +259,12 @@ namespace UnityEngine
             Object o;
             JsonElement assets, prefab;
             if (content.ValueKind == JsonValueKind.Object && content.TryGetProperty("assets", out assets) && assets.TryGetProperty(name, out prefab)
-                && (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type)))
+                && AssetType(prefab) == typeof(GameObject) && Prefabbed(type))
             {
                 var go = Resources.Build(new[] { prefab }, true)[0];
                 o = typeof(Component).IsAssignableFrom(type) ? (Object)go.GetComponent(type) : go;
             }
-            else if (type == typeof(GameObject) || type == typeof(Object) || typeof(Component).IsAssignableFrom(type))
+            else if (Prefabbed(type))
             {
                 var go = new GameObject(name, new Transform(), true);
                 o = typeof(Component).IsAssignableFrom(type) ? (Object)go.AddComponent(type) : go;
@@ -270,6 +287,12 @@ namespace UnityEngine
 
         public Object[] LoadAll(Type type)
         {
+            JsonElement assets;
+            if (content.ValueKind == JsonValueKind.Object && content.TryGetProperty("assets", out assets))
+            {
+                return assets.EnumerateObject().Where(a => AssetType(a.Value) == typeof(GameObject) ? Prefabbed(type) : type.IsAssignableFrom(AssetType(a.Value)))
+                    .Select(a => Load(a.Name, type)).Where(a => a != null).ToArray();
+            }
             var o = Load(name, type);
             return o == null ? new Object[0] : new[] { o };
         }

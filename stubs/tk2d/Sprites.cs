@@ -62,7 +62,8 @@ public static class tk2dSpriteGeomGen
     }
 }
 
-// A sprite keeps its collection, id, scale (a negative axis is a flip) and the quad mesh Build makes of them.
+// A sprite keeps its collection, id, scale (a negative axis is a flip) and the quad mesh Build makes of them; a sprite whose
+// definition asks for a mesh collider gets that quad as its collider.
 [RequireComponent(typeof(MeshRenderer), typeof(MeshFilter))]
 public class tk2dBaseSprite : MonoBehaviour
 {
@@ -138,7 +139,12 @@ public class tk2dBaseSprite : MonoBehaviour
             tk2dSpriteGeomGen.AddQuad(verts, uvs, tris, def, Matrix4x4.TRS(Vector3.zero, Quaternion.identity, size), Clip);
             renderer.sharedMaterial = def.material;
         }
-        GetComponent<MeshFilter>().sharedMesh = tk2dSpriteGeomGen.ToMesh(verts, uvs, tris);
+        var mesh = tk2dSpriteGeomGen.ToMesh(verts, uvs, tris);
+        GetComponent<MeshFilter>().sharedMesh = mesh;
+        if (def != null && def.colliderType == tk2dSpriteDefinition.ColliderType.Mesh)
+        {
+            (GetComponent<MeshCollider>() ?? gameObject.AddComponent<MeshCollider>()).sharedMesh = mesh;
+        }
     }
 }
 
