@@ -66,6 +66,7 @@ namespace Zallanex.Models
 
 			eventAggregator_.GetEvent<OnBuyItemEvent>().Subscribe( this.OnBuyItem );
 			eventAggregator_.GetEvent<PutOnClothEvent>().Subscribe( this.OnDressClothing );
+			eventAggregator_.GetEvent<TakeOfClothEvent>().Subscribe( this.OnUndressClothing );
 		}
 
 		/// <summary>
@@ -220,6 +221,21 @@ namespace Zallanex.Models
 			}
 
 			m_equipment.Dress( item, clothItem );
+		}
+
+		private void OnUndressClothing( PutOnClothEventArgs e )
+		{
+			Clothes clothItem = context_.clothes[e.ClothId];
+			PlayerEquipmentSlot slot;
+			if ( gameLogic_.CurrentPlayerCharacter.Actor.id != Actor.id
+				|| !m_equipment.m_arSlots.TryGetValue( clothItem.ClothType.id, out slot ) || slot.m_cloth != clothItem )
+			{
+				return;
+			}
+
+			m_equipment.Remove( clothItem.ClothType.id );
+			m_equipment.m_arSlots.Remove( clothItem.ClothType.id );
+			eventAggregator_.GetEvent<DressClothesEvent>().Publish( new DressClothesEventArgs( 0, clothItem.id ) );
 		}
 
 		/// <summary>

@@ -351,16 +351,17 @@ namespace UnityEngine
             }
         }
 
+        // As Unity does, an object's own scripts get OnDestroy before its children's (a parent still sees them).
         static void Kill(GameObject go)
         {
             go.dying = true;
-            foreach (var k in go.transform.kids.ToArray())
-            {
-                Kill(k.go);
-            }
             foreach (var c in go.comps.ToArray())
             {
                 Kill(c);
+            }
+            foreach (var k in go.transform.kids.ToArray())
+            {
+                Kill(k.go);
             }
             objects.RemoveAll(o => ReferenceEquals(o, go));
             go.destroyed = true;

@@ -5,7 +5,7 @@ using Zallanex.Infrastructure;
 
 namespace Zallanex.ViewModels
 {
-	// Dresses the actor of its object in the clothes the player character puts on.
+	// Dresses the actor of its object in the clothes the player character puts on, and undresses the ones taken off.
 	public class ActorClothesDressListener : TalriTec.Mvvm.ViewModelBase
 	{
 		[Inject]
@@ -32,6 +32,10 @@ namespace Zallanex.ViewModels
 			if (DataContext.clothes.TryGetValue(args.ClothId, out cloth))
 			{
 				loader.Dress(cloth);
+			}
+			else if (DataContext.clothes.TryGetValue(args.RemovedClothId, out cloth))
+			{
+				loader.Undress(cloth);
 			}
 		}
 	}

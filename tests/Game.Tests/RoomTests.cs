@@ -1,0 +1,105 @@
+using System.IO;
+using System.Linq;
+using TalriTec.FancyAmf;
+using Xunit;
+using Zallanex.DataLayer.Persistence;
+
+namespace Game.Tests
+{
+    // Rooms (issue 10): the way in from the city map, walking, the NPC, works, clothes and the character switch.
+    public class RoomTests
+    {
+        const string Location = "click GUI Foreground/_worldProjections/MapTitleLogic";
+        const string Flat = "click _GlobalEnv/Playfield/sceneTopLevel/Двор/scheme/room_1/collider";
+        const string Back = "click GUI Foreground/backButtons/backToLocationButton";
+        const string InFlat = "_GlobalEnv/Playfield/Квартира/";
+
+        static SaveData Save(GamePlay game)
+        {
+            return FancyAmf.Deserialize<SaveData>(File.ReadAllBytes(Path.Combine(game.RunFolder, "persistent", "saves", "mhl.game")));
+        }
+
+        static double Stat(GamePlay game, int actorId, string code)
+        {
+            double value;
+            return Save(game).PlayersData[actorId].StatisticValues.TryGetValue(code, out value) ? value : 0;
+        }
+
+        // J13
+        [Fact]
+        public void LocationTitleShowsItsRoomAndTheRoomOpensFromTheMap()
+        {
+            var game = new GamePlay().Play(Location, "tree", Flat, "tree");
+            Assert.Contains("GUI Foreground/_worldProjections/MapTitleLogic/Text \"Квартира\"", GamePlay.Paths(game.After("tree", 2)));
+            var room = GamePlay.Paths(game.After("tree", 3));
+            Assert.Contains(InFlat + "[1] Турник", room);
+            Assert.Contains(InFlat + "[1] - Егор", room);
+            Assert.Contains(InFlat + "[2] - Алиса", room);
+            Assert.DoesNotContain("_GlobalEnv/Playfield/sceneTopLevel", room);
+        }
+
+        // J12
+        [Fact]
+        public void RestartOpensTheSavedRoomAndTheBackButtonReturnsToTheMap()
+        {
+            var first = new GamePlay().Play(Location, Flat);
+            var game = new GamePlay(first.Folder).Play(Back, "tree");
+            Assert.Contains(InFlat + "[1] - Егор", GamePlay.Paths(game.After("tree")));
+            Assert.Contains("Load scene Room", game.After(Back));
+            var map = GamePlay.Paths(game.After("tree", 2));
+            Assert.Contains("_GlobalEnv/Playfield/sceneTopLevel/Двор", map);
+            Assert.DoesNotContain(map, p => p.StartsWith(InFlat));
+        }
+
+        // J14: the carpet lies on cell (4, 2), the player starts on (2, 2), and (3, 2) between them is blocked
+        [Fact]
+        public void PlayerWalksToTheClickedCellAndTheNpcOpensHerMenu()
+        {
+            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[2] Ковёр", "tree", "click " + InFlat + "[2] - Алиса", "tree", Back);
+            Assert.Contains("GUI Foreground/_worldProjections/npcQuest/icon", GamePlay.Paths(game.After("tree", 2)));
+            var menu = GamePlay.Paths(game.After("tree", 3));
+            Assert.Contains("GUI Foreground/_worldProjections/npcMenu/oneMode/talkButton", menu);
+            Assert.DoesNotContain("GUI Foreground/_worldProjections/npcQuest", menu);
+            var room = Save(game).RoomsData[1];
+            Assert.Equal(4f, room.PlayerPosX);
+            Assert.Equal(2f, room.PlayerPosY);
+        }
+
+        // J15, and the rewards added to the stats
+        [Fact]
+        public void WorkSpendsEnergyAndItsRewardsRaiseTheStatsAndTheStarLevel()
+        {
+            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[1] Турник", "tree", "tree");
+            Assert.Single(GamePlay.Paths(game.After("tree")), p => p == "GUI Foreground/characterInfo/stars/star");
+            Assert.Equal(2, GamePlay.Paths(game.After("tree", 3)).Count(p => p == "GUI Foreground/characterInfo/stars/star"));
+            Assert.Equal(9, Stat(game, 1, "energy"));
+            Assert.Equal(20, Stat(game, 1, "str"));
+            Assert.Equal(2, Stat(game, 1, "starLevel"));
+            Assert.True(Save(game).PlayersData[1].ActiveBuffs.ContainsKey(5));
+        }
+
+        [Fact]
+        public void WorkThePlayerCannotPayIsRefusedAndTheRookOffersEnergy()
+        {
+            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[6] Штанга", "tree", "tree");
+            Assert.Contains("GUI Foreground/rook/content/text \"Недостаточно ресурса: 5\"", GamePlay.Paths(game.After("tree", 3)));
+            Assert.Equal(10, Stat(game, 1, "energy"));
+            Assert.Equal(0, Stat(game, 1, "str"));
+        }
+
+        // J17: the wardrobe puts a T-shirt on, the hanger takes it off, the door brings another hero in
+        [Fact]
+        public void ClothesChangeWhatTheActorWearsAndTheDoorSwitchesThePlayersActor()
+        {
+            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[3] Шкаф", "tree", "click " + InFlat + "[4] Вешалка",
+                "click " + InFlat + "[5] Дверь", "tree", "tree", "tree");
+            Assert.Contains("[Bundles]/tshirt.unity3d", GamePlay.Paths(game.After("tree", 2)));
+            Assert.Contains("GUI Foreground/characterSwitchScreen/content/rightCharacter/nowText \"Кирилл пришёл в гости\"",
+                GamePlay.Paths(game.After("tree", 3)));
+            Assert.Contains(InFlat + "[3] - Кирилл", GamePlay.Paths(game.After("tree", 5)));
+            var save = Save(game);
+            Assert.Equal(3, save.CurrentPlayerActorId);
+            Assert.DoesNotContain(4, save.PlayersData[1].EquipedItems);
+        }
+    }
+}
