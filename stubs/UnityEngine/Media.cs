@@ -184,4 +184,8 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component
     {
     }
+
+    public sealed class ParticleSystemRenderer : Renderer
+    {
+    }
 }

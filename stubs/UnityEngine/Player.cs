@@ -111,6 +111,19 @@ namespace UnityEngine
             LoadScene(name, builders[name]);
         }
 
+        // Makes a tree the host built while building a scene (nothing in it woke yet) into a prefab asset, as a scene's
+        // serialized field refers to one: outside the scene, never awake itself, copied into the scene by Instantiate.
+        public static GameObject Prefab(GameObject root)
+        {
+            foreach (var t in root.GetComponentsInChildren<Transform>(true))
+            {
+                objects.Remove(t.go);
+                behaviours.RemoveAll(b => ReferenceEquals(b.go, t.go));
+                t.go.asset = true;
+            }
+            return root;
+        }
+
         // Something is still loading: a level or a download that a frame will finish.
         public static bool Busy
         {
@@ -341,19 +354,23 @@ namespace UnityEngine
             }
         }
 
+        // As Unity does, an object's own scripts get OnDestroy before its children's (a parent still sees them).
         static void Kill(GameObject go)
         {
             go.dying = true;
-            foreach (var k in go.transform.kids.ToArray())
-            {
-                Kill(k.go);
-            }
             foreach (var c in go.comps.ToArray())
             {
                 Kill(c);
             }
+            foreach (var k in go.transform.kids.ToArray())
+            {
+                Kill(k.go);
+            }
             objects.RemoveAll(o => ReferenceEquals(o, go));
             go.destroyed = true;
+            // the native object is gone: a wrapper still held somewhere keeps no tree alive
+            go.transform.kids.Clear();
+            go.transform.par = null;
         }
 
         static void Kill(Component c)
