@@ -1,4 +1,5 @@
 using System.Linq;
+using TalriTec.EventModelUtils;
 using TalriTec.FancyAmf;
 using TalriTec.FancyTools;
 using UnityEngine;
@@ -6,8 +7,10 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Zallanex;
 using Zallanex.Infrastructure;
+using Zallanex.Managers;
 using Zallanex.Services;
 using Zallanex.ViewModels;
+using Zallanex.ViewModels.World.IsometricRoom;
 
 namespace Host
 {
@@ -34,6 +37,10 @@ namespace Host
             camera.AddComponent<AudioListener>();
 
             var audio = new GameObject("_AudioManager");
+            audio.AddComponent<AudioSource>();
+            var music = new GameObject("music");
+            music.transform.SetParent(audio.transform, false);
+            music.AddComponent<AudioSource>();
 
             var env = new GameObject("_GlobalEnv");
             var splash = new GameObject("splashScreenCanvas");
@@ -57,12 +64,19 @@ namespace Host
             env.AddComponent<DownloadService>();
             env.AddComponent<NeverDestroy>();
             env.AddComponent<SpriteManagerProxy>().sprites = new System.Collections.Generic.List<Sprite>();
+            var analytics = new GameObject("GAv3");
+            analytics.transform.SetParent(env.transform, false);
+            env.AddComponent<MarketingSDKProxy>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
+            env.AddComponent<GICenterProxy>();
+            env.AddComponent<GameLocalNotifications>();
+            env.AddComponent<GameRemoteNotifications>();
+            env.AddComponent<UnityEventsPublisher>();
             video.AddComponent<PlayFullScreenVideo>();
             // The sound packer's clips (Audioclips) as blank placeholders; the music plays through a second source.
-            audio.AddComponent<AudioSource>();
+            audio.AddComponent<NeverDestroy>();
             var manager = audio.AddComponent<AudioManager>();
             manager.sounds = typeof(Audioclips).GetFields().Select(f => new AudioClip { name = (string)f.GetValue(null) }).ToList();
-            manager.m_musicSource = Child(audio, "music").AddComponent<AudioSource>();
+            manager.m_musicSource = music.GetComponent<AudioSource>();
         }
 
         // The playfield's scene, loaded by Playfield on every switch once the data is ready: the event system and the
@@ -98,6 +112,49 @@ namespace Host
             gui.AddComponent<GuiForegroundViewModel>();
             gui.AddComponent<TextPrefabLoader>().font = new Font();
             gui.AddComponent<GUIForeground>();
+
+            // The object pool with the prefabs the rooms are made of: an isometric object (its sprite), a room part (its
+            // camera with the scene's raycaster, the floor's batcher, the actor prefab) and the map's settings.
+            var pool = new GameObject("ObjectPoolManager").AddComponent<ObjectPoolManager>();
+            var mapSettings = new GameObject("mapSettings");
+            Child(mapSettings, "Bounds").AddComponent<MeshCollider>();
+            pool.mapSettings = UnityPlayer.Prefab(mapSettings);
+
+            var isometricObject = new GameObject("isometricObject");
+            var sprite = isometricObject.AddComponent<tk2dSprite>();
+            pool.isometricObjectPrefab = isometricObject.AddComponent<IsometricObject>();
+            pool.isometricObjectPrefab.sprite = sprite;
+            UnityPlayer.Prefab(isometricObject);
+
+            var room = new GameObject("isometricRoom");
+            pool.isometricRoomPartPrefab = room.AddComponent<IsometricRoomViewModel>();
+            var roomCamera = Child(room, "camera");
+            var lens = roomCamera.AddComponent<Camera>();
+            lens.orthographic = true;
+            lens.nearClipPlane = -1000f;
+            lens.farClipPlane = 1000f;
+            pool.isometricRoomPartPrefab.isometricCamera = roomCamera.AddComponent<tk2dCamera>();
+            pool.isometricRoomPartPrefab.sceneRaycaster = roomCamera.AddComponent<PhysicsRaycaster>();
+            pool.isometricRoomPartPrefab.backgroundBatcher = Child(room, "background").AddComponent<tk2dStaticSpriteBatcher>();
+            pool.isometricRoomPartPrefab.actorPrefab = ActorPrefab();
+            UnityPlayer.Prefab(room);
+        }
+
+        // An actor of a room: its skeleton's renderer, the loader that dresses it, the collider a click hits, its voice.
+        static IsometricActor ActorPrefab()
+        {
+            var go = new GameObject("isometricActor");
+            var actor = go.AddComponent<IsometricActor>();
+            actor.isometricActorLoader = go.AddComponent<IsometricActorLoader>();
+            actor.actorRenderer = actor.isometricActorLoader.actorRenderer = go.AddComponent<ActorRenderer>();
+            go.AddComponent<MeshFilter>();
+            go.AddComponent<MeshRenderer>();
+            var collider = go.AddComponent<BoxCollider>();
+            collider.center = new Vector3(-27f, 191f, 0f);
+            collider.size = new Vector3(151f, 369f, 0f);
+            go.AddComponent<AudioSource>();
+            UnityPlayer.Prefab(go);
+            return actor;
         }
 
         // The room editor's scene: the kernel and downloads (_GlobalEnv), and the editor's canvas: its panel of controls

@@ -20,7 +20,7 @@ namespace TalriTec.EventModelUtils
 
         public static SubscriptionToken GlobalSubscribe(Action<object> action)
         {
-            return GlobalEvents.GetEvent<TEvent>().Subscribe(() => action(null));
+            return GlobalEvents.GetEvent<TEvent>().Subscribe(() => action(null), ThreadOption.PublisherThread, true);
         }
 
         public static void GlobalUnsubscribe(Action action)
@@ -60,7 +60,7 @@ namespace TalriTec.EventModelUtils
     {
         public static SubscriptionToken GlobalSubscribe(Action<TArgs> action, TEnum type)
         {
-            return GlobalEvents.GetEvent<TEvent>().Subscribe(action, args => args.type.Equals(type));
+            return GlobalEvents.GetEvent<TEvent>().Subscribe(action, ThreadOption.PublisherThread, true, args => args.type.Equals(type));
         }
     }
 }
