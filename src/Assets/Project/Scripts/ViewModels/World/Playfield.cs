@@ -25,7 +25,6 @@ namespace Zallanex.ViewModels.World {
 			gameObject.transform.position = Vector3.zero;
 
 			NiftyInsert.Container.Bind<Playfield>().ToConstant(this).InSingletonScope();
-			NiftyInsert.Container.Inject(this);
 
 			dataPersistence_ = NiftyInsert.Get<IPersistenceService>();
 			eventAggregator_ = NiftyInsert.Get<IEventAggregator>();
