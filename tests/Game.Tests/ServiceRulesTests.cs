@@ -24,7 +24,7 @@ namespace Game.Tests
     // Issue 13: the rules the services rest on, with the game's classes built in the test process (no game booted).
     public class ServiceRulesTests
     {
-        sealed class Save : IPersistenceService
+        internal sealed class Save : IPersistenceService
         {
             public Save()
             {
@@ -41,7 +41,7 @@ namespace Game.Tests
             public void Update() { }
         }
 
-        sealed class Config : IConfig
+        internal sealed class Config : IConfig
         {
             public Uri DataUrl { get; set; }
             public string DataPath { get { return "data/"; } }
