@@ -25,18 +25,6 @@ namespace Game.Tests
     // with small fakes of what they take (no game is booted); their queue of payments is their own.
     public class BillingRulesTests
     {
-        sealed class SignedIn : IAuthentication
-        {
-            public event EventHandler<AuthInfo> Authenticating { add { } remove { } }
-            public event EventHandler CreatingCookie { add { } remove { } }
-            public string SupportId { get; set; }
-            public Dictionary<string, string> Cookies { get; set; } = new Dictionary<string, string> { { "uid", "100001" } };
-            public void Login(string email, string password) { }
-            public void LoginGuest() { }
-            public void Logout() { }
-            public bool IsLoggedIn { get { return true; } }
-        }
-
         // IGameLogic as the handler uses it: the player's coins.
         public class Logic : DispatchProxy
         {
@@ -53,7 +41,7 @@ namespace Game.Tests
         // A shop of one position, coins_100 (100 coins), and the pending payments of one save.
         sealed class Shop : IDisposable
         {
-            public readonly GameServer Server = GameServer.Start(47620, 47621);
+            public readonly GameServer Server = GameServer.Start(47622, 47623);
             public readonly ServiceRulesTests.Save Save = new ServiceRulesTests.Save();
             public readonly List<string> Log = new List<string>();
             public readonly PaymentHandler Handler;
@@ -81,8 +69,8 @@ namespace Game.Tests
                 var logic = DispatchProxy.Create<IGameLogic, Logic>();
                 ((Logic)(object)logic).Coins = Coins;
 
-                var config = new ServiceRulesTests.Config { DataUrl = new Uri("http://127.0.0.1:47620/") };
-                Handler = new PaymentHandler(events, logic, context, new PaymentValidationService(config, new SignedIn(), Save));
+                var config = new ServiceRulesTests.Config { DataUrl = new Uri("http://127.0.0.1:47622/") };
+                Handler = new PaymentHandler(events, logic, context, new PaymentValidationService(config, new ServiceRulesTests.SignIn(), Save));
                 events.GetEvent<PaymentValidatedEvent>().Subscribe(args => Validated++, true);
                 events.GetEvent<PaymentRejectedEvent>().Subscribe(args => Rejected++, true);
             }

@@ -2,12 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
+using System.Net.Http;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using GameServerStandIn;
+using Interlace.Amf;
 using Ninject;
+using TalriTec.Commands.Net;
 using TalriTec.EventModel;
+using TalriTec.EventModelUtils;
 using TalriTec.FancyAmf;
 using TalriTec.JsTree;
+using TalriTec.Managers;
 using TalriTec.Threading;
 using UnityEngine;
 using Xunit;
@@ -47,6 +54,24 @@ namespace Game.Tests
             public string DataPath { get { return "data/"; } }
             public string AndroidPublicKey { get { return ""; } }
             public string AdminkaName { get { return ""; } }
+        }
+
+        // A guest signed in: LoginGuest asks auth.php of a server stand-in at 127.0.0.1:47620 as AuthenticationService does.
+        internal sealed class SignIn : IAuthentication
+        {
+            public event EventHandler<AuthInfo> Authenticating;
+            public event EventHandler CreatingCookie { add { } remove { } }
+            public string SupportId { get; set; }
+            public Dictionary<string, string> Cookies { get; set; } = new Dictionary<string, string> { { "uid", "100001" } };
+            public void Login(string email, string password) { }
+            public void Logout() { }
+            public bool IsLoggedIn { get { return true; } }
+
+            public void LoginGuest()
+            {
+                var answer = new HttpClient().GetByteArrayAsync("http://127.0.0.1:47620/auth.php?action=gameLogin&deviceId=rules").Result;
+                Authenticating(this, new AuthInfo((AmfArray)AmfReader.Read(answer)));
+            }
         }
 
         // What an admin's ticket runs: counts its runs.
@@ -201,6 +226,70 @@ namespace Game.Tests
             pause(3600);
             Assert.Equal(new[] { 3600f, 86400f }, jailed.ConvertAll(j => j.time));
             Assert.All(jailed, j => Assert.Equal(SetBlockTimeCmd.BLOCK_REASON_TIME_CHEATING, j.reason));
+        }
+
+        static AmfArray Steps(long step)
+        {
+            var steps = new AmfArray();
+            steps[step.ToString()] = 1;
+            var command = new AmfArray();
+            command["cmd"] = "applySteps";
+            command["steps"] = steps;
+            return command;
+        }
+
+        [Fact]
+        public void UnsentCommandIsSentAgainAndASentOneIsNot()
+        {
+            using (var server = GameServer.Start(47620, 47621))
+            {
+                // A game booted in this process (BootTests) may quit with its last save at the head of the main command
+                // queue, never told it was sent (its socket and dispatcher are gone), and the queue waits behind it: that
+                // game is over, so its commands end here, sent to no server.
+                TalriTec.Net.Service.instance = null;
+                var main = typeof(CommandManager).GetField("main_", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                var head = (TalriTec.Commands.Command)main.GetType().GetField("current_", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main);
+                if (head != null)
+                {
+                    head.Complete();
+                }
+                var save = new Save();
+                var unsent = Steps(11);
+                save.Data.NetworkData.Add(unsent);
+                var sent = new List<object>();
+                GlobalEvents.GetEvent<SendDataEvent>().Subscribe(args => { lock (sent) sent.Add(args.Command.Data); }, true);
+                var auth = new SignIn();
+                var network = new NetworkService(auth, save);
+                Action<double> play = seconds =>
+                {
+                    var clock = Stopwatch.StartNew();
+                    while (clock.Elapsed.TotalSeconds < seconds)
+                    {
+                        UnityPlayer.RunFrame(0.1f);
+                        OneSceneOnlyEvent<MainUpdate>.GlobalPublish();
+                        Dispatcher.Current.Update();
+                        network.Update();
+                        Thread.Sleep(20);
+                    }
+                };
+
+                auth.LoginGuest();
+                play(2);
+                Assert.Single(sent, unsent);
+                Assert.Empty(save.Data.NetworkData);
+
+                var own = Steps(12);
+                CommandManager.Add(new SendDataCmd(own));
+                var ping = new AmfArray();
+                ping["cmd"] = "ping";
+                CommandManager.Add(new SendDataCmd(ping));
+                play(2);
+                Assert.Single(sent, unsent);
+                Assert.Single(sent, own);
+                Assert.Empty(save.Data.NetworkData);
+                TalriTec.Net.Service.instance.CloseConnection();
+                TalriTec.Net.Service.instance = null;
+            }
         }
     }
 }
