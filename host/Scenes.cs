@@ -68,6 +68,7 @@ namespace Host
             analytics.transform.SetParent(env.transform, false);
             env.AddComponent<MarketingSDKProxy>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
             env.AddComponent<GICenterProxy>();
+            env.AddComponent<PelraRel.Funzay>();
             env.AddComponent<GameLocalNotifications>();
             env.AddComponent<GameRemoteNotifications>();
             env.AddComponent<UnityEventsPublisher>();

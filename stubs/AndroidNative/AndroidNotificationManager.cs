@@ -1,6 +1,7 @@
 // Stand-in for the Android Native plugin's local notifications (AndroidNotificationManager, AndroidNotificationBuilder):
-// keeps the scheduled list, posts nothing (see README).
+// keeps the scheduled list and logs what is scheduled, posts nothing (see README).
 using System.Collections.Generic;
+using UnityEngine;
 
 public class AndroidNotificationBuilder
 {
@@ -53,6 +54,7 @@ public class AndroidNotificationManager
         }
         scheduled.RemoveAll(b => b.Id == builder.Id);
         scheduled.Add(builder);
+        Debug.Log("[Notifications] " + builder.Id + " in " + builder.Time + " s: " + builder.Title + ": " + builder.Message);
         return builder.Id;
     }
 
