@@ -113,6 +113,14 @@ namespace Host
             gui.AddComponent<GuiForegroundViewModel>();
             gui.AddComponent<TextPrefabLoader>().font = new Font();
             gui.AddComponent<GUIForeground>();
+            // The debug menu's instance (Prefabs.GuiWidgetsDebugDebuggui) over the windows: DebugGuiViewModel destroys it
+            // unless the build shows runtime debugging tools (fancySettings' RuntimeDebugInfo).
+            var debugMenu = Child(gui, "debugGUI");
+            debugMenu.SetActive(false);
+            debugMenu.AddComponent<RectTransform>();
+            debugMenu.AddComponent<DebugGuiViewModel>().content = Child(debugMenu, "content");
+            debugMenu.transform.Find("content").gameObject.SetActive(false);
+            debugMenu.SetActive(true);
 
             // The object pool with the prefabs the rooms are made of: an isometric object (its sprite), a room part (its
             // camera with the scene's raycaster, the floor's batcher, the actor prefab) and the map's settings.
