@@ -256,10 +256,19 @@ namespace Game.Tests
                 var save = new Save();
                 var unsent = Steps(11);
                 save.Data.NetworkData.Add(unsent);
-                var sent = new List<object>();
-                GlobalEvents.GetEvent<SendDataEvent>().Subscribe(args => { lock (sent) sent.Add(args.Command.Data); }, true);
                 var auth = new SignIn();
                 var network = new NetworkService(auth, save);
+                // each command as it goes out, and those the service keeps until answered
+                var sent = new List<AmfArray>();
+                var kept = new List<AmfArray>();
+                GlobalEvents.GetEvent<SendDataEvent>().Subscribe(args =>
+                {
+                    sent.Add(args.Command.Data);
+                    if (save.Data.NetworkData.Contains(args.Command.Data))
+                    {
+                        kept.Add(args.Command.Data);
+                    }
+                }, true);
                 Action<double> play = seconds =>
                 {
                     var clock = Stopwatch.StartNew();
@@ -286,6 +295,9 @@ namespace Game.Tests
                 play(2);
                 Assert.Single(sent, unsent);
                 Assert.Single(sent, own);
+                Assert.Equal(new[] { unsent, own }, kept);
+                Assert.Contains(sent, command => (string)command["cmd"] == "enter");
+                Assert.Contains(ping, sent);
                 Assert.Empty(save.Data.NetworkData);
                 TalriTec.Net.Service.instance.CloseConnection();
                 TalriTec.Net.Service.instance = null;
