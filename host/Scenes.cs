@@ -118,8 +118,9 @@ namespace Host
             var debugMenu = Child(gui, "debugGUI");
             debugMenu.SetActive(false);
             debugMenu.AddComponent<RectTransform>();
-            debugMenu.AddComponent<DebugGuiViewModel>().content = Child(debugMenu, "content");
-            debugMenu.transform.Find("content").gameObject.SetActive(false);
+            var debugContent = Child(debugMenu, "content");
+            debugContent.SetActive(false);
+            debugMenu.AddComponent<DebugGuiViewModel>().content = debugContent;
             debugMenu.SetActive(true);
 
             // The object pool with the prefabs the rooms are made of: an isometric object (its sprite), a room part (its
