@@ -68,6 +68,7 @@ namespace Host
             analytics.transform.SetParent(env.transform, false);
             env.AddComponent<MarketingSDKProxy>().googleAnalytics = analytics.AddComponent<GoogleAnalyticsV3>();
             env.AddComponent<GICenterProxy>();
+            env.AddComponent<PelraRel.Funzay>();
             env.AddComponent<GameLocalNotifications>();
             env.AddComponent<GameRemoteNotifications>();
             env.AddComponent<UnityEventsPublisher>();
@@ -112,6 +113,15 @@ namespace Host
             gui.AddComponent<GuiForegroundViewModel>();
             gui.AddComponent<TextPrefabLoader>().font = new Font();
             gui.AddComponent<GUIForeground>();
+            // The debug menu's instance (Prefabs.GuiWidgetsDebugDebuggui) over the windows: DebugGuiViewModel destroys it
+            // unless the build shows runtime debugging tools (fancySettings' RuntimeDebugInfo).
+            var debugMenu = Child(gui, "debugGUI");
+            debugMenu.SetActive(false);
+            debugMenu.AddComponent<RectTransform>();
+            var debugContent = Child(debugMenu, "content");
+            debugContent.SetActive(false);
+            debugMenu.AddComponent<DebugGuiViewModel>().content = debugContent;
+            debugMenu.SetActive(true);
 
             // The object pool with the prefabs the rooms are made of: an isometric object (its sprite), a room part (its
             // camera with the scene's raycaster, the floor's batcher, the actor prefab) and the map's settings.
