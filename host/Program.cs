@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Concurrent;
-using System.Diagnostics;
 using System.Threading;
 using GameServerStandIn;
 using UnityEngine;
@@ -70,18 +69,6 @@ namespace Host
         {
             var now = Time.realtimeSinceStartup;
             return !UnityPlayer.Busy && now - UnityPlayer.LastLogTime > 1f && now - lastStep > 1f;
-        }
-
-        // Runs frames until the game has settled, or for at most the given seconds.
-        public static void Settle(float seconds)
-        {
-            var start = Time.realtimeSinceStartup;
-            var clock = Stopwatch.StartNew();
-            do
-            {
-                Frame();
-            }
-            while (!Settled(start) && clock.Elapsed.TotalSeconds < seconds);
         }
     }
 }

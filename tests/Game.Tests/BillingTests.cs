@@ -32,26 +32,22 @@ namespace Game.Tests
             game_ = run.Game;
         }
 
-        List<string> Tree(int n)
-        {
-            return GamePlay.Paths(game_.After("tree", n));
-        }
 
         [Fact]
         public void BankListsItsPositionAndAnUnpaidPurchaseGrantsNothing()
         {
-            Assert.Contains(BankRun.Item + "/layout/value \"100\"", Tree(2));
+            Assert.Contains(BankRun.Item + "/layout/value \"100\"", game_.Tree(2));
             Assert.Contains("PurchaseFailedEvent: stand-in: billing unavailable", game_.After("click " + BankRun.Item + "/Button"));
-            Assert.DoesNotContain(Tree(3), p => p.StartsWith(BankRun.Gui + "bank/content"));
-            Assert.Contains(BankRun.Gui + "donate/coin/value \"150\"", Tree(3));
+            Assert.DoesNotContain(game_.Tree(3), p => p.StartsWith(BankRun.Gui + "bank/content"));
+            Assert.Contains(BankRun.Gui + "donate/coin/value \"150\"", game_.Tree(3));
         }
 
         [Fact]
         public void StatPopupAndRookOpenTheBank()
         {
-            Assert.Contains(BankRun.Item + "/layout/value \"100\"", Tree(4));
-            Assert.Contains(BankRun.Item + "/layout/value \"100\"", Tree(5));
-            Assert.DoesNotContain(Tree(5), p => p.StartsWith(BankRun.Gui + "rook/content"));
+            Assert.Contains(BankRun.Item + "/layout/value \"100\"", game_.Tree(4));
+            Assert.Contains(BankRun.Item + "/layout/value \"100\"", game_.Tree(5));
+            Assert.DoesNotContain(game_.Tree(5), p => p.StartsWith(BankRun.Gui + "rook/content"));
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Game.Tests
 
         static string Shown(GamePlay game, int tree, string path)
         {
-            var line = GamePlay.Paths(game.After("tree", tree)).First(p => p.StartsWith(Panel + path + " "));
+            var line = game.Tree(tree).First(p => p.StartsWith(Panel + path + " "));
             return line.Substring(line.IndexOf('"')).Trim('"');
         }
 

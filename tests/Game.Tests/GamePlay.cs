@@ -84,6 +84,12 @@ namespace Game.Tests
             return end < 0 ? Output.Substring(at) : Output.Substring(at, end - at);
         }
 
+        // The paths of the n-th `tree` the host printed (see Paths).
+        public List<string> Tree(int n = 1)
+        {
+            return Paths(After("tree", n));
+        }
+
         // The lines of a `tree` the host printed after a step: each object's path of names, with its texts.
         public static List<string> Paths(string tree)
         {

@@ -13,11 +13,11 @@ namespace Game.Tests
             var game = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", App("[4] Контакты"),
                 "click " + Phone + "contactsList/contacts/contactBase(Clone)", "tree", "click " + Answer, "tree");
-            var asked = Tree(game, 2);
+            var asked = game.Tree(2);
             var first = asked.First(p => p.StartsWith(Answer + "/layout/answerText")).Split('"')[1];
             Assert.Contains(Answer + "/layout/answerText \"" + (first == "Да" ? "Проверь" : "Да") + "\"", asked);
 
-            var answered = Tree(game, 3);
+            var answered = game.Tree(3);
             const string Bubble = Dialog + "bubbleZone/dialogs/dialogBubble/background/GameObject \"";
             Assert.Contains(Bubble + "Приходи завтра на каток!\"", answered);
             Assert.Contains(Answer + "/layout/answerText \"Завершить диалог\"", answered);
@@ -35,14 +35,14 @@ namespace Game.Tests
                 "click " + Match + "matchWin(Clone)/restart", "tree",
                 "click " + Match + "matchBreak(Clone)/close", "click " + Match + "matchBreak(Clone)/popup/skip",
                 "click " + Match + "matchWin(Clone)/close", "tree");
-            Assert.Contains(Match + "matchWin(Clone)/title \"Победа!\"", Tree(game, 2));
-            Assert.Contains(Match + "matchBreak(Clone)/rightName \"Волки\"", Tree(game, 3));
+            Assert.Contains(Match + "matchWin(Clone)/title \"Победа!\"", game.Tree(2));
+            Assert.Contains(Match + "matchBreak(Clone)/rightName \"Волки\"", game.Tree(3));
             Assert.DoesNotContain("stat[Cheerleder]", game.Output);
             Assert.Equal(2, game.Output.Split("Match state[BreakTime] change to stat[Match]").Length - 1);
             Assert.Equal(2, game.Output.Split("Match state[Match] change to stat[Finish]").Length - 1);
             Assert.Contains("Match state[Finish] change to stat[Match]", game.Output);
 
-            var back = Tree(game, 4);
+            var back = game.Tree(4);
             Assert.DoesNotContain(back, p => p.StartsWith(Match + "match"));
             Assert.Contains(Gui + "resources/grid/energy/value \"8/0\"", back);
             Hud(back, "170", "3", "0");

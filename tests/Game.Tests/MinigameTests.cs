@@ -17,10 +17,6 @@ namespace Game.Tests
         internal const string Finish = Gui + "minigameController/minigameFinish/";
         internal const string Match = Gui + "matchController/";
 
-        internal static List<string> Tree(GamePlay game, int n)
-        {
-            return GamePlay.Paths(game.After("tree", n));
-        }
 
         internal static string App(string name)
         {
@@ -40,13 +36,13 @@ namespace Game.Tests
             var game = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", App("[1] Карта"), "click " + Gui + "_sceneInput",
                 "click " + Gui + "smartphoneButton/content", "tree", "click " + Answer, "click " + Answer, "tree");
-            var talk = Tree(game, 2);
+            var talk = game.Tree(2);
             Assert.Contains(Dialog + "rightCharacterBase/CharacterPortrait(Clone)/nameText \"Алиса\"", talk);
             Assert.Contains(Dialog + "bubbleZone/dialogs/dialogBubble/background/GameObject \"Привет! Ты новенький в нашем дворе?\"", talk);
             Assert.Contains(Gui + "questJournal/content/quest/content/questPanel/title \"Новая соседка\"", talk);
             Hud(talk, "150", "0", "0");
 
-            var ended = Tree(game, 3);
+            var ended = game.Tree(3);
             Assert.DoesNotContain(ended, p => p.StartsWith(Gui + "dialogController/dialog"));
             Assert.DoesNotContain(Gui + "questJournal/content/quest/content/questPanel/title \"Новая соседка\"", ended);
             Assert.Contains("Starting dialog [1]", game.Output);
@@ -59,22 +55,22 @@ namespace Game.Tests
             var game = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", App("[21] Свидание"), "tree", "click " + Entry + "bottomBar/startButton",
                 "tree", "click " + Answer, "click " + Answer, "click " + Answer, "tree", "click " + Finish + "bottomBar/nextButton", "tree");
-            var entry = Tree(game, 2);
+            var entry = game.Tree(2);
             Assert.Contains(Entry + "topBar/table/gameName \"Свидание\"", entry);
             Assert.Contains(Entry + "topBar/innerBar/right/rightName \"Алиса\"", entry);
             Assert.Contains(Entry + "body/centerBlock/requiredItems/largeResource/Text \"1\"", entry);
 
-            var date = Tree(game, 3);
+            var date = game.Tree(3);
             Assert.Contains(Dialog + "bubbleZone/dialogs/dialogBubble/background/GameObject \"Куда пойдём вечером?\"", date);
             Assert.Equal(2, date.Count(p => p == Dialog + "game/support/dialogDivider"));
             Assert.Contains(Gui + "resources/grid/energy/value \"9/0\"", date);
 
-            var finish = Tree(game, 4);
+            var finish = game.Tree(4);
             Assert.DoesNotContain(finish, p => p.StartsWith(Gui + "dialogController/dialog"));
             Assert.Contains(Finish + "body/centerBlock/requiredHeader/completeText \"Завершено!\"", finish);
             Assert.Contains(Finish + "body/centerBlock/requiredBlock/requiredItems/largeResource/Text \"+1\"", finish);
 
-            var after = Tree(game, 5);
+            var after = game.Tree(5);
             Assert.DoesNotContain(after, p => p.StartsWith(Finish));
             Hud(after, "145", "1", "1");
         }
@@ -87,7 +83,7 @@ namespace Game.Tests
                 "click " + Match + "matchBreak(Clone)/close", "tree", "click " + Match + "matchBreak(Clone)/popup/cheer",
                 "click " + Match + "cheerleader(Clone)/controls/up", "tree", "click " + Match + "cheerleader(Clone)/controls/left",
                 "tree", "click " + Match + "matchWin(Clone)/close", "tree", "click " + Gui + "smartphoneButton/content", App("[3] Хоккей"), "tree");
-            var pause = Tree(game, 2);
+            var pause = game.Tree(2);
             Assert.Contains(Match + "matchBreak(Clone)/rightName \"Волки\"", pause);
             Assert.Contains(pause, p => p.StartsWith(Match + "matchBreak(Clone)/traumas/trauma(Clone)/type \""));
             Assert.Contains(Match + "matchBreak(Clone)/buy/Desc \"Энергетик\"", pause);
@@ -95,24 +91,24 @@ namespace Game.Tests
             Assert.Contains("Match state[Match] change to stat[BreakTime]", game.Output);
             Assert.Contains("Player received trauma", game.Output);
 
-            var popup = Tree(game, 3);
+            var popup = game.Tree(3);
             Assert.Contains(Match + "matchBreak(Clone)/popup/goalPoints \"50\"", popup);
             Assert.Contains(Match + "matchBreak(Clone)/popup/rewards/reward(Clone)/value \"2\"", popup);
 
-            var cheer = Tree(game, 4);
+            var cheer = game.Tree(4);
             Assert.Contains(Match + "cheerleader(Clone)/controls/up", cheer);
             Assert.Contains(cheer, p => p.StartsWith(Match + "cheerleader(Clone)/arrows/start/arrow(Clone)"));
 
-            var won = Tree(game, 5);
+            var won = game.Tree(5);
             Assert.Contains(Match + "matchWin(Clone)/title \"Победа!\"", won);
             Assert.Contains(Match + "matchWin(Clone)/rewards/reward(Clone)/value \"20\"", won);
             Assert.Contains("Match state[Cheerleder] change to stat[Match]", game.Output);
 
-            var back = Tree(game, 6);
+            var back = game.Tree(6);
             Assert.DoesNotContain(back, p => p.StartsWith(Match + "match"));
             Assert.Contains(Gui + "resources/grid/energy/value \"8/0\"", back);
             Hud(back, "170", "3", "0");
-            var entry = Tree(game, 7);
+            var entry = game.Tree(7);
             var speed = entry.IndexOf(Entry + "body/leftBlock/leftBlockLayout/leftSmallStat/panel/characteristicName \"Скорость\"");
             Assert.True(speed >= 0 && int.Parse(entry[speed + 1].Split('"')[1]) < 0, "the match's trauma, a buff now, slows the player");
         }
@@ -127,13 +123,13 @@ namespace Game.Tests
             var coins = 150;
             for (int round = 0; round < 2; round++)
             {
-                var asked = Tree(game, 2 + 2 * round);
+                var asked = game.Tree(2 + 2 * round);
                 Assert.Contains(Gui + "quizController/quiz/content/dialog/layout/question \"Сколько периодов в хоккейном матче?\"", asked);
                 var side = round == 0 ? "leftButton" : "rightButton";
                 var right = asked.Contains(Buttons + side + "/Text \"Три\"");
                 Assert.True(right || asked.Contains(Buttons + side + "/Text \"Два\""));
                 coins += right ? 10 : 0;
-                var answered = Tree(game, 3 + 2 * round);
+                var answered = game.Tree(3 + 2 * round);
                 Assert.DoesNotContain(answered, p => p.StartsWith(Gui + "quizController/quiz"));
                 Assert.Contains(Gui + "donate/coin/value \"" + coins + "\"", answered);
             }
@@ -144,7 +140,7 @@ namespace Game.Tests
         {
             var game = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", App("[23] Турнир"), "click " + Entry + "bottomBar/startButton", "tree");
-            var refused = Tree(game, 2);
+            var refused = game.Tree(2);
             Assert.Contains(Gui + "rook/content/text \"Недостаточно ресурса: 350\"", refused);
             Assert.Contains(Entry + "topBar/table/gameName \"Турнир\"", refused);
             Assert.DoesNotContain(refused, p => p.StartsWith(Match));

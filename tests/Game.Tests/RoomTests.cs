@@ -30,8 +30,8 @@ namespace Game.Tests
         public void LocationTitleShowsItsRoomAndTheRoomOpensFromTheMap()
         {
             var game = new GamePlay().Play(Location, "tree", Flat, "tree");
-            Assert.Contains("GUI/GUI Foreground/_worldProjections/MapTitleLogic/Text \"Квартира\"", GamePlay.Paths(game.After("tree", 2)));
-            var room = GamePlay.Paths(game.After("tree", 3));
+            Assert.Contains("GUI/GUI Foreground/_worldProjections/MapTitleLogic/Text \"Квартира\"", game.Tree(2));
+            var room = game.Tree(3);
             Assert.Contains(InFlat + "[1] Турник", room);
             Assert.Contains(InFlat + "[1] - Егор", room);
             Assert.Contains(InFlat + "[2] - Алиса", room);
@@ -44,9 +44,9 @@ namespace Game.Tests
         {
             var first = new GamePlay().Play(Location, Flat);
             var game = new GamePlay(first.Folder).Play(Back, "tree");
-            Assert.Contains(InFlat + "[1] - Егор", GamePlay.Paths(game.After("tree")));
+            Assert.Contains(InFlat + "[1] - Егор", game.Tree());
             Assert.Contains("Load scene Room", game.After(Back));
-            var map = GamePlay.Paths(game.After("tree", 2));
+            var map = game.Tree(2);
             Assert.Contains("_GlobalEnv/Playfield/sceneTopLevel/Двор", map);
             Assert.DoesNotContain(map, p => p.StartsWith(InFlat));
         }
@@ -56,8 +56,8 @@ namespace Game.Tests
         public void PlayerWalksToTheClickedCellAndTheNpcOpensHerMenu()
         {
             var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[2] Ковёр", "tree", "click " + InFlat + "[2] - Алиса", "tree", Back);
-            Assert.Contains("GUI/GUI Foreground/_worldProjections/npcQuest/icon", GamePlay.Paths(game.After("tree", 2)));
-            var menu = GamePlay.Paths(game.After("tree", 3));
+            Assert.Contains("GUI/GUI Foreground/_worldProjections/npcQuest/icon", game.Tree(2));
+            var menu = game.Tree(3);
             Assert.Contains("GUI/GUI Foreground/_worldProjections/npcMenu/oneMode/talkButton", menu);
             Assert.DoesNotContain("GUI/GUI Foreground/_worldProjections/npcQuest", menu);
             var room = Save(game).RoomsData[1];
@@ -70,8 +70,8 @@ namespace Game.Tests
         public void WorkSpendsEnergyAndItsRewardsRaiseTheStatsAndTheStarLevel()
         {
             var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[1] Турник", "tree", "tree");
-            Assert.Single(GamePlay.Paths(game.After("tree")), p => p == "GUI/GUI Foreground/characterInfo/stars/star");
-            Assert.Equal(2, GamePlay.Paths(game.After("tree", 3)).Count(p => p == "GUI/GUI Foreground/characterInfo/stars/star"));
+            Assert.Single(game.Tree(), p => p == "GUI/GUI Foreground/characterInfo/stars/star");
+            Assert.Equal(2, game.Tree(3).Count(p => p == "GUI/GUI Foreground/characterInfo/stars/star"));
             Assert.Equal(9, Stat(game, 1, "energy"));
             Assert.Equal(20, Stat(game, 1, "str"));
             Assert.Equal(2, Stat(game, 1, "starLevel"));
@@ -82,7 +82,7 @@ namespace Game.Tests
         public void WorkThePlayerCannotPayIsRefusedAndTheRookOffersEnergy()
         {
             var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[6] Штанга", "tree", "tree");
-            Assert.Contains("GUI/GUI Foreground/rook/content/text \"Недостаточно ресурса: 5\"", GamePlay.Paths(game.After("tree", 3)));
+            Assert.Contains("GUI/GUI Foreground/rook/content/text \"Недостаточно ресурса: 5\"", game.Tree(3));
             Assert.Equal(10, Stat(game, 1, "energy"));
             Assert.Equal(0, Stat(game, 1, "str"));
         }
@@ -93,10 +93,10 @@ namespace Game.Tests
         {
             var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[3] Шкаф", "tree", "click " + InFlat + "[4] Вешалка",
                 "click " + InFlat + "[5] Дверь", "tree", "tree", "tree");
-            Assert.Contains("[Bundles]/tshirt.unity3d", GamePlay.Paths(game.After("tree", 2)));
+            Assert.Contains("[Bundles]/tshirt.unity3d", game.Tree(2));
             Assert.Contains("GUI/GUI Foreground/characterSwitchScreen/content/rightCharacter/nowText \"Кирилл пришёл в гости\"",
-                GamePlay.Paths(game.After("tree", 3)));
-            Assert.Contains(InFlat + "[3] - Кирилл", GamePlay.Paths(game.After("tree", 5)));
+                game.Tree(3));
+            Assert.Contains(InFlat + "[3] - Кирилл", game.Tree(5));
             var save = Save(game);
             Assert.Equal(3, save.CurrentPlayerActorId);
             Assert.DoesNotContain(4, save.PlayersData[1].EquipedItems);

@@ -10,20 +10,16 @@ namespace Game.Tests
         const string Gui = "GUI/GUI Foreground/";
         const string Phone = Gui + "smartphone/content/";
 
-        static List<string> Tree(GamePlay game, int n)
-        {
-            return GamePlay.Paths(game.After("tree", n));
-        }
 
         [Fact]
         public void HudShowsTheStatsAndAResourceClickOpensItsPopup()
         {
             var game = new GamePlay().Play("click " + Gui + "resources/grid/pucks", "tree");
-            var hud = Tree(game, 1);
+            var hud = game.Tree(1);
             Assert.Contains(Gui + "donate/coin/value \"150\"", hud);
             Assert.Contains(Gui + "resources/grid/energy/value \"10/0\"", hud);
             Assert.DoesNotContain(hud, p => p.StartsWith(Gui + "statPopup/content"));
-            Assert.Contains(Gui + "statPopup/content/windowContent/topPanel/rightPanel/statTitle \"Шайбы\"", Tree(game, 2));
+            Assert.Contains(Gui + "statPopup/content/windowContent/topPanel/rightPanel/statTitle \"Шайбы\"", game.Tree(2));
         }
 
         [Fact]
@@ -33,15 +29,15 @@ namespace Game.Tests
                 "click " + Gui + "smartphoneButton/content", "tree",
                 "click " + Phone + "applications/[1] Карта", "click " + Gui + "_sceneInput", "tree",
                 "click " + Gui + "smartphoneButton/content", "tree");
-            Assert.Contains(Gui + "smartphoneButton/_smh/content/text \"Достань телефон\"", Tree(game, 1));
-            var phone = Tree(game, 2);
+            Assert.Contains(Gui + "smartphoneButton/_smh/content/text \"Достань телефон\"", game.Tree(1));
+            var phone = game.Tree(2);
             Assert.Contains(Phone + "applications/[1] Карта/_smh/content/text \"Карта\"", phone);
             Assert.Contains(Gui + "questJournal/content/quest/content/questPanel/title \"Карта\"", phone);
-            var called = Tree(game, 3);
+            var called = game.Tree(3);
             Assert.DoesNotContain(called, p => p.Contains("_smh/content"));
             Assert.DoesNotContain(called, p => p.EndsWith("title \"Карта\""));
             Assert.Contains(Gui + "smartphoneButton/content/background/iconCall", called);
-            Assert.Contains(Gui + "dialogController/dialog", Tree(game, 4));
+            Assert.Contains(Gui + "dialogController/dialog", game.Tree(4));
             Assert.Contains("applySteps count = 1, elements 2", game.Output);
         }
 
@@ -51,10 +47,10 @@ namespace Game.Tests
             var game = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[4] Контакты", "tree",
                 "click " + Gui + "_sceneInput", "tree");
-            var contacts = Tree(game, 2);
+            var contacts = game.Tree(2);
             Assert.Contains(contacts, p => p.StartsWith(Phone + "contactsList/contacts/contactBase(Clone)/name \"Алиса\""));
             Assert.DoesNotContain(contacts, p => p.StartsWith(Phone + "applications"));
-            Assert.DoesNotContain(Tree(game, 3), p => p.StartsWith(Phone));
+            Assert.DoesNotContain(game.Tree(3), p => p.StartsWith(Phone));
         }
 
         [Fact]
@@ -63,13 +59,13 @@ namespace Game.Tests
             var first = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[5] Настройки", "tree",
                 "click " + Phone + "appSettings/soundButton", "tree");
-            Assert.Contains(Phone + "appSettings/soundButton/soundIcon", Tree(first, 2));
-            Assert.DoesNotContain(Phone + "appSettings/soundButton/soundIcon", Tree(first, 3));
+            Assert.Contains(Phone + "appSettings/soundButton/soundIcon", first.Tree(2));
+            Assert.DoesNotContain(Phone + "appSettings/soundButton/soundIcon", first.Tree(3));
 
             var again = new GamePlay(first.Folder).Play(
                 "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[5] Настройки", "tree");
-            Assert.Contains(Phone + "appSettings/soundButton", Tree(again, 2));
-            Assert.DoesNotContain(Phone + "appSettings/soundButton/soundIcon", Tree(again, 2));
+            Assert.Contains(Phone + "appSettings/soundButton", again.Tree(2));
+            Assert.DoesNotContain(Phone + "appSettings/soundButton/soundIcon", again.Tree(2));
         }
 
         [Fact]
@@ -78,7 +74,7 @@ namespace Game.Tests
             var game = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[6] Сохранения", "tree",
                 "click " + Gui + "SaveLoadDlg/content/content/resetBtn");
-            var dialog = Tree(game, 2);
+            var dialog = game.Tree(2);
             Assert.Contains(Gui + "SaveLoadDlg/content/content/resetBtn/Text \"Начать с начала\"", dialog);
             Assert.DoesNotContain(dialog, p => p.Contains("DebugSaves"));
             Assert.Contains("New game started", game.After("click " + Gui + "SaveLoadDlg/content/content/resetBtn"));

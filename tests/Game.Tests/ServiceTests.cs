@@ -38,10 +38,10 @@ namespace Game.Tests
         {
             Assert.Contains("enter, tickets [\"1\"]", runs_.First.Output);
             Assert.Equal(1, Count(runs_.First.Output, "resolveTicket 1"));
-            Assert.Contains(Coins, GamePlay.Paths(runs_.First.After("tree", 2)));
+            Assert.Contains(Coins, runs_.First.Tree(2));
             Assert.Contains("enter, tickets [\"1\"]", runs_.Second.Output);
             Assert.Equal(0, Count(runs_.Second.Output, "resolveTicket"));
-            Assert.Contains(Coins, GamePlay.Paths(runs_.Second.After("tree", 2)));
+            Assert.Contains(Coins, runs_.Second.Tree(2));
         }
 
         [Fact]
@@ -51,7 +51,7 @@ namespace Game.Tests
             Assert.Contains("saveProfile ''", quit);
             Assert.Contains("Connect is closed", quit);
             Assert.Contains("save exists, loading", runs_.Second.Output);
-            Assert.Contains("GUI/GUI Foreground/questJournal/content/quest/content/questPanel/title \"Новая соседка\"", GamePlay.Paths(runs_.Second.After("tree", 2)));
+            Assert.Contains("GUI/GUI Foreground/questJournal/content/quest/content/questPanel/title \"Новая соседка\"", runs_.Second.Tree(2));
         }
 
         [Fact]
@@ -65,9 +65,9 @@ namespace Game.Tests
         [Fact]
         public void TimeRollbackJailsForTheTermOfJailTerms()
         {
-            Assert.DoesNotContain(GamePlay.Paths(runs_.Second.After("tree", 2)), p => p.StartsWith("GUI/GUI Foreground/prison/content"));
+            Assert.DoesNotContain(runs_.Second.Tree(2), p => p.StartsWith("GUI/GUI Foreground/prison/content"));
             Assert.Contains("setBlockTime 3600 s, reason 1", runs_.Second.After("pause 3600"));
-            var timer = GamePlay.Paths(runs_.Second.After("tree", 3)).Single(p => p.StartsWith("GUI/GUI Foreground/prison/content/Popup/Inner/Timer"));
+            var timer = runs_.Second.Tree(3).Single(p => p.StartsWith("GUI/GUI Foreground/prison/content/Popup/Inner/Timer"));
             Assert.Matches("\"(01:00:00|00:59:[0-9][0-9])\"$", timer);
         }
 

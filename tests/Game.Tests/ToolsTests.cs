@@ -33,9 +33,9 @@ namespace Game.Tests
             var shown = game_.After("click " + ToolsRun.Apps + "[12] Сообщество");
             Assert.Contains("[Funzay] the community centre shows its start page", shown);
             Assert.Contains("Funzay main window was shown", shown);
-            Assert.DoesNotContain("EventSystem", GamePlay.Paths(game_.After("tree", 2)));
+            Assert.DoesNotContain("EventSystem", game_.Tree(2));
             Assert.Contains("Funzay main window was hidden", game_.After("key Escape"));
-            Assert.Contains("EventSystem", GamePlay.Paths(game_.After("tree", 3)));
+            Assert.Contains("EventSystem", game_.Tree(3));
         }
 
         [Fact]
@@ -47,8 +47,8 @@ namespace Game.Tests
         [Fact]
         public void ReleaseBuildHasNoDebugMenuAndCallsNoOutsideAddress()
         {
-            Assert.Contains(ToolsRun.Apps + "[40] Отладка/applicationName \"Отладка\"", GamePlay.Paths(game_.After("tree", 3)));
-            Assert.DoesNotContain(GamePlay.Paths(game_.After("tree", 4)), p => p.Contains("debugGUI"));
+            Assert.Contains(ToolsRun.Apps + "[40] Отладка/applicationName \"Отладка\"", game_.Tree(3));
+            Assert.DoesNotContain(game_.Tree(4), p => p.Contains("debugGUI"));
             Assert.All(Regex.Matches(game_.Output, "[a-z]+://[^ /\"']*").Select(m => m.Value), url => Assert.Equal("http://127.0.0.1:47610", url));
         }
     }
