@@ -79,6 +79,7 @@ namespace Zallanex.Services
             sharedStatisticsLogic_.Reset();
             
             initialized_ = false;
+            OnDataReady_();
         }
 
         public bool HasPlayerCharacter(int actorId)
@@ -112,8 +113,8 @@ namespace Zallanex.Services
                 CurrentPlayerPersistentData = persistenceService_.Data.PlayersData[value.Actor.id];
                 persistenceService_.Data.CurrentPlayerActorId = value.Actor.id;
                 persistenceService_.Dirty();
-                eventAggregator_.GetEvent<PlayerActorChanged>().Publish(new PlayerActorChangedEventArgs(currentPlayerCharacter_.Actor));
                 OnPlayerChanged();
+                eventAggregator_.GetEvent<PlayerActorChanged>().Publish(new PlayerActorChangedEventArgs(currentPlayerCharacter_.Actor));
             }
         }
 

@@ -34,7 +34,8 @@ namespace Game.Tests
             server_ = GameServer.Start();
             server_.RefuseSignIn = true;
 
-            UnityPlayer.LoadScene("_SceneStart", Host.Scenes.BuildStart);
+            Host.Scenes.Register();
+            UnityPlayer.LoadScene("_SceneStart");
             NiftyInsert.Get<IEventAggregator>().GetEvent<InitialLoadingCompleteEvent>().Subscribe(() => LoadingComplete = true);
             Run(() => LoadingComplete, 30);
 
@@ -77,10 +78,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StartSceneReachesTheCityMapAndHidesTheSplash()
+        public void StartSceneReachesThePlayersFlatAndHidesTheSplash()
         {
             Assert.True(boot_.LoadingComplete);
-            Assert.Equal(PlayfieldStateType.CityMap, boot_.FirstState);
+            Assert.Equal(PlayfieldStateType.IsometricRoom, boot_.FirstState);
             Assert.False(boot_.SplashVisible);
         }
 
@@ -93,6 +94,26 @@ namespace Game.Tests
                 Assert.Contains(boot_.Log, line => line.StartsWith("[auth] "));
             }
             Assert.True(boot_.LoggedInLater);
+        }
+
+        // The booted game's player: the energy comes back a point a recovery time (k * home^log seconds), never past the home.
+        [Fact]
+        public void EnergyRecoversOnePointAfterItsRecoveryTimeAndNeverPastTheHome()
+        {
+            var player = NiftyInsert.Get<IGameLogic>().CurrentPlayerCharacter;
+            var energy = player.GetStatistic("energy");
+            Assert.Equal(10, player.GetStatistic("home").Value);
+            energy.Value = 8;
+            var tick = player.EnergyRecoverer.GetTimeUntilTickEnergy();
+            Assert.Equal(1282.481 * Math.Pow(10, -0.63093), tick, 1);
+            player.EnergyRecoverer.Update(tick - 1);
+            Assert.Equal(8, energy.Value);
+            player.EnergyRecoverer.Update(1.01f);
+            Assert.Equal(9, energy.Value);
+            player.EnergyRecoverer.Update(tick);
+            player.EnergyRecoverer.Update(tick * 3);
+            player.EnergyRecoverer.Update(tick * 3);
+            Assert.Equal(10, energy.Value);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace Game.Tests
 
             var back = game.Tree(4);
             Assert.DoesNotContain(back, p => p.StartsWith(Match + "match"));
-            Assert.Contains(Gui + "resources/grid/energy/value \"8/0\"", back);
+            Assert.Contains(Gui + "resources/grid/energy/value \"8/10\"", back);
             Hud(back, "170", "3", "0");
         }
     }

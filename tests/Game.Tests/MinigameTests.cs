@@ -63,7 +63,7 @@ namespace Game.Tests
             var date = game.Tree(3);
             Assert.Contains(Dialog + "bubbleZone/dialogs/dialogBubble/background/GameObject \"Куда пойдём вечером?\"", date);
             Assert.Equal(2, date.Count(p => p == Dialog + "game/support/dialogDivider"));
-            Assert.Contains(Gui + "resources/grid/energy/value \"9/0\"", date);
+            Assert.Contains(Gui + "resources/grid/energy/value \"9/10\"", date);
 
             var finish = game.Tree(4);
             Assert.DoesNotContain(finish, p => p.StartsWith(Gui + "dialogController/dialog"));
@@ -106,11 +106,24 @@ namespace Game.Tests
 
             var back = game.Tree(6);
             Assert.DoesNotContain(back, p => p.StartsWith(Match + "match"));
-            Assert.Contains(Gui + "resources/grid/energy/value \"8/0\"", back);
+            Assert.Contains(Gui + "resources/grid/energy/value \"8/10\"", back);
             Hud(back, "170", "3", "0");
             var entry = game.Tree(7);
             var speed = entry.IndexOf(Entry + "body/leftBlock/leftBlockLayout/leftSmallStat/panel/characteristicName \"Скорость\"");
             Assert.True(speed >= 0 && int.Parse(entry[speed + 1].Split('"')[1]) < 0, "the match's trauma, a buff now, slows the player");
+        }
+
+        // A new game starts in the player's flat: the match's finish returns there, not behind the splash screen.
+        [Fact]
+        public void MatchFromANewGameReturnsToTheFlat()
+        {
+            var game = new GamePlay().Play(
+                "click " + Gui + "smartphoneButton/content", App("[3] Хоккей"), "click " + Entry + "bottomBar/startButton",
+                "click " + Match + "matchBreak(Clone)/close", "click " + Match + "matchBreak(Clone)/popup/skip",
+                "click " + Match + "matchWin(Clone)/close", "tree");
+            var back = game.Tree(2);
+            Assert.Contains("_GlobalEnv/Playfield/Квартира/[1] - Егор", back);
+            Assert.DoesNotContain("_GlobalEnv/splashScreenCanvas/_splashScreen/content", back);
         }
 
         [Fact]
@@ -145,7 +158,7 @@ namespace Game.Tests
             Assert.Contains(Entry + "topBar/table/gameName \"Турнир\"", refused);
             Assert.DoesNotContain(refused, p => p.StartsWith(Match));
             Hud(refused, "150", "0", "0");
-            Assert.Contains(Gui + "resources/grid/energy/value \"10/0\"", refused);
+            Assert.Contains(Gui + "resources/grid/energy/value \"10/10\"", refused);
         }
     }
 }

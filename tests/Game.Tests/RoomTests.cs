@@ -29,7 +29,7 @@ namespace Game.Tests
         [Fact]
         public void LocationTitleShowsItsRoomAndTheRoomOpensFromTheMap()
         {
-            var game = new GamePlay().Play(Location, "tree", Flat, "tree");
+            var game = new GamePlay().Play(Back, Location, "tree", Flat, "tree");
             Assert.Contains("GUI/GUI Foreground/_worldProjections/MapTitleLogic/Text \"Квартира\"", game.Tree(2));
             var room = game.Tree(3);
             Assert.Contains(InFlat + "[1] Турник", room);
@@ -42,7 +42,7 @@ namespace Game.Tests
         [Fact]
         public void RestartOpensTheSavedRoomAndTheBackButtonReturnsToTheMap()
         {
-            var first = new GamePlay().Play(Location, Flat);
+            var first = new GamePlay().Play(Back, Location, Flat);
             var game = new GamePlay(first.Folder).Play(Back, "tree");
             Assert.Contains(InFlat + "[1] - Егор", game.Tree());
             Assert.Contains("Load scene Room", game.After(Back));
@@ -55,7 +55,7 @@ namespace Game.Tests
         [Fact]
         public void PlayerWalksToTheClickedCellAndTheNpcOpensHerMenu()
         {
-            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[2] Ковёр", "tree", "click " + InFlat + "[2] - Алиса", "tree", Back);
+            var game = new GamePlay().Play("click " + InFlat + "[2] Ковёр", "tree", "click " + InFlat + "[2] - Алиса", "tree", Back);
             Assert.Contains("GUI/GUI Foreground/_worldProjections/npcQuest/icon", game.Tree(2));
             var menu = game.Tree(3);
             Assert.Contains("GUI/GUI Foreground/_worldProjections/npcMenu/oneMode/talkButton", menu);
@@ -69,10 +69,11 @@ namespace Game.Tests
         [Fact]
         public void WorkSpendsEnergyAndItsRewardsRaiseTheStatsAndTheStarLevel()
         {
-            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[1] Турник", "tree", "tree");
+            var game = new GamePlay().Play("click " + InFlat + "[1] Турник", "tree", "tree");
             Assert.Single(game.Tree(), p => p == "GUI/GUI Foreground/characterInfo/stars/star");
             Assert.Equal(2, game.Tree(3).Count(p => p == "GUI/GUI Foreground/characterInfo/stars/star"));
             Assert.Equal(9, Stat(game, 1, "energy"));
+            Assert.Contains("GUI/GUI Foreground/resources/grid/energy/value \"9/10\"", game.Tree(3));
             Assert.Equal(20, Stat(game, 1, "str"));
             Assert.Equal(2, Stat(game, 1, "starLevel"));
             Assert.True(Save(game).PlayersData[1].ActiveBuffs.ContainsKey(5));
@@ -81,17 +82,31 @@ namespace Game.Tests
         [Fact]
         public void WorkThePlayerCannotPayIsRefusedAndTheRookOffersEnergy()
         {
-            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[6] Штанга", "tree", "tree");
+            var game = new GamePlay().Play("click " + InFlat + "[6] Штанга", "tree", "tree");
             Assert.Contains("GUI/GUI Foreground/rook/content/text \"Недостаточно ресурса: 5\"", game.Tree(3));
             Assert.Equal(10, Stat(game, 1, "energy"));
             Assert.Equal(0, Stat(game, 1, "str"));
+        }
+
+        // J19: the new player's bed gives the home 10; the sofa bought in the furniture shop adds its 2 to the home and the energy
+        [Fact]
+        public void SofaFromTheFurnitureShopRaisesTheHomeAndTheEnergy()
+        {
+            const string Gui = "GUI/GUI Foreground/";
+            var game = new GamePlay().Play("click " + Gui + "homeInfo", "click " + Gui + "statPopup/content/windowContent/BankButton",
+                "click " + Gui + "ShopFurniture/content/frame/scrollrect/itemsList/[20] Диван/BuyBtn", "tree");
+            Assert.Contains(Gui + "homeInfo/content/value \"10\"", game.Tree());
+            var bought = game.Tree(2);
+            Assert.Contains(Gui + "homeInfo/content/value \"12\"", bought);
+            Assert.Contains(Gui + "resources/grid/energy/value \"12/12\"", bought);
+            Assert.Contains(Gui + "donate/coin/value \"50\"", bought);
         }
 
         // J17: the wardrobe puts a T-shirt on, the hanger takes it off, the door brings another hero in
         [Fact]
         public void ClothesChangeWhatTheActorWearsAndTheDoorSwitchesThePlayersActor()
         {
-            var game = new GamePlay().Play(Location, Flat, "click " + InFlat + "[3] Шкаф", "tree", "click " + InFlat + "[4] Вешалка",
+            var game = new GamePlay().Play("click " + InFlat + "[3] Шкаф", "tree", "click " + InFlat + "[4] Вешалка",
                 "click " + InFlat + "[5] Дверь", "tree", "tree", "tree");
             Assert.Contains("[Bundles]/tshirt.unity3d", game.Tree(2));
             Assert.Contains("GUI/GUI Foreground/characterSwitchScreen/content/rightCharacter/nowText \"Кирилл пришёл в гости\"",

@@ -17,7 +17,7 @@ namespace Game.Tests
             var game = new GamePlay().Play("click " + Gui + "resources/grid/pucks", "tree");
             var hud = game.Tree(1);
             Assert.Contains(Gui + "donate/coin/value \"150\"", hud);
-            Assert.Contains(Gui + "resources/grid/energy/value \"10/0\"", hud);
+            Assert.Contains(Gui + "resources/grid/energy/value \"10/10\"", hud);
             Assert.DoesNotContain(hud, p => p.StartsWith(Gui + "statPopup/content"));
             Assert.Contains(Gui + "statPopup/content/windowContent/topPanel/rightPanel/statTitle \"Шайбы\"", game.Tree(2));
         }
@@ -73,11 +73,21 @@ namespace Game.Tests
         {
             var game = new GamePlay().Play(
                 "click " + Gui + "smartphoneButton/content", "click " + Phone + "applications/[6] Сохранения", "tree",
-                "click " + Gui + "SaveLoadDlg/content/content/resetBtn");
+                "click " + Gui + "SaveLoadDlg/content/content/resetBtn", "tree");
             var dialog = game.Tree(2);
             Assert.Contains(Gui + "SaveLoadDlg/content/content/resetBtn/Text \"Начать с начала\"", dialog);
             Assert.DoesNotContain(dialog, p => p.Contains("DebugSaves"));
+            Assert.Contains(Gui + "questJournal/content/quest/content/questPanel/title \"Карта\"", dialog);
             Assert.Contains("New game started", game.After("click " + Gui + "SaveLoadDlg/content/content/resetBtn"));
+            Assert.DoesNotContain("Unable to set stat", game.Output);
+
+            // the new game: the first quests again, the new player's coins and energy
+            var reset = game.Tree(3);
+            Assert.Contains(Gui + "questJournal/content/quest/content/questPanel/title \"Телефон\"", reset);
+            Assert.DoesNotContain(Gui + "questJournal/content/quest/content/questPanel/title \"Карта\"", reset);
+            Assert.Contains(Gui + "donate/coin/value \"100\"", reset);
+            Assert.Contains(Gui + "resources/grid/energy/value \"10/10\"", reset);
+            Assert.Contains(Gui + "smartphoneButton/_smh/content/text \"Достань телефон\"", new GamePlay(game.Folder).Play().Tree());
         }
     }
 }

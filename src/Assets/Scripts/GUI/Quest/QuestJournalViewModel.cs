@@ -34,6 +34,20 @@ namespace Zallanex.ViewModels
             AddSubscription(EventAggregator.GetEvent<QuestStartedEvent>().Subscribe(
                 args => AddQuest_(args.Quest.id, args.StartCount, true)));
             AddSubscription(EventAggregator.GetEvent<GameStartedEvent>().Subscribe(OnGameStarted_));
+            AddSubscription(EventAggregator.GetEvent<NewGameEvent>().Subscribe(OnNewGame_));
+        }
+
+        // A new game (the save dialog's reset) starts its own quests: the old game's leave the journal.
+        private void OnNewGame_()
+        {
+            foreach (var view in quests_.Values)
+            {
+                if (view != null)
+                {
+                    Destroy(view.gameObject);
+                }
+            }
+            quests_.Clear();
         }
 
         private void OnGameStarted_(GameStartedEventArgs args)

@@ -74,6 +74,7 @@ namespace Zallanex.ViewModels
 
 		protected virtual void OnActorPlayerChanged(PlayerActorChangedEventArgs obj)
 		{
+			attribute_ = GameLogic.GetStatistic (ResourceCode);
 			RefreshValue();		
 		}
 
