@@ -181,6 +181,12 @@ public static class AMF3 {
         while (remains > 0)
         {
             int amt = Math.Min(remains, chunk);
+
+            if (amt < remains && char.IsHighSurrogate(val[pos + amt - 1]))
+            {
+                amt--;
+            }
+
             int cnt = Encoding.UTF8.GetBytes(val, pos, amt, buf, 0);
             ms.Write(buf, 0, cnt);
             pos += amt;

@@ -61,5 +61,16 @@ namespace Game.Tests
             Assert.Contains("Invalid class reference", e.Message);
             Assert.Throws<FormatException>(() => AMF3.Decode(new byte[] { 0x06, 0x09, 0x41 }, 0, out size));
         }
+
+        // strings are encoded in chunks of 42 chars: a surrogate pair at the chunk's end stays whole
+        [Fact]
+        public void StringWithASurrogatePairOnAChunkBoundaryRoundTrips()
+        {
+            string text = new string('a', 41) + "\U0001F600b";
+            int size;
+            byte[] bytes = AMF3.Encode(text);
+            Assert.Equal(text, AMF3.Decode(bytes, 0, out size).String);
+            Assert.Equal(bytes.Length, size);
+        }
     }
 }
