@@ -45,7 +45,7 @@ namespace TalriTec.Net
 			{
 				if (authFields[i].Contains("="))
 				{
-					var keyValue = authFields[i].Split('=');
+					var keyValue = authFields[i].Split(new[] { '=' }, 2);
 					var key = keyValue[0];
 					while (key.StartsWith(" "))
 						key = key.Substring(1);
