@@ -42,11 +42,21 @@ namespace TalriTec.Net
                 }
             }
             #region optimisation
-            private static List<AmfArray> amfArrays = new List<AmfArray>();
+            private List<AmfArray> amfArrays = new List<AmfArray>();
             #endregion
             private void RequestComplete(object asynchronousResult)
             {
-                var response = (HttpWebResponse)request.EndGetResponse((IAsyncResult)asynchronousResult);
+                HttpWebResponse response;
+                try
+                {
+                    response = (HttpWebResponse)request.EndGetResponse((IAsyncResult)asynchronousResult);
+                }
+                catch (WebException)
+                {
+                    command.failed = true;
+                    Dispatcher.Current.PostTask(command.Sent);
+                    return;
+                }
                 if (response.StatusCode == HttpStatusCode.OK)
                 {
                     Stream receiveStream = response.GetResponseStream();
