@@ -274,6 +274,7 @@ namespace Zallanex.ViewModels.World.CityMap {
 				location.RoomsLoaded -= HandleRoomsLoaded;
 				location.Dispose();
 			}
+			locations_.Clear();
 			if (mapHandle_ != null) {
 				mapHandle_ = null;
 			}
