@@ -180,7 +180,7 @@ public class ClothAttachmentLoader : AttachmentLoader {
 			Log.Warning("Cloth bundles already has [{0}] - {1} it was - {2}", cloth.id, bundleName, oldCollection.Asset.name);
 		}
 		
-		clothBundles_.Add(bundleName, assetHandle);
+		clothBundles_[bundleName] = assetHandle;
 
 		assetHandle.LazyCallOnAssetLoaded(collection => {
 			OnClothLoaded_(cloth, emotion, collection);
