@@ -82,6 +82,8 @@ public class PremiumPlayerViewModel : Zallanex.ViewModels.GuiWidgetViewModel
 			try
 			{
                 var url = config.DataUrl + videoUrl;
+				m_videoPlayer.PlaybackStarted -= OnStartedVideoPlaying;
+				m_videoPlayer.PlaybackComplete -= OnEndCurrentVideo;
 				m_videoPlayer.PlaybackStarted += OnStartedVideoPlaying;
 				m_videoPlayer.PlaybackComplete += OnEndCurrentVideo;
 				m_videoPlayer.Play(url);
