@@ -17,6 +17,15 @@ public class CollisionHolder : MonoBehaviour
         List<GameObject> removed = null;
         for (int i = 0; i < connected.Count; i++)
         {
+            if (connected[i] == null)
+            {
+                if (removed == null)
+                {
+                    removed = new List<GameObject>();
+                }
+                removed.Add(connected[i]);
+                continue;
+            }
             Collider connectedCollider = connected[i].GetComponent<Collider>();
             if (connectedCollider != null)
             {
