@@ -32,12 +32,22 @@ public class DoubleDictionary<TKey, TValue>
 		this.values.Add (value, key);
 	}
 
+	private void Set (TKey key, TValue value)
+	{
+		TValue oldValue;
+		if (this.keys.TryGetValue (key, out oldValue)) this.values.Remove (oldValue);
+		TKey oldKey;
+		if (this.values.TryGetValue (value, out oldKey)) this.keys.Remove (oldKey);
+		this.keys[key] = value;
+		this.values[value] = key;
+	}
+
 	public TValue this [TKey key]
 	{
 		get { return this.keys[key]; }
 		set
 		{
-			this.Add (key, value);
+			this.Set (key, value);
 		}
 	}
 
@@ -46,7 +56,7 @@ public class DoubleDictionary<TKey, TValue>
 		get { return this.values[valueObject]; }
 		set
 		{
-			this.Add (value, valueObject);
+			this.Set (value, valueObject);
 		}
 	}
 }
