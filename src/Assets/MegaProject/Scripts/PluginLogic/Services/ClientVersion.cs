@@ -83,6 +83,10 @@ namespace Zallanex.Services
 
 		public static bool operator == (ClientVersion lhs, ClientVersion rhs)
 		{
+			if (ReferenceEquals (lhs, rhs))
+				return true;
+			if (ReferenceEquals (lhs, null) || ReferenceEquals (rhs, null))
+				return false;
 			return lhs.CompareTo (rhs) == 0;
 		}
 
