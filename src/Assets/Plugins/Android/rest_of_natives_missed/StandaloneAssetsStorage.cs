@@ -146,7 +146,9 @@ public class StandaloneAssetsStorage : IAssetStorage
                             zip = zipCache[apkPath];
                         }
                     }
-                    zip[filePath].Extract(stream);
+                    lock (zip) {
+                        zip[filePath].Extract(stream);
+                    }
 
                     Dispatcher.Current.PostTask(() => {
                         T o = assetParser_.Parse<T>(stream.ToArray(), parserPath);
