@@ -196,6 +196,8 @@ public class ResourceSpentViewModel : ViewModelBase {
 
 	public void InitializeAndDisappear(Zallanex.DataLayer.GeneratedAmf.Stats stat, int amount, Vector3 origin, Vector3 relativeTarget, float duration) {		
 		Initialize(stat, amount, origin);
+		count--;
+		placed--;
 
 		flyAwaySequence_ = new Sequence(
 			new SequenceParms().
