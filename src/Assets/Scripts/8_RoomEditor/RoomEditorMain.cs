@@ -766,6 +766,7 @@ public class RoomEditorMain : ViewModelBase {
             selectedRoomVisualInfo.material.color = Color.white;
         }
         selectedGameObject = null;
+        selectedRoomVisualInfo = null;
         UpdateAlpha ();
 
     }
