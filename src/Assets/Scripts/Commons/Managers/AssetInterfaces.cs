@@ -52,6 +52,11 @@ namespace Zallanex.Managers
 				throw new ArgumentException( "asset is not an AssetBundle" );
 			}
 
+			if( disposed_ )
+			{
+				return;
+			}
+
 			if( go_ != null )
 			{
 				UnityEngine.Object.Destroy( go_ );
