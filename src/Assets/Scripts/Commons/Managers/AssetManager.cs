@@ -381,6 +381,7 @@ namespace Zallanex.Managers
 			catch( Exception e )
 			{
 				Log.Error( "Error downloading {0} of type {1}:\n{2}", filePath, type.Name, Exceptions.FullMessage(e) );
+				CompleteAssetLoading_( filePath, null );
 			}
 		}
 		#endregion
