@@ -122,7 +122,7 @@ namespace TalriTec.Managers
 					return;
 				}
 
-				var tex = ab.mainAsset as Texture2D;
+				var tex = ab != null ? ab.mainAsset as Texture2D : null;
 				if( tex == null )
 				{
 					Log.Error( "Unable to load texture from asset {0}", bundlePath);
