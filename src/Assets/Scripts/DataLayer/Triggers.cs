@@ -236,6 +236,7 @@ namespace Zallanex.Datalayer
             if (leftDelta <= 0)
             {
                 t.OnTrigger();
+                return;
             }
            
             CreateTrigger<PlayerStatChangedEvent, PlayerStatChangedEventArgs>(
@@ -425,6 +426,7 @@ namespace Zallanex.Datalayer
                     t.OnValueChanged(1, 1);
                     Dispatcher.Current.PostTask(() => t.OnTrigger());
                 });
+                return;
             }
 
             CreateTrigger<OnBuyItemEvent, OnBuyItemEventArgs>(
