@@ -137,6 +137,9 @@ namespace Zallanex.ViewModels {
         }
 
         protected override void OnDestruction() {
+            EventAggregator.GetEvent<CheerleaderResultClickEvent>().
+                Unsubscribe(CheerleaderResultClickEventHandler_);
+            EventAggregator.GetEvent<CheerleaderMultChangeEvent>().Unsubscribe(CheerleaderMultChangeEventHandler_);
             Destroy(cheerlead.gameObject);
             foreach(SkeletonAnimation anim in friendCheedlead) {
                 Destroy(anim.gameObject);
