@@ -50,6 +50,7 @@ namespace Zallanex.ViewModels {
             } else if(obj.Score > 0) {
                 img.sprite = imageGood;
             } else {
+                Destroy(go);
                 return;
             }
             img.SetNativeSize();
