@@ -115,7 +115,6 @@ namespace Zallanex.Models
 
             if (ValueCaps.Count > 0)
             {
-                MinValue = ValueCaps[0];
                 MaxValue = ValueCaps[ValueCaps.Count - 1];
             }
 
