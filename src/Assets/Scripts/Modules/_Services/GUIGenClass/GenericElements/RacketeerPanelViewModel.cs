@@ -69,7 +69,10 @@ namespace Zallanex.ViewModels
                 }
             }
 
-            GuiIconsService_.InitializeImage(ref icon, max.Currency.StatIcon.MinigameLargeIcon.image);
+            if (max != null)
+            {
+                GuiIconsService_.InitializeImage(ref icon, max.Currency.StatIcon.MinigameLargeIcon.image);
+            }
 
             UpdateBankButton();
             buy.onClick.AddListener(OnBankButton);
