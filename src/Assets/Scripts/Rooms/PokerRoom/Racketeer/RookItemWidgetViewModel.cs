@@ -59,7 +59,7 @@ namespace Zallanex.ViewModels
 
             closeButton.onClick.AddListener(OnToggleRook);
             bankButton.onClick.AddListener(OnBankButton);
-            bankitem.button.onClick.AddListener(()=>Close());
+            bankitem.button.onClick.AddListener(()=>{ Action action = onBuyAction; Close(); onBuyAction = action; });
         }
 
         private void OnToggleRook()
@@ -79,8 +79,9 @@ namespace Zallanex.ViewModels
 
         private void OnBankButton()
         {
+            Action action = onBuyAction;
             Close();
-            EventAggregator.GetEvent<ToggleBankEvent>().Publish(new ToggleBankEventArgs(onBuyAction));
+            EventAggregator.GetEvent<ToggleBankEvent>().Publish(new ToggleBankEventArgs(action));
         }
 
         private void Initialize()
