@@ -38,11 +38,11 @@ namespace TalriTec.Commands
             isAsync = true;
             if (byName)
             {
-                loading = Application.LoadLevelAsync(levelName);
+                loading = Application.LoadLevelAdditiveAsync(levelName);
             }
             else
             {
-                loading = Application.LoadLevelAsync(levelIndex);
+                loading = Application.LoadLevelAdditiveAsync(levelIndex);
             }
         }
 
