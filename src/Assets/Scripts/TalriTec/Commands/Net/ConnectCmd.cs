@@ -132,6 +132,11 @@ namespace TalriTec.Commands.Net
                     PrepeareSocket();
                 }
             }
+            else
+            {
+                LogFailer();
+                Error();
+            }
         }
 
         public override void Result()
