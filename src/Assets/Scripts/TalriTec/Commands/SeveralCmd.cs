@@ -40,6 +40,11 @@ namespace TalriTec.Commands
 
         public override void Execute()
         {
+            if (count == 0)
+            {
+                Complete();
+                return;
+            }
             for (int i = 0; i < count; i++)
             {
                 var cmd = commands[i];
