@@ -59,9 +59,10 @@ public class EventDispatcher<ParamType>
         {
             try
             {
-                for (int i = 0; i < count; i++)
+                Action<ParamType>[] snapshot = callbacks.ToArray();
+                for (int i = 0; i < snapshot.Length; i++)
                 {
-                    callbacks[i](param);
+                    snapshot[i](param);
                 }
             }
             catch (Exception e)
