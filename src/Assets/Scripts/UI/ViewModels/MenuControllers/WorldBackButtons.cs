@@ -67,6 +67,10 @@ namespace Zallanex.ViewModels
 		
 		private bool MenuInitialize_(Rooms room) 
 		{
+			foreach (Transform child in roomsMenu.transform) 
+			{
+				UnityEngine.Object.Destroy(child.gameObject);
+			}
 			if (room.Location.RoomsLocation.Count > 1) 
 			{
 				foreach (Rooms iteratedRoom in room.Location.RoomsLocation) 
