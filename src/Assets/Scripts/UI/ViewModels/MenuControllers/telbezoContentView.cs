@@ -140,7 +140,7 @@ public class telbezoContentViewModel : GuiWidgetViewModel
 				{
 					t_text = string.Format("{0:D2} ч. {1:D2} м.", ts.Hours, ts.Minutes);
 				}
-				if (ts.Hours == 0)
+				if (ts.Days == 0 && ts.Hours == 0)
 				{
 					t_text = string.Format("{0:D2} м. {1:D2} c.", ts.Minutes, ts.Seconds);
 				}
