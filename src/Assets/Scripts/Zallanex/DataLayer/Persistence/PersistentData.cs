@@ -197,7 +197,7 @@ namespace Zallanex.DataLayer.Persistence
             get { return roomId_; }
             set
             {
-                if (roomId_ != 0)
+                if (value != 0)
                     mapId_ = 0;
 
                 roomId_ = value; 
@@ -213,7 +213,7 @@ namespace Zallanex.DataLayer.Persistence
             get { return mapId_; }
             set
             {
-                if (mapId_ != 0)
+                if (value != 0)
                     roomId_ = 0;
 
                 mapId_ = value; 
