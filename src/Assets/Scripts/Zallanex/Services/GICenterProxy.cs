@@ -155,7 +155,11 @@ namespace Zallanex.Services
 			System.Log.Info("GICenterProxy::somethingShowAndGameHide");
 			Time.timeScale = 0f;
 
-			eventSystem = UnityEngine.Object.FindObjectOfType<EventSystem> ();
+			EventSystem found = UnityEngine.Object.FindObjectOfType<EventSystem> ();
+			if (found != null)
+			{
+				eventSystem = found;
+			}
 			if (eventSystem != null)
 			{
 				eventSystem.gameObject.SetActive(false);
