@@ -168,6 +168,11 @@ namespace Holoville.HOTween.Core
             paused = true;
         }
 
+        public void ApplyCallback(CallbackType p_callbackType, TweenDelegate.TweenCallbackWParms p_callback, params object[] p_callbackParms)
+        {
+            onComplete = new Callback(null, p_callback, p_callbackParms);
+        }
+
         public virtual void Kill()
         {
             killed = true;

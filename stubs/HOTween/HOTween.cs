@@ -17,6 +17,11 @@ namespace Holoville.HOTween
         Restart, Yoyo, YoyoInverse
     }
 
+    public enum CallbackType
+    {
+        OnComplete
+    }
+
     public interface IHOTweenComponent
     {
         void Play();

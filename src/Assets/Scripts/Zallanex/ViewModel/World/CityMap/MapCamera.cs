@@ -130,7 +130,7 @@ namespace Zallanex.ViewModels.World.CityMap
                 }
             }
 
-            this.perspectiveSwitcher_ = cameraGameObject_.AddComponent<CameraPerspectiveSwitcher>();
+            this.perspectiveSwitcher_ = switcher;
             this.perspectiveSwitcher_.OrthographicPower = 0;
 
             camera.fieldOfView = 60;
@@ -197,6 +197,7 @@ namespace Zallanex.ViewModels.World.CityMap
         public void TweenCameraTo(GameObject gameObject, Action onComplete = null)
         {
             TweenCameraTo(gameObject.transform.position, 0);
+            moveTween_.ApplyCallback(CallbackType.OnComplete, HandleTweenComplete, onComplete);
         }
 
         public void TweenCameraTo(Vector3 pos, float size)
