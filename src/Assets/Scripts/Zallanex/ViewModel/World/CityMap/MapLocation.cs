@@ -73,6 +73,13 @@ namespace Zallanex.ViewModels.World.CityMap
 
                 string name = mapLocation_.gameObject;
                 gameObject_ = GameObject.Find(name);
+
+                if (gameObject_ == null)
+                {
+                    Log.Warning("Unabled to find game object {0}", name);
+                    anyRoomAvalible = false;
+                    return;
+                }
             
                 gameObject_.name = mapLocation_.title;
 
