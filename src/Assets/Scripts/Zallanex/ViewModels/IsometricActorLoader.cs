@@ -133,10 +133,11 @@ namespace Zallanex.ViewModels
 		public bool Undress(Clothes cloth)
 		{
 			if ( cloth == null ) { return false ; }
-			Clothes equipped = equippedClothes_[cloth.ClothType.code] ;
+			var type = cloth.ClothType.code == ClothTypes.Skirt ? ClothTypes.Pants : cloth.ClothType.code ;
+			Clothes equipped = equippedClothes_[type] ;
 			if ( equipped == null ) { return false ; }
 			if ( equipped.id == cloth.id ) {
-				Undress ( cloth.ClothType.code ) ;
+				Undress ( type ) ;
 				return true ;
 			}
 			return false ;
@@ -170,16 +171,18 @@ namespace Zallanex.ViewModels
 		private void UpdateActor_()
 		{
 			if ( Actor == null ) {
-				foreach (var key in equippedClothes_.Keys) { equippedClothes_[key] = null ; }
+				foreach (var key in equippedClothes_.Keys.ToList()) { equippedClothes_[key] = null ; }
 			}
 
 			Zallanex.DataLayer.GeneratedAmf.Skeletons frontView = null ;
+			onlyFront_ = false ;
 			if ( Emotion != null && Emotion.Skeleton != null ) {
 				// This is made for using body for emote.
 				frontView = Emotion.Skeleton ;
 				onlyFront_=true;
 			} else {
 
+				if ( Actor == null ) { return ; }
 				frontView = Actor.FrontView ;
 				if ( frontView == null )
 				{
