@@ -198,6 +198,7 @@ namespace Zallanex.ViewModels
 			{
 				Destroy(noPlayerMenuViewModel_.gameObject) ;
 				noPlayerMenuViewModel_ = null ;
+				SceneInput.PointerClick -= HandlePointerClick;
 				CheckNpcQuestIcon ();
 				return ;
 			}
@@ -212,6 +213,7 @@ namespace Zallanex.ViewModels
 
             HideNpcQuestIcon();
 
+            SceneInput.PointerClick -= HandlePointerClick;
             SceneInput.PointerClick += HandlePointerClick;
         }
 
@@ -223,6 +225,7 @@ namespace Zallanex.ViewModels
             {
                 Destroy(noPlayerMenuViewModel_.gameObject) ;
                 noPlayerMenuViewModel_ = null ;
+                SceneInput.PointerClick -= HandlePointerClick;
 
 				eventAggregator.GetEvent<NpcInteractedEvent>().Publish(new NpcInteractedEventArgs(Npc));
 				CheckNpcQuestIcon();
