@@ -193,7 +193,11 @@ namespace Zallanex.ViewModels.World.IsometricRoom
 
 		protected override void OnDestruction()
 		{
+			if (roomBundle_ != null)
+				roomBundle_.Dispose();
 			roomBundle_ = null;
+			if (backgroundHandle_ != null)
+				backgroundHandle_.Dispose();
 			backgroundHandle_ = null;
 			SceneInput.PointerClick -= HandlePointerClick_;
 			if (roomData_ != null && CoordConverter != null && Player != null)
@@ -437,6 +441,7 @@ namespace Zallanex.ViewModels.World.IsometricRoom
 			roomBundle_ = null;
 			foreach (var asset in Assets)
 				asset.Recycle();
+			Assets.Clear();
 			AudioManager.StopMusic();
 
 			EventAggregator.GetEvent<SoundEnabledEvent>().Unsubscribe(OnSoundEnabled);
