@@ -71,6 +71,7 @@ namespace TalriTec.Net
 			catch (Exception exception)
 			{
 				Logger.DumpError(exception);
+				connected = false;
 				if (onFail != null)
 				{
 					onFail();
@@ -150,6 +151,37 @@ namespace TalriTec.Net
 			return BitConverter.ToInt32(sizer, 0);
 		}
 
+		private void ReadFromHeader(byte[] buf, int size)
+		{
+			while (size >= 4 && GetDataLength(buf) == 0)
+			{
+				ServActivity();
+				size -= 4;
+				Array.Copy(buf, 4, buf, 0, size);
+			}
+			if (size >= 4 && GetDataLength(buf) > 0)
+			{
+				RecieveStateObject new_state_object = new RecieveStateObject();
+				new_state_object.dataLength = GetDataLength(buf);
+				new_state_object.virgin = false;
+				new_state_object.dataInBufferLegnth = size;
+				new_state_object.buffer = buf;
+				ReadData(new_state_object);
+			}
+			else if (size > 0 && size < 4)
+			{
+				RecieveStateObject next = new RecieveStateObject();
+				next.buffer = new byte[RecieveStateObject.BUFFER_SIZE];
+				Array.Copy(buf, 0, next.buffer, 0, size);
+				next.dataInBufferLegnth = size;
+				socket.BeginReceive(next.buffer, size, RecieveStateObject.BUFFER_SIZE - size, SocketFlags.None, out errorCodeRecieve, callback, next);
+			}
+			else
+			{
+				WaitForData();
+			}
+		}
+
 		private void ReadData(RecieveStateObject stateObject)
 		{
 			int offset;
@@ -189,7 +221,7 @@ namespace TalriTec.Net
 						Array.Copy(stateObject.buffer, offset + reading_lentgh, buf, 0, new_data_size);
 						
 						//get data length from new data
-						int data_length = GetDataLength(buf);
+						int data_length = new_data_size >= 4 ? GetDataLength(buf) : -1;
 
 						//If data_length is correct we need to process new data right here because data already  in buffer, otherwise we will have to wait for the data_length
 						if (data_length > 0)
@@ -202,6 +234,8 @@ namespace TalriTec.Net
 							ReadData(new_state_object);
 							return;
 						}
+						ReadFromHeader(buf, new_data_size);
+						return;
 					}
 				}
 				else //We have na info to read, or just not enough
@@ -239,19 +273,22 @@ namespace TalriTec.Net
 				}
 				RecieveStateObject stateObject = (RecieveStateObject)asyn.AsyncState;
 
-				stateObject.dataInBufferLegnth = socket.EndReceive(asyn);
+				int received = socket.EndReceive(asyn);
+				stateObject.dataInBufferLegnth = (stateObject.virgin ? stateObject.dataInBufferLegnth : 0) + received;
 
-				if (stateObject.dataInBufferLegnth > 0)
+				if (received > 0)
 				{
 					if (stateObject.virgin)
 					{
 						stateObject.virgin = false;
 						stateObject.dataLength = GetDataLength(stateObject.buffer);
-						if (stateObject.dataLength == 0)//Its a keep alive message that protocol sends, so we just have to wait for the next message
+						if (stateObject.dataLength == 0)//Its a keep alive message that protocol sends, so we skip it and go on with the rest of the data
 						{
 							ServActivity();
 							Logger.AddRecord("Keep Alive");
-							WaitForData();
+							int rest_length = Math.Max(stateObject.dataInBufferLegnth - 4, 0);
+							Array.Copy(stateObject.buffer, 4, stateObject.buffer, 0, rest_length);
+							ReadFromHeader(stateObject.buffer, rest_length);
 						}
 						else
 						{
@@ -278,6 +315,14 @@ namespace TalriTec.Net
 			{
 				Logger.AddRecord("ReceivedAsyncCallback", Logger.LoggerLevel.ERROR);
 				Logger.DumpError(exc);
+				if (virgin)
+				{
+					CloseConnection();
+					if (onFail != null)
+					{
+						onFail();
+					}
+				}
 			}
 		}
 
@@ -298,7 +343,7 @@ namespace TalriTec.Net
 		
 		public override void Send(byte[] data, TalriTec.Commands.Net.NetCommand command)
 		{
-			if (socket.IsBound == false)
+			if (socket.IsBound == false || !connected)
 			{
 				command.Complete();
 				return;
@@ -316,7 +361,14 @@ namespace TalriTec.Net
 			{
 				Logger.AddRecord("Socket status:" + errorCodeSend);
 			}
-			socket.EndSend(asyn);
+			try
+			{
+				socket.EndSend(asyn);
+			}
+			catch (Exception exc)
+			{
+				Logger.DumpError(exc);
+			}
 
 			SendStateObject obj = (SendStateObject)asyn.AsyncState;
 
