@@ -46,6 +46,9 @@ namespace System {
         }
 
         public override bool Equals(object other) {
+            if (other is Optional<T>) {
+                return Optional.Equals(this, (Optional<T>)other);
+            }
             if (!IsSet) {
                 return other == null;
             }
