@@ -297,8 +297,9 @@ namespace Zallanex.Managers
             {
                 Debug.Log(String.Format("Bundle downloaded: {0}", filePath));
             }
-            var bundle = www.assetBundle;
-            bundle.name = filePath;
+            var bundle = success ? www.assetBundle : null;
+            if (bundle != null)
+                bundle.name = filePath;
 
             CompleteAssetLoading_(filePath, bundle);
 
