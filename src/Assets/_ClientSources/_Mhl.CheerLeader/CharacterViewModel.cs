@@ -226,14 +226,14 @@ namespace Zallanex.ViewModels
 
         public void SetFlipX(bool flip)
         {
-            var x = RectTransform_.localScale.x;
+            var x = Mathf.Abs(RectTransform_.localScale.x);
             var y = RectTransform_.localScale.y;
             var z = RectTransform_.localScale.z;
             RectTransform_.localScale = new Vector3(flip ? -x : x, y, z);
             if (nameText != null)
             {
                 var localScale = nameText.transform.localScale;
-                localScale.x *= flip ? -1 : 1;
+                localScale.x = Mathf.Abs(localScale.x) * (flip ? -1 : 1);
                 nameText.transform.localScale = localScale;
             }
         }
