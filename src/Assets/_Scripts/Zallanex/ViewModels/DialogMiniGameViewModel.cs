@@ -110,7 +110,11 @@ namespace Zallanex.ViewModels
 				background.sprite = SpriteManager_.GetSprite(MainGuiHdAtlas.DialogBarWorkEmptyHd);
 				progress.sprite = SpriteManager_.GetSprite(MainGuiHdAtlas.DialogBarWorkFullHd, true);
 			}
-			frame.sprite = SpriteManager_.GetSprite(string.Format(frameString, dialogTemplate.Type.code));
+			try {
+				frame.sprite = SpriteManager_.GetSprite(string.Format(frameString, dialogTemplate.Type.code));
+			} catch {
+				// keep the frame sprite already assigned on the prefab
+			}
 		}
 
 		private void OnTweenerUpdate_()
