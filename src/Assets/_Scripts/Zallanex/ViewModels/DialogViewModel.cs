@@ -202,9 +202,9 @@ namespace Zallanex.ViewModels
 					                                                 	{
 					                                                 		leftCharacter.SetActorAndEmote(leftCharacter.Actor, da.EmoteType);
 																			CreateBubble(BubbleDirection.Left, da.script);
+					                                                 		EventAggregator.GetEvent<AnsweredEvent>().Publish(da);
 					                                                 		da.impact.InvokeIfSet(this);
 					                                                 		CurrentPhrase.nextPhrase.InvokeIfSet(this);
-					                                                 		EventAggregator.GetEvent<AnsweredEvent>().Publish(da);
 					                                                 	});
 					view.Initialize(command, answer);
 				}
