@@ -139,12 +139,12 @@ namespace TalriTec.FancyAmf
             if (propertiesCache_.ContainsKey(keyName))
             {
                 var property = propertiesCache_[keyName];
-                var type = property.GetType();
+                var type = property.PropertyType;
                 if (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(Dictionary<,>))
                 {
                     throw new ArgumentException(String.Format("{0} - is an object not dictionary", keyName));
                 }
-                var list = property.GetValue(this) as IDictionary;
+                var list = property.GetValue(GetTemplateObject_(template)) as IDictionary;
                 value = list[objectId];
             }
 
@@ -158,17 +158,29 @@ namespace TalriTec.FancyAmf
             if (propertiesCache_.ContainsKey(keyName))
             {
                 var property = propertiesCache_[keyName];
-                var type = property.GetType();
+                var type = property.PropertyType;
                 if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
                 {
                     throw new ArgumentException(String.Format("{0} - is a dictionary not an object", keyName));
                 }
-                value = property.GetValue(this);
+                value = property.GetValue(GetTemplateObject_(template));
             }
 
             return value;
         }
 
+
+        private object GetTemplateObject_(string template)
+        {
+            foreach (PropertyDescriptor prop in Properties)
+            {
+                var amfValue = prop.Attributes[typeof(AmfValueAttribute)] as AmfValueAttribute;
+                string key = amfValue == null || String.IsNullOrEmpty(amfValue.Key) ? prop.Name : amfValue.Key;
+                if (key == template)
+                    return prop.GetValue(this);
+            }
+            return null;
+        }
 
         public void LazyCallOnDataReady(System.Action dataReayCallback)
         {
