@@ -75,11 +75,11 @@ public void Initialize()
                     continue;
                 }
                 var step = context_.steps[stepId];
-                if (!step.requiredSteps.ToOptional().Map(x => x.All(y => stepsData[y.Key])).ValueOr(true))
+                if (!step.requiredSteps.ToOptional().Map(x => x.All(y => stepsData.ContainsKey(y.Key) && stepsData[y.Key])).ValueOr(true))
                 {
                     continue;
                 }
-                if(step.denySteps.ToOptional().Map(x => x.Any(y => stepsData[y.Key])).ValueOr(false))
+                if(step.denySteps.ToOptional().Map(x => x.Any(y => stepsData.ContainsKey(y.Key) && stepsData[y.Key])).ValueOr(false))
                 {
                     continue;
                 }
