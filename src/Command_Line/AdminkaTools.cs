@@ -113,7 +113,7 @@ namespace AdminkaTools
 
 		private void AddKey(int id, string fieldName, string value, int? listIndex, int? scale = null)
 		{
-			if (listIndex.HasValue)
+			if (listIndex.HasValue && value != null)
 			{
 				GetModel(id).Add(new FormField(fieldName, value, FormFieldType.Key, listIndex) { scale = scale });
 			}
