@@ -83,7 +83,7 @@ public class NpcMenuViewModel : ViewModelBase, IResourceOrigin, ITalkable
     private void InitializeButtons_()
     {
         foreach (var but in availableButtons_)
-            Destroy(but.gameObject);
+            but.gameObject.SetActive(false);
         availableButtons_.Clear();
         if ((npc.availabilityConditionGift.IsSet && npc.availabilityConditionGift.Value.Invoke<bool>().Value) ||
             (!npc.availabilityConditionGift.IsSet && npc.onGift.IsSet))
