@@ -141,7 +141,9 @@ public abstract class BasicShopViewModel : GuiWidgetViewModel
         }
 
         if(m_arTabs.Count != 0) {    
-            BasicShopTabViewModel startItem = (m_strStartTypeItem == string.Empty) ? m_arTabs.FirstOrDefault() : m_arTabs.FirstOrDefault(s => s.ShopItemType.code == m_strStartTypeItem);
+            BasicShopTabViewModel startItem = (m_strStartTypeItem == string.Empty) ? m_arTabs.FirstOrDefault() : m_arTabs.FirstOrDefault(s => s.ShopItemType != null && s.ShopItemType.code == m_strStartTypeItem);
+            if (startItem == null)
+                startItem = m_arTabs.FirstOrDefault();
             ActivateTab(startItem);
         }
     }
