@@ -78,7 +78,12 @@ namespace Zallanex.Managers
                 memoryCache_.Remove(path);
             }
 
-            return LoadFromResources_<T>(path);
+            var handle = LoadFromResources_<T>(path);
+            if (onComplete != null)
+            {
+                onComplete(path, handle.Asset);
+            }
+            return handle;
         }
 
         private IAssetHandle<T> LoadFromResources_<T>(String path) where T : UnityEngine.Object
