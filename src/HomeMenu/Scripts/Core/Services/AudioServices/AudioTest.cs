@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 
 public class AudioTest : MonoBehaviour {
 	AudioSource source;
@@ -6,6 +7,14 @@ public class AudioTest : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	source = GetComponent<AudioSource>();	
+	}
+	
+	private IEnumerator PlayWhenReady(WWW www, AudioClip clip, string message) {
+		while(!clip.isReadyToPlay) {
+			yield return null;
+		}
+		System.Log.Info(message);
+		source.PlayOneShot(clip);
 	}
 	
 	// Update is called once per frame
@@ -17,10 +26,7 @@ public class AudioTest : MonoBehaviour {
 			WWW staticUrl = new WWW(string.Concat("file://", Application.streamingAssetsPath, @"/mp3test/button-1.mp3"));
 			
 			AudioClip audioClip = staticUrl.GetAudioClip(false, true, AudioType.MPEG);
-			while(!audioClip.isReadyToPlay) {
-			}
-			System.Log.Info("playing mp3");
-			source.PlayOneShot(audioClip);
+			StartCoroutine(PlayWhenReady(staticUrl, audioClip, "playing mp3"));
 			
 		}
 		
@@ -30,10 +36,7 @@ public class AudioTest : MonoBehaviour {
 			WWW staticUrl = new WWW(string.Concat("file://", Application.streamingAssetsPath, @"/mp3test/button.ogg"));
 			
 			AudioClip audioClip = staticUrl.GetAudioClip(false, false, AudioType.OGGVORBIS);
-			while(!audioClip.isReadyToPlay) {
-			}
-			System.Log.Info("playing ogg");
-			source.PlayOneShot(audioClip);
+			StartCoroutine(PlayWhenReady(staticUrl, audioClip, "playing ogg"));
 			
 		}
 		
