@@ -11,11 +11,15 @@ public static class AssetBundleExtensions
     public static T InstantiateMainAsset<T>(this AssetBundle bundle, Action onError) where T : UnityEngine.Object
     {
         var assets = bundle.LoadAll (typeof(T));
-        T asset = assets [0] as T;
+        T asset = assets.Length > 0 ? assets [0] as T : null;
 
-        if (asset == null && onError != null)
+        if (asset == null)
         {
-            onError ();
+            if (onError != null)
+            {
+                onError ();
+            }
+            return null;
         }
 
         T copy = UnityEngine.Object.Instantiate(asset) as T;
