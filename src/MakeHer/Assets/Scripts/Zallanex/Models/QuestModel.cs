@@ -74,7 +74,8 @@ namespace Zallanex.Models
         SetState((EQuestState)m_questData.QuestState);
       }
       
-      Restore();
+      if (m_eState == default(EQuestState))
+        Restore();
     }
 
     public Quests QuestContext{ get { return m_quest; } }
