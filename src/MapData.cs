@@ -1,3 +1,4 @@
+using System;
 using Interlace.Amf;
 
 public class MaskData
@@ -49,10 +50,10 @@ public class MaskData
             _id = (int)value.Properties["id"];
             name = (string)value.Properties["name"];
             color = (int)value.Properties["color"];
-            x = (int)value.Properties["x"];
-            y = (int)value.Properties["y"];
-            width = (int)value.Properties["width"];
-            height = (int)value.Properties["height"];
+            x = Convert.ToSingle(value.Properties["x"]);
+            y = Convert.ToSingle(value.Properties["y"]);
+            width = Convert.ToSingle(value.Properties["width"]);
+            height = Convert.ToSingle(value.Properties["height"]);
             subdivs = (int)value.Properties["subdivs"];
             fills = (string)value.Properties["fills"];
         }
