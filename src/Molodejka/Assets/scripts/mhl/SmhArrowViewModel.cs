@@ -369,7 +369,7 @@ public class SmhArrowViewModel : ViewModelBase, ISmhArrow
 
             foreach (var viewModel in controlViewModels)
             {
-                if (viewModel != null && viewModel != this)
+                if (viewModel != null && viewModel != this && viewModel != rootViewModel)
                 {
                     viewModel.OnPointerClick(e.PointerEventData);
                     doClick = true;
