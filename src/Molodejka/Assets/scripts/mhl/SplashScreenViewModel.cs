@@ -105,7 +105,7 @@ namespace Zallanex.ViewModels
 			if (firstLoadComplete_)
 			{
 				Log.Info ("Initial loding complete publish");
-				firstLoadComplete_ = true;
+				firstLoadComplete_ = false;
 				EventAggregator.GetEvent<InitialLoadingCompleteEvent>().Publish();
 			}
 
