@@ -156,8 +156,14 @@ namespace PelraRel {
 			}
 
 			// run occured methods
-			while(MainThreadQueue.Count > 0) {
-				RunnableDelegate method = MainThreadQueue.Dequeue();
+			while(true) {
+				RunnableDelegate method;
+				lock (MainThreadQueue) {
+					if (MainThreadQueue.Count == 0) {
+						break;
+					}
+					method = MainThreadQueue.Dequeue();
+				}
 				if (method != null) {
 					method();
 				}
@@ -329,7 +335,9 @@ namespace PelraRel {
 		#endregion Native code calls
 
 		public static void RunOnMainThread(RunnableDelegate runnable) {
-			MainThreadQueue.Enqueue(runnable);
+			lock (MainThreadQueue) {
+				MainThreadQueue.Enqueue(runnable);
+			}
 		}
 		
 		/// <summary>
