@@ -61,7 +61,7 @@ namespace PelraRel {
 		}
 		
 		public void onUserReward(string currency, int amount) {
-			AccrualQueue.Enqueue(amount.ToString() + "#" + currency);
+			lock (AccrualQueue) { AccrualQueue.Enqueue(amount.ToString() + "#" + currency); }
 			Funzay.RunOnMainThread(userRewarded);
 		}
 
@@ -70,7 +70,7 @@ namespace PelraRel {
 		}
 		
 		void didReceiveUnknownJSMessage(string method, string arguments) {
-			CommandsQueue.Enqueue("{\"command\":\"" + method + "\",\"params\":" + arguments + "}");
+			lock (CommandsQueue) { CommandsQueue.Enqueue("{\"command\":\"" + method + "\",\"params\":" + arguments + "}"); }
 			Funzay.RunOnMainThread(executeCommand);
 		}
 
@@ -110,8 +110,12 @@ namespace PelraRel {
 		}
 		
 		private void userRewarded() {
-			while(AccrualQueue.Count > 0) {
-				string data2 = AccrualQueue.Dequeue();
+			while(true) {
+				string data2;
+				lock (AccrualQueue) {
+					if (AccrualQueue.Count == 0) break;
+					data2 = AccrualQueue.Dequeue();
+				}
 				string[] rewarded = data2.Split('#');
 				if (rewarded.Length > 1) {
 					foreach (IFzObserver observer in Funzay.ObserverList) {
@@ -123,8 +127,12 @@ namespace PelraRel {
 		
 		
 		private void executeCommand() {
-			while(CommandsQueue.Count > 0) {
-				string data2 = CommandsQueue.Dequeue();
+			while(true) {
+				string data2;
+				lock (CommandsQueue) {
+					if (CommandsQueue.Count == 0) break;
+					data2 = CommandsQueue.Dequeue();
+				}
 				Dictionary<string, object> message = (Dictionary<string, object>) Json.Deserialize(data2);
 				
 				foreach (IFzObserver observer in Funzay.ObserverList) {
