@@ -58,7 +58,8 @@ namespace TalriTec.Data {
 			get {
 				if(isField)
 					return this.field.IsPublic;
-				return prop.GetGetMethod().IsPublic;
+				MethodInfo getter = prop.GetGetMethod(true);
+				return getter != null && getter.IsPublic;
 			}
 		}
 
