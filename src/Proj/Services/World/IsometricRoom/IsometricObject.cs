@@ -89,6 +89,14 @@ namespace Zallanex.ViewModels.World.IsometricRoom
             {
                 UnityEngine.Object.Destroy(viewModel.gameObject);
             }
+            foreach (var work in works_)
+            {
+                if (work != null && work.gameObject != null)
+                {
+                    UnityEngine.Object.Destroy(work.gameObject);
+                }
+            }
+            works_.Clear();
         }
 
         public void Initialize(RoomVisuals visualAsset, tk2dSpriteCollectionData collection)
@@ -184,6 +192,14 @@ namespace Zallanex.ViewModels.World.IsometricRoom
             {
                 UnityEngine.Object.Destroy(viewModel.gameObject);
             }
+            foreach (var work in works_)
+            {
+                if (work != null && work.gameObject != null)
+                {
+                    UnityEngine.Object.Destroy(work.gameObject);
+                }
+            }
+            works_.Clear();
 
             if (LocationVisual == null)
             {
@@ -421,7 +437,7 @@ namespace Zallanex.ViewModels.World.IsometricRoom
                     || this.LocationVisual.impact.IsSet);
                 var forNavigation = !this.PersistentData.Disabled && !this.PersistentData.Hidden
                     && this.LocationVisual.visibilityCondition.Map(i => i.Invoke<bool>().Value).ValueOr(false);
-                meshCollider_.enabled = LocationVisual != null && renderer.enabled &&
+                meshCollider_.enabled = LocationVisual != null && (renderer.enabled || spriteParts_.Exists(p => p.renderer.enabled)) &&
                 (collisionOnlyForClick || forNavigation);
             }
         }
@@ -430,6 +446,13 @@ namespace Zallanex.ViewModels.World.IsometricRoom
 
         public void Split(MovementMask Mask)
         {
+            foreach (var part in this.spriteParts_)
+            {
+                if (part != null)
+                {
+                    UnityEngine.Object.Destroy(part.gameObject);
+                }
+            }
             this.spriteParts_.Clear();
 
             if (String.IsNullOrEmpty(LocationVisual.json))
