@@ -88,7 +88,7 @@ public class ShopCloth2ViewModel : BasicShopViewModel
 
         m_actor.gameObject.SetActive(false);
 
-        bankClosedToken_ = EventAggregator.GetEvent<WindowClosedEvent>().Subscribe(OnWindowClosedEvent_, cargs => (args.Window is BankViewModel || args.Window is RookViewModel));
+        bankClosedToken_ = EventAggregator.GetEvent<WindowClosedEvent>().Subscribe(OnWindowClosedEvent_, cargs => (cargs.Window is BankViewModel || cargs.Window is RookViewModel));
     }
 
     private void CreateBankTracking_()
