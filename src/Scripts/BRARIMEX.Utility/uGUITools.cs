@@ -21,7 +21,7 @@ namespace BRARIMEX.Utility
 		static public void SetActive(this UIBehaviour element, bool value)
 		{
 			if (!element) return;
-			var current = GetActive(element);
+			var current = element.gameObject.activeSelf;
 			if (current == value) return;
 			element.gameObject.SetActive(value);
 		}
