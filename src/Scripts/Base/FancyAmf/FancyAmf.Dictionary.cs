@@ -31,7 +31,10 @@ namespace TalriTec.FancyAmf
 				if (isObject) {
 					value = Deserialize_ (value as AmfArray, args [1]);
 				} else if (value != null && !args [1].IsInstanceOfType (value)) {
-					value = Convert.ChangeType (value, args [1]);
+					var targetType = Nullable.GetUnderlyingType (args [1]) ?? args [1];
+					value = targetType.IsEnum
+						? Enum.ToObject (targetType, Convert.ChangeType (value, Enum.GetUnderlyingType (targetType)))
+						: Convert.ChangeType (value, targetType);
 				}
 				dict [keyConverter.ConvertFrom (pair.Key)] = value;
 			}
