@@ -94,7 +94,7 @@ namespace TalriTec.FancyAmf
 							res.AppendToStringBuilder (ToString (valueProp.GetValue (opt, null), tab + 4), 0);
 						} else if (propertyDesc.Attributes [typeof(AmfDictionaryAttribute)] != null) {
 							res.AppendToStringBuilder (string.Format ("{0} = ({1}) {{", propertyDesc.Name, propertyDesc.PropertyType.GetGenericTypeDefinition ().FullName), tab);
-							res.AppendToStringBuilder (DictionaryToString (valueProp.GetValue (opt, null), propertyDesc, tab + 4), 0);
+							res.AppendToStringBuilder (DictionaryToString (opt, propertyDesc, tab + 4), 0);
 						} else {
 							res.AppendToStringBuilder (string.Format ("{1} {0} = \"{2}\"", propertyDesc.Name, propertyDesc.PropertyType.Name, valueProp.GetValue (opt, null)), tab);
 						}
@@ -156,7 +156,7 @@ namespace TalriTec.FancyAmf
 
 		private static string DictionaryToString (object dict, PropertyDescriptor propertyDesc, int tab)
 		{
-			Type propertyType = propertyDesc.PropertyType;
+			Type propertyType = Optional.GetUnderlyingType (propertyDesc.PropertyType) ?? propertyDesc.PropertyType;
 			bool isDict = propertyType.IsGenericType && propertyType.GetGenericTypeDefinition () == typeof(Dictionary<,>);
 
 			if (!isDict) {
@@ -201,7 +201,9 @@ namespace TalriTec.FancyAmf
 		{
 			var res = new StringBuilder ();
 			foreach (var arg in method.Arguments) {
-				if (arg.Value.GetType () == typeof(JsTreeMethod)) {
+				if (arg.Value == null) {
+					res.AppendToStringBuilder (string.Format ("[{0}] : null", arg.Key), tab);
+				} else if (arg.Value.GetType () == typeof(JsTreeMethod)) {
 					res.AppendToStringBuilder (string.Format ("[{0}] : ({1})", arg.Key, arg.Value.GetType ().Name), tab);
 					res.AppendToStringBuilder (StringizeJsTreeMethod (arg.Value as JsTreeMethod, tab + 4), 0);
 				} else if (arg.Value.GetType () == typeof(object[])) {
@@ -254,7 +256,7 @@ namespace TalriTec.FancyAmf
 				}
 				array.AssociativeElements.Add (amfKey, new AmfArray());
 				var assocElements = (AmfArray)array.AssociativeElements [amfKey];
-				var staticMethod = typeof(FancyAmf).GetMethod ("SerializeListEntries_").MakeGenericMethod (fieldType.GetGenericArguments ());
+				var staticMethod = typeof(FancyAmf).GetMethod ("SerializeListEntries_").MakeGenericMethod ((stringType ?? fieldType).GetGenericArguments ());
 
 				if (stringType != null) {
 					// Optional<List<TVal>> property
@@ -319,7 +321,7 @@ namespace TalriTec.FancyAmf
 				assocArray = (AmfArray)array.AssociativeElements [amfKey];
 			}
 
-			Type typeArg2 = fieldDesc.FieldType.GetGenericArguments () [1];
+			Type typeArg2 = (stringType ?? fieldDesc.FieldType).GetGenericArguments () [1];
 
 			if (stringType != null) {
 				var opt = fieldDesc.FieldInfo.GetValue (obj);
@@ -439,7 +441,7 @@ namespace TalriTec.FancyAmf
 			object res = Activator.CreateInstance (fieldType);
 			MethodInfo	addMethod = fieldType.GetMethod ("Add");
 
-			string name = fieldDesc.Name;
+			string name = fieldDesc.AmfKey;
 			if (array.AssociativeElements.ContainsKey (name)) {
 				var innerArray = array.AssociativeElements [name] as AmfArray;
 				if (innerArray == null) {
