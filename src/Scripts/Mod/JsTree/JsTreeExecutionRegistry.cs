@@ -112,7 +112,17 @@ namespace TalriTec
                 }
 
                 Context = context;
-                Object value = methodsCache_[methodName].Invoke(context, parameters);
+                Dictionary<String, Double> previousVariables = variables_;
+                variables_ = variables;
+                Object value;
+                try
+                {
+                    value = methodsCache_[methodName].Invoke(context, parameters);
+                }
+                finally
+                {
+                    variables_ = previousVariables;
+                }
                 
                 return value;
             }
