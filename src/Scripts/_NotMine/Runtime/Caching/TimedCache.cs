@@ -137,7 +137,7 @@ namespace TalriTec.Runtime.Caching {
 
                         Log.Info("Pruned cache entry [{0}] - {1}",
                                 lastNode.Value.Key.ToString(),
-                                lastNode.Value.Value.ToString());
+                                Convert.ToString(lastNode.Value.Value));
                     } else {
                         break;
                     }
