@@ -95,7 +95,7 @@ namespace Services.GUIGenClass.Prefabs {
 			shadowRenderer.castShadows = true;
 			shadowRenderer.receiveShadows = true;
 			shadowRenderer.useLightProbes = false;
-			shadowRenderer.sharedMaterial = LoadAsset<UnityEngine.Material>(@"ssets/tk2dResources/Collections/mainTk2dAtlas Data/atlas0 material");
+			shadowRenderer.sharedMaterial = LoadAsset<UnityEngine.Material>(@"Assets/tk2dResources/Collections/mainTk2dAtlas Data/atlas0 material");
 			
 			// Init properties of tk2dSprite
 			shadowSprite.scale = new UnityEngine.Vector3(1f, 1f, 1f);
