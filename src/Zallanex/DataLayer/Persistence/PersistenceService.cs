@@ -113,6 +113,9 @@ namespace Zallanex.DataLayer.Persistence
             
             if (File.Exists(oldSavePath)){
                 Data = LoadFromSaveFile<SaveData>(oldSavePath);
+                if (Data == null){
+                    return false;
+                }
                 MigrateEnergy_(Data);
                 Data.Owner = this;
                 CheckClientVersion_();
@@ -145,7 +148,7 @@ namespace Zallanex.DataLayer.Persistence
                     Data = new SaveData(this);
                     Data.CopyFromPersistentData(oldData);
                     CheckClientVersion_();
-                    SaveFileName = OldSaveFileName;
+                    SaveFileName = DefaultSaveFileName;
 
                     Dispatcher.Current.PostTask(() => Flush());
 
