@@ -260,7 +260,7 @@ namespace Zallanex.Services
                     {
                         var data = buffData.Value;
                         var buffModel = new BuffModel(buff);
-                        buffModel.StackSize = buff.stackSize;
+                        buffModel.StackSize = data.StackSize;
                         activeBuffs_.Add(buff.id, buffModel);
                         if (buff.duration > 0)
                         {
