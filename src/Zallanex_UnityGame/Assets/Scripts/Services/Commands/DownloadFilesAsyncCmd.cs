@@ -120,7 +120,8 @@ namespace Zallanex.Commands
             if (complete && FileLoaded != null)
                 Dispatcher.Current.PostTask(FileLoaded);
 
-            DownloadNextFile_();
+            if (webClient_ != null)
+                DownloadNextFile_();
         }
 
         public void Dispose() {
