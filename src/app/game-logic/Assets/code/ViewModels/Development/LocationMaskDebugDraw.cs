@@ -148,6 +148,8 @@ namespace Zallanex.ViewModels
 			if( meshRenderer_ == null ){
 				this.meshRenderer_ = gameObject.AddComponent<MeshRenderer>();
 				this.meshFilter_ = gameObject.AddComponent<MeshFilter>();
+			} else {
+				this.meshFilter_ = GetComponent<MeshFilter>();
 			}
 			meshRenderer_.castShadows = false;
 			meshRenderer_.receiveShadows= false;
