@@ -68,6 +68,12 @@ public class RoomEditorContentSync
 	private static void HandleComplete()
 	{
 	    Debug.Log("HandleComplete " + actionCount);
+		if (actionCount == 0 && !Tools.HasCookie)
+		{
+			Tools.Complete -= HandleComplete;
+			ReportLogin();
+			return;
+		}
 		try
 		{
 			switch (actionCount)
