@@ -74,9 +74,9 @@ namespace Zallanex.ViewModels.Development
 
         protected override void OnAwake()
         {
-            while (scrollEntries.transform.childCount > 0)
+            for (int i = scrollEntries.transform.childCount - 1; i >= 0; i--)
             {
-                var transform = scrollEntries.transform.GetChild(0);
+                var transform = scrollEntries.transform.GetChild(i);
                 Destroy(transform.gameObject);
             }
 
