@@ -134,8 +134,9 @@ namespace TalriTec.Data {
                 v = new T();
             }
             DataInfo info = GetDataInfo(typeof(T));
-            ActualDeserialize(amf, v, info);
-            return v;
+            object boxed = v;
+            ActualDeserialize(amf, boxed, info);
+            return (T)boxed;
         }
 
         private static void ActualDeserialize(AmfArray amf, object content, DataInfo dataInfo) {
@@ -171,7 +172,7 @@ namespace TalriTec.Data {
 
                                 for(int j = 0; j < length; j++) {
                                     object obj = amfArray.DenseElements[j];
-                                    object val = ConvertTo(obj, obj.GetType(), variable.elementType, variable);
+                                    object val = (obj is AmfArray && variable.elementType != amfArrayType && IsDataStruct(variable.elementType)) ? CallDeserealizeMethod(variable.elementType, obj) : ConvertTo(obj, obj.GetType(), variable.elementType, variable);
                                     vArray.SetValue(val,j);
                                 }
 
