@@ -21,6 +21,10 @@ public class ShopIconTool
 		image.enabled = false;
 		assetHandle.LazyCallOnAssetLoaded(ab =>
 		{						
+			if (ab == null)
+			{
+				return;
+			}
 			var tex = (Texture2D)ab.mainAsset;
 			image.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
 			image.enabled = true;

@@ -197,7 +197,7 @@ namespace Zallanex.ViewModels
                 characterBundleHandle_ = AssetManager.Get<AssetBundle>(Emote.unityBundle);
                 characterBundleHandle_.LazyCallOnAssetLoaded(ab =>
                 {
-                    var tex = ab.mainAsset as Texture2D;
+                    var tex = ab != null ? ab.mainAsset as Texture2D : null;
                     if (tex != null)
                     {
                         character_.sprite = Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f));
