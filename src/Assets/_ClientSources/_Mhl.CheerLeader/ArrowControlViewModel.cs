@@ -68,7 +68,7 @@ namespace Zallanex.ViewModels
             queueArrowClicks = new Queue<ArrowViewModel>();
             arrows = new List<ArrowViewModel>();
             Speed = 1F;
-            EventAggregator.GetEvent<CheerleaderClickEvent>().Subscribe(CheerleaderClickEventHandler_);
+            AddSubscription(EventAggregator.GetEvent<CheerleaderClickEvent>().Subscribe(CheerleaderClickEventHandler_));
         }
 
         private void Update()

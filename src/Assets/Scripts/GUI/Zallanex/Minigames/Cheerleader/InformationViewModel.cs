@@ -31,8 +31,8 @@ namespace Zallanex.ViewModels {
         private Infrastructure.ISpriteManager sprites { get; set; }
 
         protected override void OnAwake() {
-            EventAggregator.GetEvent<CheerleaderResultClickEvent>().Subscribe(CheerleaderResultClickEventHandler_);
-            EventAggregator.GetEvent<CheerleaderMultChangeEvent>().Subscribe(CheerleaderMultChangeEventHandler_);
+            AddSubscription(EventAggregator.GetEvent<CheerleaderResultClickEvent>().Subscribe(CheerleaderResultClickEventHandler_));
+            AddSubscription(EventAggregator.GetEvent<CheerleaderMultChangeEvent>().Subscribe(CheerleaderMultChangeEventHandler_));
         }
 
         private void CheerleaderMultChangeEventHandler_(int obj) {
