@@ -330,7 +330,7 @@ namespace Zallanex.Managers
 
 		void OnBundleDownloaded_( bool success, WWW www, string filePath )
 		{
-			AssetBundle bundle = www.assetBundle;
+			AssetBundle bundle = success ? www.assetBundle : null;
 			if( bundle != null )
 			{
 				bundle.name = filePath;
