@@ -20,7 +20,7 @@ using Zallanex.Services;
 
 namespace Game.Tests
 {
-    // Issue 11, J20: what PaymentHandler and PaymentValidationService do with a purchase the store reported paid, against
+    // What PaymentHandler and PaymentValidationService do with a purchase the store reported paid, against
     // a server stand-in in this process whose payment.php answers what the test sets. Only these two classes are built,
     // with small fakes of what they take (no game is booted); their queue of payments is their own.
     public class BillingRulesTests

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 11, J20: the bank as the player opens it (the HUD's add-cash button, a stat's popup, the rook offering
+    // The bank as the player opens it (the HUD's add-cash button, a stat's popup, the rook offering
     // what a shop item lacks) and a purchase through the billing stand-in, which answers unpaid.
     public sealed class BankRun
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // NPC dialogs and the minigames (issue 12), played through the host on the server stand-in's content: Alice's call
+    // NPC dialogs and the minigames, played through the host on the server stand-in's content: Alice's call
     // and dialog, the phone's apps Свидание (a dialog minigame), Хоккей (a match with its break and cheerleader),
     // Турнир (more coins than the player has) and Викторина (a quiz).
     public class MinigameTests

@@ -5,7 +5,7 @@ using Zallanex.Infrastructure;
 
 namespace Game.Tests
 {
-    // The rules a room's walking rests on (issue 10): the A* pathfinder over the cells of the room's movement mask.
+    // The rules a room's walking rests on: the A* pathfinder over the cells of the room's movement mask.
     public class RoomRulesTests
     {
         static AStarPathfinder Pathfinder(params Vector2[] blocked)

@@ -6,7 +6,7 @@ using Zallanex.DataLayer.Persistence;
 
 namespace Game.Tests
 {
-    // Rooms (issue 10): the way in from the city map, walking, the NPC, works, clothes and the character switch.
+    // Rooms: the way in from the city map, walking, the NPC, works, clothes and the character switch.
     public class RoomTests
     {
         const string Location = "click GUI/GUI Foreground/_worldProjections/MapTitleLogic";
@@ -25,7 +25,6 @@ namespace Game.Tests
             return Save(game).PlayersData[actorId].StatisticValues.TryGetValue(code, out value) ? value : 0;
         }
 
-        // J13
         [Fact]
         public void LocationTitleShowsItsRoomAndTheRoomOpensFromTheMap()
         {
@@ -38,7 +37,6 @@ namespace Game.Tests
             Assert.DoesNotContain("_GlobalEnv/Playfield/sceneTopLevel", room);
         }
 
-        // J12
         [Fact]
         public void RestartOpensTheSavedRoomAndTheBackButtonReturnsToTheMap()
         {
@@ -51,7 +49,7 @@ namespace Game.Tests
             Assert.DoesNotContain(map, p => p.StartsWith(InFlat));
         }
 
-        // J14: the carpet lies on cell (4, 2), the player starts on (2, 2), and (3, 2) between them is blocked
+        // The carpet lies on cell (4, 2), the player starts on (2, 2), and (3, 2) between them is blocked
         [Fact]
         public void PlayerWalksToTheClickedCellAndTheNpcOpensHerMenu()
         {
@@ -65,7 +63,7 @@ namespace Game.Tests
             Assert.Equal(2f, room.PlayerPosY);
         }
 
-        // J15, and the rewards added to the stats
+        // The rewards added to the stats
         [Fact]
         public void WorkSpendsEnergyAndItsRewardsRaiseTheStatsAndTheStarLevel()
         {
@@ -88,7 +86,7 @@ namespace Game.Tests
             Assert.Equal(0, Stat(game, 1, "str"));
         }
 
-        // J19: the new player's bed gives the home 10; the sofa bought in the furniture shop adds its 2 to the home and the energy
+        // The new player's bed gives the home 10; the sofa bought in the furniture shop adds its 2 to the home and the energy
         [Fact]
         public void SofaFromTheFurnitureShopRaisesTheHomeAndTheEnergy()
         {
@@ -102,7 +100,7 @@ namespace Game.Tests
             Assert.Contains(Gui + "donate/coin/value \"50\"", bought);
         }
 
-        // J17: the wardrobe puts a T-shirt on, the hanger takes it off, the door brings another hero in
+        // The wardrobe puts a T-shirt on, the hanger takes it off, the door brings another hero in
         [Fact]
         public void ClothesChangeWhatTheActorWearsAndTheDoorSwitchesThePlayersActor()
         {

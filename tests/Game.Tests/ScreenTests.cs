@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The player's screen (issue 9): the GUI of SceneRoom, clicked through the host on the server stand-in's content.
+    // The player's screen: the GUI of SceneRoom, clicked through the host on the server stand-in's content.
     public class ScreenTests
     {
         const string Gui = "GUI/GUI Foreground/";

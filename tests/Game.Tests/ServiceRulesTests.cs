@@ -28,7 +28,7 @@ using Zallanex.Services;
 
 namespace Game.Tests
 {
-    // Issue 13: the rules the services rest on, with the game's classes built in the test process (no game booted).
+    // The rules the services rest on, with the game's classes built in the test process (no game booted).
     public class ServiceRulesTests
     {
         internal sealed class Save : IPersistenceService

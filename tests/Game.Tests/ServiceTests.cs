@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 13: the services behind the play, seen in two host runs in one folder: the first plays from a new start
+    // The services behind the play, seen in two host runs in one folder: the first plays from a new start
     // (the server stand-in pushes its ticket), the second is the restart, where the player leaves the game for an hour
     // by the servers' clock while the device's clock stays (a time rollback to the game server).
     public sealed class ServiceRuns

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Issue 11, J34 and J40 in one run of the shipped (web release) build: the phone's community centre app through
+    // One run of the shipped (web release) build: the phone's community centre app through
     // GICenterProxy to the Funzay SDK's stand-in and back with the back key, a local notification scheduled when the
     // player leaves the game, and the phone's debug menu app, which the release build leaves without a menu.
     public sealed class ToolsRun

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The player's other windows (issue 11), opened from the phone's apps of the server stand-in's content.
+    // The player's other windows, opened from the phone's apps of the server stand-in's content.
     public class WindowTests
     {
         const string Gui = "GUI/GUI Foreground/";
