@@ -1,108 +1,55 @@
-using System;
 using Interlace.Amf;
+using System.Collections.Generic;
 
-public class MaskData
+public class MapData
 {
-    public string name;
-    public int color;
-    public float x, y, width, height;
-    public int subdivs;
-    public string fills;
-    int _id;
-    AmfObject data;
+    public string locName;
+    public List<MaskData> masks;
 
-    public MaskData(byte[] bytes)
-    {
-        AmfObject o = (AmfObject)AmfReader.Read(bytes);
-        Build(o);
-    }
-
-	public MaskData(AmfObject data = null)
-    {
-        Build( data );
+	public MapData(AmfObject d)
+	{
+        Data = d;
 	}
-
-    private static int _globalIdCounter = 0;
-    public int ID
-    {
-        get { return _id; }
-    }
 
     public AmfObject Data
     {
         get
         {
             var d = new AmfObject();
-            d.Properties["id"] = _id;
-            d.Properties["name"] = name;
-            d.Properties["color"] = color;
-            d.Properties["x"] = x;
-            d.Properties["y"] = y;
-            d.Properties["width"] = width;
-            d.Properties["height"] = height;
-            d.Properties["subdivs"] = subdivs;
-            d.Properties["fills"] = fills;
+
+            d.Properties["locFileName"] = locName;
+            var m = new AmfArray();
+            for (int i = 0; i < masks.Count; i++)
+            {
+                m.DenseElements.Add(masks[i].Data);
+            }
+            d.Properties["masks"] = m;
+
             return d;
         }
 
         set
         {
-            _id = (int)value.Properties["id"];
-            name = (string)value.Properties["name"];
-            color = (int)value.Properties["color"];
-            x = Convert.ToSingle(value.Properties["x"]);
-            y = Convert.ToSingle(value.Properties["y"]);
-            width = Convert.ToSingle(value.Properties["width"]);
-            height = Convert.ToSingle(value.Properties["height"]);
-            subdivs = (int)value.Properties["subdivs"];
-            fills = (string)value.Properties["fills"];
-        }
-    }
+            this.masks = new List<MaskData>();
 
-    private string translate()
-    {
-        return "undefined";
-    }
-
-    private void Build(AmfObject data = null)
-    {
-        _id = _globalIdCounter++;
-
-        if (data != null)
-        {
-            this.Data = data;
-        }
-        else
-        {
-            name = translate();
-            color = 0;
-            width = 640;
-            height = 320;
-            subdivs = 7;
-            fills = string.Empty;
-
-            for (int i = 0, c = subdivs * subdivs; i < c; ++i)
+            if (value == null)
             {
-                fills += "0";
+                this.locName = string.Empty;
+            }
+            else
+            {
+                var locFileName = (string)value.Properties["locFileName"];
+                var o = (AmfArray)value.Properties["masks"];
+                this.locName = locFileName;
+
+                masks.Clear();
+                for (int i = 0, c = o.DenseElements.Count; i < c; ++i)
+                {
+                    var arr = (byte[])o.DenseElements[i];
+                    var md = new MaskData(arr);
+                    masks.Add(md);
+                }
             }
         }
     }
-
-    public override string ToString()
-    {
-        return "[MaskData " + this.name + " " + this.subdivs + "x" + this.subdivs + "]";
-    }
-
-    public bool isEqual(MaskData toCompare)
-    {
-        return this._id == toCompare.ID;
-    }
-
-    public float Coeff
-	{
-		get
-		{
-			return height / width;
-		}
-	}
 }

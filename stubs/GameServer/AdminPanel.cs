@@ -1,5 +1,5 @@
 // Stand-in for the data server's admin panel ("adminka", admin/), as the studio's tools speak it
-// (src/Command_Line/AdminkaTools.cs, AdminkaHandler): forms posted over HTTP, a session cookie.
+// (src/AdminkaTools/AdminkaTools.cs, AdminkaHandler): forms posted over HTTP, a session cookie.
 using System;
 using System.Collections.Generic;
 using System.IO;
