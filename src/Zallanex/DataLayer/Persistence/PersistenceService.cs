@@ -258,7 +258,7 @@ namespace Zallanex.DataLayer.Persistence
                 using (CryptoStream cs = new CryptoStream(fs, cryptoProvider_.CreateDecryptor(), CryptoStreamMode.Read)){
                     try{
                         Log.Info("loading save: opened");
-                        var bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter2();
+                        var bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                         bf.Binder = new SaveLoad.VersionDeserializationBinder();
                         var o = bf.Deserialize(cs);
                         Log.Info("loading save: deserialized");
