@@ -3,7 +3,7 @@ using TalriTec.Utils;
 using UnityEngine;
 
 
-public class RubberDrugExample : MonoBehaviour
+public class RubberDragExample : MonoBehaviour
 {
     private Transform cube;
     RubberDrag drag;
