@@ -27,6 +27,7 @@ namespace TalriTec.FancyAmf
 		private long totalMilliseconds;
 
 		private readonly Dictionary<string, PropertyDescriptor> propertiesCache_ = new Dictionary<string, PropertyDescriptor>();	
+		private readonly Dictionary<string, FieldInfo> templatesCache_ = new Dictionary<string, FieldInfo>();
 
 		public event EventHandler DataReadyEvent;
 		public event EventHandler LoadintStarted;
@@ -128,6 +129,7 @@ namespace TalriTec.FancyAmf
 				{
 					continue;
 				}				;
+				CacheProperties_(propertyDescriptor);
 				
 				var assetHandle = assetManager_.Get<AmfAsset>(fileName);
 				
@@ -140,11 +142,12 @@ namespace TalriTec.FancyAmf
 			} // ^- process properties
 		} // GetData_ 
 		
-		private void CacheProperties_(PropertyDescriptor property)
+		private void CacheProperties_(FieldInfo property)
 		{
-			var descriptor = property.PropertyType;
-			var valueAttribute = property.Attributes[typeof(AmfValueAttribute)] as AmfValueAttribute;
+			var descriptor = property.FieldType;
+			var valueAttribute = Attribute.GetCustomAttribute(property, typeof(AmfValueAttribute)) as AmfValueAttribute;
 			var key = valueAttribute == null || string.IsNullOrEmpty(valueAttribute.Key) ? property.Name : valueAttribute.Key;
+			templatesCache_[key] = property;
             
 			var subProperties = TypeDescriptor.GetProperties(descriptor);
 			foreach (PropertyDescriptor subProperty in subProperties)
@@ -169,12 +172,12 @@ namespace TalriTec.FancyAmf
 			if (propertiesCache_.ContainsKey(key))
 			{
 				var propertyDescriptor = propertiesCache_[key];
-				var type = propertyDescriptor.GetType();
+				var type = propertyDescriptor.PropertyType;
 				if (!type.IsGenericType || type.GetGenericTypeDefinition() != typeof(Dictionary<,>))
 				{
 					throw new ArgumentException(string.Format("{0} - is an object not dictionary", key));
 				}
-				var dictionary = (System.Collections.IDictionary)propertyDescriptor.GetValue(this);
+				var dictionary = (System.Collections.IDictionary)propertyDescriptor.GetValue(templatesCache_[template].GetValue(this));
 				result = dictionary[objectId];
 
 			}
@@ -190,12 +193,12 @@ namespace TalriTec.FancyAmf
 			if (propertiesCache_.ContainsKey(key))
 			{
 				var propertyDescriptor = propertiesCache_[key];
-				var type = propertyDescriptor.GetType();
+				var type = propertyDescriptor.PropertyType;
 				if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Dictionary<,>))
 				{
 					throw new ArgumentException(string.Format("{0} - is a dictionary not an object", key));
 				}
-				result = propertyDescriptor.GetValue(this);
+				result = propertyDescriptor.GetValue(templatesCache_[template].GetValue(this));
 			}
 			
 			return result;
