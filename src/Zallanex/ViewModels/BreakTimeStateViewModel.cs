@@ -223,11 +223,11 @@ namespace Zallanex.ViewModels
                             state = 0;
                         }
                     }
-                    if (playerScore >= matchData.EnemyGoal - matchData.PlayerGoal)
-                        playerWinsCount++;
-                    else
-                        enemyWinsCount++;
                 }
+                if (playerScore >= matchData.EnemyGoal - matchData.PlayerGoal)
+                    playerWinsCount++;
+                else
+                    enemyWinsCount++;
             }
 
             float winChance = (float)playerWinsCount / (float)(playerWinsCount + enemyWinsCount);
