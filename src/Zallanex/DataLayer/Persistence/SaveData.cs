@@ -466,9 +466,8 @@ namespace Zallanex.DataLayer.Persistence
 				if (roomId_ != 0)
 				{
 					mapId_ = 0;
+					LastRoomId = roomId_;
 				}
-
-				LastRoomId = roomId_;
 			}
 		}
 
