@@ -45,8 +45,8 @@ public class MapData
                 masks.Clear();
                 for (int i = 0, c = o.DenseElements.Count; i < c; ++i)
                 {
-                    var arr = (byte[])o.DenseElements[i];
-                    var md = new MaskData(arr);
+                    var arr = o.DenseElements[i] as byte[];
+                    var md = arr != null ? new MaskData(arr) : new MaskData((AmfObject)o.DenseElements[i]);
                     masks.Add(md);
                 }
             }
