@@ -158,6 +158,7 @@ public static class MhlUtils
         var go = Resources.Load<GameObject>(Prefabs.Versioninfo).GetComponent<VersionInfoViewModel>();
         version_ = go.VersionFull;
         BundleIndentifier = go.bundleIdentifier;
+        dataContextName_ = go.DataContextName;
 		Context = go.context;
 		if (string.IsNullOrEmpty(Context))
 		{
