@@ -315,10 +315,7 @@ namespace Zallanex.Managers
             {
                 if (loadingAssets_.ContainsKey(filePath))
                 {
-                    if (res != null)
-                    {
-                        loadingAssets_[filePath].SetAsset(res);
-                    }
+                    loadingAssets_[filePath].SetAsset(res);
                     loadingAssets_.Remove(filePath);
                 }
             }
